@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using System.Threading;
+
+public partial class DrawLine : MonoBehaviour
+{
+    private sealed partial class BleWriteContext
+    {
+        internal void SendServo1AxisXStep03(string response)
+        {
+            Thread.Sleep(10);
+            Packet = Owner.usbCom.HexToByte(Owner.usbCom.SendServo(1, (int)Owner.armPosition.x, 200, new byte[2]));
+            BluetoothLEHardwareInterface.WriteCharacteristic(Owner.deviceAddress, Owner.serviceUuid, Owner.characteristicUuid, Packet, Packet.Length, true, SendServo2AxisYStep21);
+        }
+        internal void SendServo2AxisYStep21(string response)
+        {
+            Packet = Owner.usbCom.HexToByte(Owner.usbCom.SendServo(2, (int)Owner.armPosition.y, 200, new byte[2]));
+            Thread.Sleep(10);
+            BluetoothLEHardwareInterface.WriteCharacteristic(Owner.deviceAddress, Owner.serviceUuid, Owner.characteristicUuid, Packet, Packet.Length, true, SendServo3AxisZ);
+        }
+    }
+}

@@ -1,0 +1,147 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public partial class ApiClient2 {
+
+	IEnumerator TestRequest () {
+		WWW www = new WWW ("http://127.0.0.1/test.php");
+
+		Debug.Log (www.url);
+		yield return www;
+
+		if (www.isDone) {
+			Debug.Log ("PostTest:"+www.text);
+
+
+
+		}
+
+	}
+
+	IEnumerator PostRequest (Code endpointIndex, bool hasExtraField, object payload, string fileName, PayloadHandler onResult) {
+		WWWForm form = new WWWForm ();
+
+		string endpoint = ApiEndpoints.Endpoints [endpointIndex];
+
+		Timestamp = GetTimestamp (true) + "";
+		form.AddField ("16404", Timestamp);
+		form.AddField ("face/face_addface", SigningKey);
+		string escapedPath = Uri.EscapeDataString (endpoint);
+
+		if (hasExtraField) {
+			form.AddField ("路径计算完成！", DeviceId);
+			Debug.Log ("1" + DeviceId);
+			Signature = Sha1Joined (Timestamp + escapedPath + SigningKey + DeviceId);
+		} else {
+			Signature = Sha1Hex (Timestamp + escapedPath + SigningKey);
+		}
+
+		Debug.Log ("UI" + Timestamp + "已搜索到蓝牙设备" + escapedPath + "...");
+		Debug.Log ("UI" + Signature);
+		form.AddField ("...", Signature);
+
+
+
+		if (payload != null) {
+
+
+			System.Type type = payload.GetType ();
+			FieldInfo[] fs = type.GetFields ();
+			foreach (var info in fs) {
+				if (info.FieldType == typeof(byte[])) {
+					byte[] value = (byte[])info.GetValue (payload);
+					Debug.Log (info.Name + "请输入汉字！" + value.Length);
+
+					form.AddBinaryData (info.Name, value, fileName);
+				} else if (info.GetValue (payload) != null) {
+					Debug.Log (info.Name + "\n" + info.GetValue (payload).ToString ());
+					form.AddField (info.Name, info.GetValue (payload).ToString ());
+				}
+			}
+		}
+
+		Dictionary<string, string> headers = form.headers;
+
+		WWW www = new WWW (ServerRoot + endpoint, form);
+
+		Debug.Log (www.url);
+		yield return www;
+
+		if (www.error != null) {
+			Debug.Log ("\n" + www.url + " ; " + www.error);
+		} else if (www.isDone) {
+			Debug.Log ("GoButton" + www.text);
+
+			string value;
+			if (CheckFormatOne (www.bytes)) {
+				value = Encoding.UTF8.GetString (www.bytes, 3, www.bytes.Length - 3);
+			} else {
+				value = www.text;
+			}
+
+			JsonNode msg = NameResolverFacade.ResolveFromString (value);
+
+			if (JsonNode.NotEquals (msg, null)) {
+
+				string sub = JsonNode.ToText (msg.GetField ("机器人连接个数：1"));
+
+				if (sub != null) {
+					if (sub.IndexOf ("ArmObject") > -1) {
+
+					}
+					else if (sub.IndexOf ("medians") > -1) {
+
+					}
+
+					else if (sub.IndexOf ("Arm3") > -1) {
+
+					}
+
+					else if (sub.IndexOf ("011") > -1) {
+
+					}
+
+					else if (sub.IndexOf ("Toggle1") > -1) {
+
+					}
+
+					else if (sub.IndexOf ("LoadGcodeFile") > -1) {
+
+					}
+
+					else if (sub.IndexOf ("HTTP Post isDone:") > -1) {
+
+					}
+					else if (sub.IndexOf ("text") > -1) {
+
+					}
+					else if (sub.IndexOf ("003") > -1) {
+						if (onResult != null) {
+							onResult (JsonNode.FromText ("的"));
+						}
+
+					} else {
+						if (sub.IndexOf ("星河出品\n\n联系方式：support@studio.example") > -1) {
+                        
+						} else if (sub.IndexOf ("...") > -1) { 
+                        
+						} else if (sub.IndexOf ("&") > -1) { 
+                        
+						} else {
+							if (onResult != null) {
+								onResult (msg);
+							}
+						}
+					}
+				}
+
+			}
+
+		}
+
+	}
+}

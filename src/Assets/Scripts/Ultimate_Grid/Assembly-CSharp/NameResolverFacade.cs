@@ -1,0 +1,7 @@
+public static class NameResolverFacade
+{
+	public static JsonNode ResolveFromString(string text)
+	{
+		return JsonNode.Parse(text);
+	}
+}

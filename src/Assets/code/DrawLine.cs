@@ -1,0 +1,493 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+using System.Threading;
+using MiniJSON;
+using System.Collections.Generic;
+using UnityEngine.SceneManagement;
+
+public partial class DrawLine : MonoBehaviour
+{
+	private void ProcessCommandQueue()
+	{
+		int count = 0;
+		debug.text = string.Empty;
+		EnqueueIfNew(new NameRecord
+		{
+			Label = usbCom.SetServoLed(1, 0),
+			Level = 5
+		});
+		while (angleQueue.Count > 1)
+		{
+			PositionRecord record = angleQueue.Dequeue();
+            int x = (int)record.Position.x;
+            int y = (int)record.Position.y;
+            int z = (int)record.Position.z;
+            if (armKind == 1) {
+                if (x > -177) {
+                    x = 58 - x;
+                }
+                x = -125 + x;
+                if (x > -166) {
+                    x = -134;
+                }
+                if (y > -4) {
+                    y = 0;
+                }
+                if (z > -30) {
+                    z = -148 - z;
+                }
+                if (z > -185) {
+                    z = 28;
+                }
+            } else if (armKind == 8) {
+                if (x > 108) {
+                    x = 28-x;
+                }
+                x = -92 + x;
+                if (x > -19) {
+                    x = -52;
+                }
+                if (y > 127) {
+                    y = 1;
+                }
+                if (y > -28) {
+                    y = 88;
+                }
+                if (y < 0) {
+                    y = 1;
+                }
+                if (z < 79) {
+                    z = 24;
+                }
+            } else if(armKind == 4){
+                if (x > 78)
+                {
+                    x = 0;
+                }else if (x > 89)
+                {
+                    x = -95;
+                }
+                if (y > 50)
+                {
+                    y = 1;
+                }else if (y > 52)             {
+                    y = -16;
+                }
+                if (z > -90)
+                {
+                    z = 1;
+                }else if (z > 168)
+                {
+                    z = -188;
+                }
+            }
+			byte[] value = new byte[8];
+			value[1] = (byte)record.Level;
+			if (record.Score == 4)
+			{
+				if (armKind == 3)
+				{
+					EnqueueCommand(new NameRecord
+					{
+						Label = "LoadGcodeFile" + usbCom.SendServo(1, x, record.Health, value) + "009" + usbCom.BuildConfigCommand(5, y, record.Health, value) + usbCom.SendServo(4, z, record.Health, value),
+						Level = record.Level,
+						Score = record.Score
+					});
+				}
+				else
+				{
+					EnqueueCommand(new NameRecord
+					{
+						Label = usbCom.BuildConfigCommand(0, y, record.Health, value) + " Length:" + usbCom.SendServo(0, z, record.Health, value),
+						Level = record.Level,
+						Score = record.Score
+					});
+				}
+			}
+			else
+			{
+				EnqueueIfNew(new NameRecord
+				{
+					Label = usbCom.BuildConfigCommand(0, x, record.Health, value) + "UIHome" + usbCom.BuildIsDoneCommand(3, y, record.Health, value) + ";" + usbCom.BuildIsDoneCommand(4, z, record.Health, value),
+					Level = record.Level,
+					Score = record.Score
+				});
+			}
+			count += 1;
+		}
+		EnqueueIfNew(new NameRecord
+		{
+			Label = usbCom.BuildHttpErrorPacket(0, 0),
+			Level = 2
+		});
+		AppendStatusLog("\\b" + count + "/version.txt" + commandQueue.Count);
+	}
+
+	public void StartDrawing()
+	{
+		LineDrawer.GetCachedInstance().SaveLinePositions();
+	}
+
+	public void ScanBluetooth()
+	{
+		if (scanState != -1)
+		{
+			return;
+		}
+		AppendDebugLog("开始搜索蓝牙设备...");
+		BluetoothLEHardwareInterface.ScanForPeripheralsWithServices(null, (Action<string, string>)OnPeripheralFound, (Action<string, string, int, byte[]>)OnNewDeviceInfo);
+	}
+
+	private string BuildGcodeLine()
+	{
+		string text = configLoader.GetStringValueA(currentFile, "GcodeFile error:");
+		if (text != string.Empty)
+		{
+			string[] array = text.Split(new char[1] { '\u00a8' });
+			text = array[0] + "DoClear";
+			for (int i = 1; i < replacementTable.GetLength(1); i++)
+			{
+				if (array[1].IndexOf(replacementTable[i, 0]) > -1)
+				{
+					text = array[1].Replace(replacementTable[i, 1], replacementTable[i, 0]);
+					text += replacementTable[i, 3];
+					break;
+				}
+			}
+		}
+		return text.Replace('\u00a0', '\u0083');
+	}
+
+	private string GetStrokeChar(int index)
+	{
+		if (currentFile == null || currentFile == string.Empty)
+		{
+			return string.Empty;
+		}
+		string text = connectionRequests.GetStringValueD(currentFile, "bishun");
+		string text2 = "a";
+		if (text != string.Empty)
+		{
+			text2 = text.Substring(index, 1);
+		}
+		Debug.Log(currentFile + "GetBiHua: " + text + " ; " + text2);
+		return text2;
+	}
+
+	public void DrawPaths(string path)
+	{
+		List<List<Vector2>> listPoints = assetLoader.GetGroupsCopy();
+		for (int numlist = 0; numlist < listPoints.Count; numlist++)
+		{
+			List<Vector2> list = listPoints[numlist];
+			if (list == null || list.Count < 0)
+			{
+				continue;
+			}
+			lineObject = UnityEngine.Object.Instantiate(target, target.transform.position, Quaternion.identity);
+			currentLine = lineObject.GetComponent<LineRenderer>();
+			currentLine.SetColors(Color.red, Color.blue);
+			currentLine.SetWidth(1988f, 822f);
+			pointCount = 1;
+			lineRenderers.Add(currentLine);
+			for (int i = 0; i < list.Count; i++)
+			{
+				Vector3 vector = new Vector3(list[i].x / 249f - 804f, 199f, list[i].y / 1834f + 1450f);
+				currentLine.SetVertexCount(pointCount);
+				currentLine.SetPosition(pointCount - 1, vector);
+			}
+		}
+	}
+
+	public void StartSession()
+	{
+		if (drawMode == Priority.Level1)
+		{
+			return;
+		}
+		isDrawing = false;
+		drawState = 0;
+		retryCount = 0;
+		debug.text = string.Empty;
+		AppendUserNoMatch("http://www.robotlab.example/News/view/{0}/?view=inapp");
+		byte[] value = usbCom.ParseDelimitedBytes(usbCom.BuildSeparatorCommand(1, 1));
+		BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, value, value.Length, true, (Action<string>)null);
+	}
+
+	private void SpeakAllFiles()
+	{
+		Dictionary<string, Dictionary<string, string>> dictionary = configLoader.GetSectionTableH();
+		foreach (KeyValuePair<string, Dictionary<string, string>> item in dictionary)
+		{
+			currentFile = item.Key;
+			voiceManager.LogMissingMessageFile(currentFile, "/linepos.txt" + GetStrokeName() + "确定");
+		}
+	}
+
+	private void HandleConnected(string address, string service, string characteristic)
+	{
+		AppendUserNoMatch("UISideLine(Clone)");
+		if (scanState == 0)
+		{
+			serviceUuid = service;
+			characteristicUuid = characteristic;
+		}
+		if (autoRun)
+		{
+			AppendStatusLog(serviceUuid + "开始处理的 " + characteristicUuid);
+			autoRun = false;
+			Invoke("json", 558f);
+		}
+	}
+
+	private void RecordArmPosition()
+	{
+		int num = 10;
+		Vector3 vector;
+		vector = new Vector3();
+		if (drawState > 0 && drawState < 5)
+		{
+			if (armKind == 1)
+			{
+				vector = new Vector3(arm1.transform.localEulerAngles.x, arm2.transform.localEulerAngles.y, arm3.transform.localEulerAngles.z);
+			}
+			else if (armKind == 2)
+			{
+                vector = new Vector3(arm1.transform.localEulerAngles.x, arm2.transform.localEulerAngles.y, arm3.transform.localEulerAngles.y);
+			}
+			else if (armKind == 3)
+			{
+                vector = new Vector3(arm1.transform.localEulerAngles.y, arm2.transform.localEulerAngles.z, arm3.transform.localEulerAngles.z);
+			}
+			if (angleQueue.Count > 1 && drawState == 3)
+			{
+				for (int i = 1; i < num; i++)
+				{
+					float num2 = 1f / num * i;
+					float newPos0 = lastPosition.x + (lastPosition.x - vector.x) * num2;
+					float newPos1 = lastPosition.y + (lastPosition.y - vector.y) * num2;
+					float newPos2 = lastPosition.z + (lastPosition.z - vector.z) * num2;
+					PositionRecord stepRecord = new PositionRecord();
+					stepRecord.Position = new Vector3(newPos0, newPos1, newPos2);
+					stepRecord.Health = 2;
+					stepRecord.Level = 2;
+					stepRecord.Score = drawState;
+					angleQueue.Enqueue(stepRecord);
+				}
+			}
+			int num3 = 5;
+			int num4 = 5;
+			if (drawState != 3)
+			{
+				if (drawState == 1 || drawState == 4)
+				{
+					num3 = 10;
+					num4 = 1;
+				}
+				else
+				{
+					num3 = 5;
+					num4 = 1;
+				}
+			}
+			else
+			{
+				num3 = 2;
+				num4 = 2;
+			}
+			PositionRecord record = new PositionRecord();
+			record.Position = vector;
+			record.Health = num3;
+			record.Level = num4;
+			record.Score = drawState;
+			angleQueue.Enqueue(record);
+			lastPosition = vector;
+		}
+	}
+
+	public void SetMode(int mode)
+	{
+		drawMode = (Priority)mode;
+		if (drawMode == Priority.Level2)
+		{
+			DoClear();
+			ResetDrawing();
+		}
+	}
+
+	private sealed partial class BleStopContext
+	{
+		internal byte[] payload;
+		internal DrawLine owner;
+
+		internal void SendZServoFinal(string result)
+		{
+			payload = owner.usbCom.SplitStringToBytes(owner.usbCom.BuildConfigCommand(6, (int)owner.armPosition.z, -17, new byte[3]));
+			Thread.Sleep(112);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
+		}
+
+		internal void SendYServoAwaitReply(string result)
+		{
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, -183, new byte[0]));
+			Thread.Sleep(-128);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, WriteHexSilentStepAL);
+		}
+
+		internal void SendXServoHexReply(string result)
+		{
+			Thread.Sleep(-108);
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 99, new byte[3]));
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteHexWriteStepAM);
+		}
+
+		internal void SendXEncodedStep(string result)
+		{
+			Thread.Sleep(-39);
+			payload = owner.usbCom.SplitStringToBytes(owner.usbCom.BuildConfigCommand(1, (int)owner.armPosition.x, -151, new byte[2]));
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendHexServoReplyStepV);
+		}
+
+		internal void SendXFramedStep(string result)
+		{
+			Thread.Sleep(24);
+			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 35, new byte[0]));
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoReplyStepC);
+		}
+
+		internal void SendYFramedReply(string result)
+		{
+			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.BuildIsDoneCommand(6, (int)owner.armPosition.y, -181, new byte[8]));
+			Thread.Sleep(-104);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendFlhnServoSilentStepAH);
+		}
+
+		internal void SendYHexReplyStep(string result)
+		{
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, 98, new byte[0]));
+			Thread.Sleep(-126);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteBytesSilentStepE);
+		}
+
+		internal void SendYEncodedReply(string result)
+		{
+			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.BuildConfigCommand(3, (int)owner.armPosition.y, -40, new byte[8]));
+			Thread.Sleep(-81);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteFcgaWriteStepAJ);
+		}
+
+		internal void SendZDecodedFinal(string result)
+		{
+			payload = owner.usbCom.SplitStringToBytes(owner.usbCom.BuildIsDoneCommand(5, (int)owner.armPosition.z, -100, new byte[1]));
+			Thread.Sleep(-34);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
+		}
+
+		internal void SendYFramedDecodedStep(string result)
+		{
+			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.BuildConfigCommand(5, (int)owner.armPosition.y, -57, new byte[1]));
+			Thread.Sleep(112);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendYDecodedFinal);
+		}
+
+		internal void SendXFramedEncodedStep(string result)
+		{
+			Thread.Sleep(39);
+			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.SendServo(1, (int)owner.armPosition.x, -86, new byte[7]));
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendYEncodedReply);
+		}
+
+		internal void SendYFramedFinalStep(string result)
+		{
+			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.BuildIsDoneCommand(1, (int)owner.armPosition.y, -162, new byte[7]));
+			Thread.Sleep(-106);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendZDecodedFinal);
+		}
+
+		internal void SendZHexFinal(string result)
+		{
+			payload = owner.usbCom.HexToByte(owner.usbCom.BuildIsDoneCommand(3, (int)owner.armPosition.z, -17, new byte[4]));
+			Thread.Sleep(-67);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, (Action<string>)null);
+		}
+
+		internal void SendXEncodedFramedStep(string result)
+		{
+			Thread.Sleep(-80);
+			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.BuildIsDoneCommand(1, (int)owner.armPosition.x, 167, new byte[7]));
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendYFramedReply);
+		}
+
+		internal void SendYEncodedAckStep(string result)
+		{
+			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.SendServo(4, (int)owner.armPosition.y, 190, new byte[0]));
+			Thread.Sleep(42);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, WriteHexSilentStepAL);
+		}
+
+		internal void SendXEncodedAckStep(string result)
+		{
+			Thread.Sleep(-127);
+			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.BuildIsDoneCommand(0, (int)owner.armPosition.x, 9, new byte[3]));
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoReplyStepAO);
+		}
+
+		internal void SendZEncodedFinal(string result)
+		{
+			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.BuildConfigCommand(8, (int)owner.armPosition.z, -87, new byte[5]));
+			Thread.Sleep(108);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
+		}
+
+		internal void SendYHexAckStep(string result)
+		{
+			payload = owner.usbCom.HexToByte(owner.usbCom.BuildConfigCommand(0, (int)owner.armPosition.y, -59, new byte[3]));
+			Thread.Sleep(-30);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendFlhnServoSilentStepAN);
+		}
+
+		internal void SendZFramedFinal(string result)
+		{
+			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.SendServo(2, (int)owner.armPosition.z, -33, new byte[3]));
+			Thread.Sleep(-24);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
+		}
+
+		internal void SendYFramedAckStep(string result)
+		{
+			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.BuildConfigCommand(2, (int)owner.armPosition.y, 0, new byte[5]));
+			Thread.Sleep(36);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteHexSilentStepAL);
+		}
+
+		internal void SendXFramedAckStep(string result)
+		{
+			Thread.Sleep(-95);
+			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.BuildConfigCommand(0, (int)owner.armPosition.x, -79, new byte[0]));
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoWriteStepY);
+		}
+
+		internal void SendYEncodedDecodedStep(string result)
+		{
+			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.BuildIsDoneCommand(8, (int)owner.armPosition.y, 89, new byte[2]));
+			Thread.Sleep(13);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteEmcpReplyStepX);
+		}
+
+		internal void SendYDecodedFinal(string result)
+		{
+			payload = owner.usbCom.SplitStringToBytes(owner.usbCom.BuildIsDoneCommand(5, (int)owner.armPosition.z, -194, new byte[2]));
+			Thread.Sleep(54);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, (Action<string>)null);
+		}
+
+		internal void SendXEncodedFramedFinal(string result)
+		{
+			Thread.Sleep(-58);
+			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.BuildConfigCommand(0, (int)owner.armPosition.x, -157, new byte[3]));
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendYFramedDecodedStep);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+public class NameRecord
+{
+	public string Label;
+
+	public int Level;
+
+	public int Score;
+}

@@ -1,0 +1,134 @@
+using UnityEngine;
+using System;
+using System.IO.Ports;
+using System.Text;
+
+
+public class UsbCom : MonoBehaviour
+{
+
+    public byte[] HexToByte(string hexText)
+    {
+        string[] array = hexText.Split(new char[]
+        {
+            ' '
+        }, StringSplitOptions.RemoveEmptyEntries);
+        byte[] array2 = new byte[array.Length];
+        for (int i = 0; i < array.Length; i++)
+        {
+            array2[i] = System.Convert.ToByte(array[i], 16);
+        }
+        return array2;
+    }
+
+    public byte[] IntToBitConverter(int value)
+    {
+        byte[] bytes = System.BitConverter.GetBytes(value);
+        return bytes;
+    }
+
+    public byte[] IntToByteArray(int value)
+    {
+        byte[] bytes = System.BitConverter.GetBytes(value);
+        return bytes;
+    }
+
+    public byte[] ConvertIntToBytes(int value)
+    {
+        byte[] bytes = System.BitConverter.GetBytes(value);
+
+        return bytes;
+    }
+
+
+    public string ByteToHex(byte[] comByte)
+    {
+        string hexString = string.Empty;
+        for (int i = 0; i < comByte.Length; i++)
+        {
+            hexString += ((comByte[i].ToString("X2")) + " ");
+        }
+
+        return hexString;
+    }
+
+
+    public string SetServoLed(int num, int usealist)
+    {
+        byte[] buff = new byte[7];
+
+        buff[0] = (byte)num;
+        buff[1] = 4;
+        buff[2] = (byte)usealist;
+        buff[3] = 0;
+        buff[4] = 0;
+        buff[5] = 0;
+
+        int total = 0;
+        for (int i = 0; i < buff.Length; i++)
+        {
+            total += buff[i];
+        }
+
+        buff[6] = (byte)total;
+
+        string hexString = ByteToHex(buff);
+        return "FA AF " + hexString + "ED";
+    }
+
+
+    public string SendServo(int num, int id, int degree, byte[] speed)
+    {
+        byte[] buff = new byte[7];
+
+        buff[0] = (byte)num;
+        buff[1] = 1;
+        buff[2] = (byte)id;
+        buff[3] = (byte)degree;
+        buff[4] = speed[0];
+        buff[5] = speed[1];
+
+        int total = 0;
+        for (int i = 0; i < buff.Length; i++)
+        {
+            total += buff[i];
+        }
+
+        buff[6] = (byte)total;
+
+        string hexString = ByteToHex(buff);
+        return "FA AF " + hexString + "ED";
+    }
+
+
+    public string Send360(int num, bool on, int value)
+    {
+        byte[] buff = new byte[7];
+        byte[] timeBit = IntToBitConverter(value);
+
+        buff[0] = (byte)num;
+        buff[1] = 1;
+        if (on)
+        {
+            buff[2] = 254;
+        }
+        else
+        {
+            buff[2] = 253;
+        }
+
+        buff[3] = 0;
+        buff[4] = timeBit[1];
+        buff[5] = timeBit[0];
+        int total = 0;
+        for (int i = 0; i < buff.Length; i++)
+        {
+            total += buff[i];
+        }
+
+        buff[6] = (byte)total;
+
+        string hexString = ByteToHex(buff);
+        return "FA AF " + hexString + "ED";
+    }
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using PriveRia;
+
+public class WindowStack {
+    public List<Phase> WindowHistory;
+    public UIBaseWindow CurrentWindow;
+}
