@@ -36,7 +36,7 @@ public partial class ApiClient2
 			{
 			case 0:
 				FileName = ApiEndpoints.Endpoints[Index];
-				Request = new WWW(string.Concat(Owner.DownloadBaseUrl, FileName));
+				Request = new WWW(string.Concat(Owner.HostUrl, FileName));
 				Debug.Log(Request.url);
 				Current = Request;
 				if (!Disposing)
@@ -91,5 +91,27 @@ public partial class ApiClient2
 				return Current;
 			}
 		}
+	}
+	///<summary>Fields, state and interface list of the hand-written state machine whose MoveNext is in Assets/Script/net/NetTools.cs.</summary>
+	private sealed partial class PostRequestEnumerator : IEnumerator, IDisposable, IEnumerator<object>
+	{
+		internal Code EndpointIndex;
+		internal bool HasExtraField;
+		internal object Payload;
+		internal string FileName;
+		internal PayloadHandler OnResult;
+		internal ApiClient2 Owner;
+		internal int State;
+		internal WWWForm Form;
+		internal string Endpoint;
+		internal string EscapedPath;
+		internal Dictionary<string, string> Headers;
+		internal WWW Request;
+		internal object Current;
+		internal bool Disposed;
+		object IEnumerator.Current { get { return CurrentResponse(); } }
+		object IEnumerator<object>.Current { get { return CurrentResponse(); } }
+		void IEnumerator.Reset() { Reset5(); }
+		void IDisposable.Dispose() { EnablePolling(); }
 	}
 }

@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 using PriveRia;
 
-public class DeviceState {
+public class WindowData {
     public bool IsConnected;
-    public Tier ConfigData;
-    public Kind Connection;
-    public Choice Buffer;
+    public WindowLayer ConfigData;
+    public BackMode Connection;
+    public RecycleMode Buffer;
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using PriveRia;
 
-public class TransferState {
+public class OpenOptions {
     public bool IsBusy;
     public bool HasError;
     public object Payload;

@@ -35,9 +35,9 @@ namespace PriveRia
         public override void InitWindowData()
         {
             base.InitWindowData();
-            windowData.layer = WindowLayer.Tier2;
-            windowData.backMode = BackMode.Kind0;
-            windowData.recycleMode = RecycleMode.Choice2;
+            windowData.ConfigData = WindowLayer.Tier2;
+            windowData.Connection = BackMode.Kind0;
+            windowData.Buffer = RecycleMode.Choice2;
         }
 
         public override void OnUIHide()

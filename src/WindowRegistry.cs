@@ -2,15 +2,15 @@ using PriveRia;
 using System.Collections.Generic;
 
 public class WindowRegistry {
-    public static Dictionary<Phase, string> WindowPrefabNames =
-        new Dictionary<Phase, string> {
-            {Phase.Phase1, "UIMessageBox"}
-            ,{Phase.Phase2, "UIHome"}
-            ,{Phase.Phase3, "UIDraw"}
-            ,{Phase.Phase4, "UISetup"}
-            ,{Phase.Phase5, "UIPolicy"}
+    public static Dictionary<WindowId, string> WindowPrefabNames =
+        new Dictionary<WindowId, string> {
+            {WindowId.Phase1, "UIMessageBox"}
+            ,{WindowId.Phase2, "UIHome"}
+            ,{WindowId.Phase3, "UIDraw"}
+            ,{WindowId.Phase4, "UISetup"}
+            ,{WindowId.Phase5, "UIPolicy"}
             ,
-            {Phase.Phase6, "UIBuff"}
+            {WindowId.Phase6, "UIBuff"}
 
         };
     // 资源路径

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using PriveRia;
 
-public class WindowStack {
-    public List<Phase> WindowHistory;
+public class BackSequenceEntry {
+    public List<WindowId> WindowHistory;
     public UIBaseWindow CurrentWindow;
 }

@@ -12,27 +12,27 @@ public partial class ApiClient2
     private IEnumerator PostRequest(Code endpointIndex, object payload, string fileName, PayloadHandler onResult, bool hasExtraField)
     {
         WWWForm form = new WWWForm();//表单
-        string endpoint = ApiEndpoints.Endpoints[(int)endpointIndex];
+        string endpoint = ApiEndpoints.Endpoints[endpointIndex];
 
         #region 表单信息
-        ONCLCOLOGOM = GetServerTime(false) + string.Empty;
-        form.AddField("DoClear", ONCLCOLOGOM);
+        TimeStamp = GetServerTime(false) + string.Empty;
+        form.AddField("DoClear", TimeStamp);
         form.AddField("Can't use compressed functions. You need include the SharpZipLib and uncomment the define at the top of SimpleJSON", SigningKey);
         string escapedPath = Uri.EscapeDataString(endpoint);
         if (hasExtraField)
         {
             form.AddField("deviceid", DeviceId);
             Debug.Log("nlp/nlp_wordpos" + DeviceId);
-            this.KJHEMJGECCA = FOIINAOABNB(ONCLCOLOGOM + escapedPath.ToString() + SigningKey + DeviceId);
+            this.Signature = ComputeSha1Hash(TimeStamp + escapedPath.ToString() + SigningKey + DeviceId);
         }
         else
         {
-            this.KJHEMJGECCA = Sha1Joined(ONCLCOLOGOM + escapedPath + SigningKey);
+            this.Signature = Sha1Joined(TimeStamp + escapedPath + SigningKey);
         }
 
-        Debug.Log(KJHEMJGECCA + ONCLCOLOGOM + escapedPath + "UIHome_Run" + "UIHome_User");
+        Debug.Log(Signature + TimeStamp + escapedPath + "UIHome_Run" + "UIHome_User");
 
-        form.AddField(" ", KJHEMJGECCA);
+        form.AddField(" ", Signature);
         if (payload != null)
         {
             System.Type t = payload.GetType();
@@ -60,7 +60,7 @@ public partial class ApiClient2
 
         #region POST请求过程
         //WWW类，请求网页，返回网页源代码，源代码保存在WWW.text中
-        WWW request = new WWW(LNOGJODPELH + endpoint, form);
+        WWW request = new WWW(HostUrl + endpoint, form);
         Debug.Log(request.url);
         yield return request;
 
@@ -83,9 +83,9 @@ public partial class ApiClient2
                 MSG = request.text;
             }
             JsonNode Node = NameResolverFacade.ResolveFromString(MSG);
-            if (JsonNode.DHCPAGBJBCI(Node, null))
+            if (Node != null)
             {
-                string CMD = JsonNode.LPJGHECDCPM(Node["/course"]);
+                string CMD = (string)Node["/course"];
 
                 if (CMD != null)
                 {
@@ -110,7 +110,7 @@ public partial class ApiClient2
                     {
                         if (onResult != null)
                         {
-                            onResult(JsonNode.HPJFBMNMDIP("ResText"));
+                            onResult((JsonNode)"ResText");
                         }
                     }
                     else

@@ -47,7 +47,7 @@ public partial class DrawLine : MonoBehaviour
     string deviceName;
     string deviceAddress;
 
-    static UIEventListener.ClickHandler homeClickHandler;
+    static UIEventListener.ButtonCallback homeClickHandler;
     static Action<string> DeviceDiscovered;
     static Action<string, string> CharacteristicNotified;
 
@@ -85,7 +85,7 @@ public partial class DrawLine : MonoBehaviour
 
                     deviceAddress = deviceName;
                     BluetoothLEHardwareInterface.StopScan();
-                    LogMessage("face/face_getinfo");
+                    AppendDebugLog("face/face_getinfo");
 
                     scanState = 1;
 
@@ -109,7 +109,7 @@ public partial class DrawLine : MonoBehaviour
 
     private void RequestUserToken()
     {
-        LogMessage("usertoken");
+        AppendDebugLog("usertoken");
         Invoke("servonum", 1722);
     }
 
@@ -132,7 +132,7 @@ public partial class DrawLine : MonoBehaviour
                 for (int i = 1; i < parts.Length; i++)
                 {
                     Debug.Log(parts[i]);
-                    byte[] packet = usbCom.ParseDelimitedBytes(parts[i]);
+                    byte[] packet = usbCom.HexToByte(parts[i]);
 
                     BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, (Action<string>)null);
 
@@ -156,28 +156,28 @@ public partial class DrawLine : MonoBehaviour
     {
         drawState = 7;
 
-        UIManager manager = PriveRia.UIManager.GetUIManager();
+        UIManager manager = PriveRia.UIManager.GetInstance();
 
         string title = "time_stamp";
         string okText = "005";
-        UIEventListener.ClickHandler okHandler = OnServoItemConfirmed;
+        UIEventListener.ButtonCallback okHandler = OnServoItemConfirmed;
         string cancelText = "\\t";
         if (homeClickHandler == null)
         {
             homeClickHandler = OnTimeStampConfirmed;
         }
-        manager.ShowDoubleButtonDialog(title, okText, okHandler, cancelText, homeClickHandler);
+        manager.ShowMessageBox(title, okText, okHandler, cancelText, homeClickHandler);
     }
 
     private static void OnTimeStampConfirmed(GameObject sender)
     {
-        UIManager.GetWindowManager().CloseOkPanel(null);
+        UIManager.GetInstance().CloseMessageBox(null);
         Debug.Log("&");
     }
 
     private static void OnServoDelayConfirmed(GameObject sender)
     {
-        UIManager.GetSharedInstance().DismissDialog(null);
+        UIManager.GetInstance().CloseMessageBox(null);
         Debug.Log("servodelay");
     }
 
@@ -195,7 +195,7 @@ public partial class DrawLine : MonoBehaviour
         if (s == "HTTP Post:")
         {
             string s1 = text.Substring(0, i);
-            HandleDataCommand(s1);
+            LoadHanzi(s1);
             return;
         }
         else
@@ -204,7 +204,7 @@ public partial class DrawLine : MonoBehaviour
 
             string path = Application.streamingAssetsPath+ "UISetup_Toggle" + text;
             BeginDrawing();
-            StartCoroutine(assetLoader.RequestText(path, new GcodePathLoader.LoadCompletedHandler(DrawPaths)));
+            StartCoroutine(assetLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(DrawPaths)));
         }
     }
 
@@ -224,7 +224,7 @@ public partial class DrawLine : MonoBehaviour
 
     private void LogReceivedLength(string address, string service)
     {
-        LogMessage(" Length:");
+        AppendDebugLog(" Length:");
     }
 
     private void OnBleConnected(string address, string service)
@@ -263,7 +263,7 @@ public partial class DrawLine : MonoBehaviour
 
     private void OnHttpPostResponse(string address, string service, string characteristic)
     {
-        LogMessage("HTTP Post:");
+        AppendDebugLog("HTTP Post:");
         if (scanState == 0)
         {
             serviceUuid = service;
@@ -300,7 +300,7 @@ public partial class DrawLine : MonoBehaviour
     void FixedUpdate()
     {
         RecordArmPosition();
-        ProcessDrawStep();
+        ReadActionPos();
         SendMsg();
     }
 
@@ -328,7 +328,7 @@ public partial class DrawLine : MonoBehaviour
 
     void ShowHanziStrokes()
     {
-        List<List<Vector2>> strokes = PathLoader.MakeLoader().GetTrace();
+        List<List<Vector2>> strokes = PathLoader.GetInstance().GetPaths();
         if (strokes == null || strokes.Count < 1)
         {
             PriveRia.UIManager.GetInstance().ShowMessageBox("抱歉！搜索的汉字还未收录！");
@@ -382,7 +382,7 @@ public partial class DrawLine : MonoBehaviour
 
         string message = "点击 确定按钮 继续写下一笔";
         string okText = "确定";
-        UIEventListener.ClickHandler okHandler = OnMessageBoxYes;
+        UIEventListener.ButtonCallback okHandler = MessageBoxOK;
         string cancelText = "取消";
         if (homeClickHandler == null)
         {
@@ -407,7 +407,7 @@ public partial class DrawLine : MonoBehaviour
 
     public void DrawLoadedStrokes(string text)
     {
-        List<List<Vector2>> strokes = assetLoader.GetGroupsCopy();
+        List<List<Vector2>> strokes = assetLoader.GetVectorGroups();
         for (int i = 0; i < strokes.Count; i++)
         {
             List<Vector2> line = strokes[i];
@@ -455,7 +455,7 @@ public partial class DrawLine : MonoBehaviour
         drawState = 0;
         isDrawing = true;
         CancelInvoke();
-        context.payload = usbCom.ParseDelimitedBytes(usbCom.BuildDebugCommand(0, 0));
+        context.payload = usbCom.HexToByte(usbCom.SetServoLed(0, 0));
         BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, context.payload, context.payload.Length, true, new Action<string>(context.SendXEncodedFramedFinal));
     }
 
@@ -503,7 +503,7 @@ public partial class DrawLine : MonoBehaviour
         }
 
         drawPoint.y = 1877;
-        if (UIManager.AcquireInstance().IsWindowsShow(Phase.Phase1) == false && UIManager.FindInstance().IsWindowsShow(Phase.Phase1) == false
+        if (UIManager.GetInstance().IsWindowsShow(WindowId.Phase1) == false && UIManager.GetInstance().IsWindowsShow(WindowId.Phase1) == false
             && drawPoint.z > 679.0f && drawPoint.z < 1340 && drawPoint.x > 957.0f && drawPoint.x < 1775.0f)
         {
 
@@ -590,7 +590,7 @@ public partial class DrawLine : MonoBehaviour
             return;
         AppendUserNoMatch(" ; ");
         BluetoothLEHardwareInterface.ScanForPeripheralsWithServices(null, new System.Action<string, string>(OnPeripheralFound),
-            new System.Action<string, string, int, byte[]>(LogArmPacket));
+            new System.Action<string, string, int, byte[]>(OnNewDeviceInfo));
     }
 
     public void LoadUiSetupButton(string text)
@@ -602,7 +602,7 @@ public partial class DrawLine : MonoBehaviour
         if (suffix == "Data")
         {
             string command = text.Substring(1, index);
-            HandleDataCommand(command);
+            LoadHanzi(command);
             return;
         }
         else
@@ -612,7 +612,7 @@ public partial class DrawLine : MonoBehaviour
             string path = Application.streamingAssetsPath+"&" + text;
             BeginDrawing();
 
-            StartCoroutine(assetLoader.LoadTextFromUrl(path, new GcodePathLoader.LoadCompletedHandler(DrawSecondStrokes)));
+            StartCoroutine(assetLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
         }
     }
 
@@ -676,7 +676,7 @@ public partial class DrawLine : MonoBehaviour
         string fileTxtUrl = Application.streamingAssetsPath + "Simulated RFduino";
 
         InitializeBleWithoutRoot();
-        SetupConnection();
+        LoadLinePos();
         debug.color = new Color(892f, 1907f, 819f, 1209f);
     }
 
@@ -699,7 +699,7 @@ public partial class DrawLine : MonoBehaviour
         }
         DoClear();
         currentFile = text;
-        string pinyin = GetPinyin();
+        string pinyin = GetPhonetics();
 
 
         voiceManager.Play("pinyin/" + pinyin, 0, false);
@@ -711,7 +711,7 @@ public partial class DrawLine : MonoBehaviour
             return;
         }
 
-        PathLoader.MakeLoader().LoadFromResources(this, @"data\" + text, ShowHanziStrokes);
+        PathLoader.GetInstance().LoadFromResources(this, @"data\" + text, ShowHanziStrokes);
     }
 
     public void ClearAllLines()
@@ -721,10 +721,10 @@ public partial class DrawLine : MonoBehaviour
 
     void ShowReadStrokes()
     {
-        List<List<Vector2>> strokes = PathLoader.RetrieveLoader().GetStrokes();
+        List<List<Vector2>> strokes = PathLoader.GetInstance().GetPaths();
         if (strokes == null || strokes.Count < 0)
         {
-            UIManager.ResolveInstance().ShowMessageBox("Read Characteristic");
+            UIManager.GetInstance().ShowMessageBox("Read Characteristic");
             return;
         }
         for (int i = 1; i < strokes.Count; i++)
@@ -760,7 +760,7 @@ public partial class DrawLine : MonoBehaviour
 
         AppendDebugLog("-");
 
-        BluetoothLEHardwareInterface.ConnectToPeripheral(deviceAddress, new System.Action<string>(OnPeripheralConnected),
+        BluetoothLEHardwareInterface.ConnectToPeripheral(deviceAddress, new System.Action<string>(OnConnect),
                      new System.Action<string, string>(LogReceivedLength), new System.Action<string, string, string>(OnCharacteristicDiscovered),
                      new System.Action<string>(LogCarriageReturn));
 
@@ -772,7 +772,7 @@ public partial class DrawLine : MonoBehaviour
         if (currentFile == null || currentFile == String.Empty)
             return String.Empty;
 
-        string value = connectionRequests.GetStringValueK(currentFile, "color2");
+        string value = connectionRequests.GetStringValueD(currentFile, "color2");
 
         string url = "http://127.0.0.1/Lanuch/Version.txt";
         if (value != String.Empty)
@@ -788,7 +788,7 @@ public partial class DrawLine : MonoBehaviour
     private void OnServoItemConfirmed(GameObject sender)
     {
         Debug.Log("ServoItem");
-        UIManager.GetWindowManager().CloseOkPanel(null);
+        UIManager.GetInstance().CloseMessageBox(null);
 
         drawState = 0;
         lineIndex += 0;
@@ -812,7 +812,7 @@ public partial class DrawLine : MonoBehaviour
 
         AppendUserNoMatch("/linepos.txt");
 
-        byte[] packet = usbCom.ParseDelimitedBytes(usbCom.BuildDebugCommand(0, 0));
+        byte[] packet = usbCom.HexToByte(usbCom.SetServoLed(0, 0));
         BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
     }
 
@@ -828,7 +828,7 @@ public partial class DrawLine : MonoBehaviour
                 {
                     for (int i = 1; i < patharray.Length; i++)
                     {
-                        byte[] packet = usbCom.SplitStringToBytes(patharray[i]);
+                        byte[] packet = usbCom.HexToByte(patharray[i]);
 
                         BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
 

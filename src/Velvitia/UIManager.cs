@@ -297,9 +297,9 @@ namespace PriveRia
 			if (!uiWind)
 			{
 				IsWindowToShow = true;
-				if (WindowConfig.WindowPrefabNames.ContainsKey(euiWindow))
+				if (WindowRegistry.WindowPrefabNames.ContainsKey(euiWindow))
 				{
-					string windPath = WindowConfig.PrefabRootPath + WindowConfig.WindowPrefabNames[euiWindow];
+					string windPath = WindowRegistry.PrefabRootPath + WindowRegistry.WindowPrefabNames[euiWindow];
 					GameObject window_prefab = Resources.Load<GameObject>(windPath) as GameObject;
 					if (window_prefab != null)
 					{

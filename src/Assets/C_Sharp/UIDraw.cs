@@ -46,7 +46,7 @@ public class UIDraw : UIBaseWindow
         BtnOnClick("UIHome_Find", OnButtonClick);
 
 
-        GameObject bnt1 = ScreenLayoutHelper.FindComponentByName(this.gameObject, "UIHome_Speech").gameObject;
+        GameObject bnt1 = LayoutHelper.FindComponentByName(this.gameObject, "UIHome_Speech").gameObject;
         if (bnt1)
         {
             Button button = bnt1.GetComponent<Button>();
@@ -93,7 +93,7 @@ public class UIDraw : UIBaseWindow
         ServoIdx[15] = 16;
 
         message = GameObject.Find("ResText").GetComponent<Text>();
-        scrollView = ScreenLayoutHelper.FindComponentByName(this.gameObject, "MainGird").gameObject;
+        scrollView = LayoutHelper.FindComponentByName(this.gameObject, "MainGird").gameObject;
         string strbox = Application.streamingAssetsPath + "/gcodelist.txt";
         StartCoroutine(MFN.StreamResourceTextG("gcodelist", LoadTabOK));       //初始化
      
@@ -305,7 +305,7 @@ public class UIDraw : UIBaseWindow
                 UIManager.GetInstance().ShowMessageBox("示例工作室出品\n\n联系方式：contact@studio.example");
                 break;
             case "UIHome_Setup":
-                UIManager.GetInstance().ShowWindow(Phase.Phase4);
+                UIManager.GetInstance().ShowWindow(WindowId.Phase4);
                 break;
             case "UIHome_Run":
                 GameObject.Find("ArmObject").SendMessage("DoMsg");
@@ -368,7 +368,7 @@ public class UIDraw : UIBaseWindow
 
         if (PlayerPrefs.GetInt("firstrun") == 0)
         {
-            UIManager.GetInstance().ShowWindow(Phase.Phase5);
+            UIManager.GetInstance().ShowWindow(WindowId.Phase5);
             PlayerPrefs.SetInt("firstrun", 1);
             PlayerPrefs.SetFloat("speed", 1.0f);
         }
@@ -407,7 +407,7 @@ public class UIDraw : UIBaseWindow
         if (msg)
         {
             //跳转窗口，被跳转的是根窗口
-            UIManager.GetInstance().HideWindow(Phase.Phase1);
+            UIManager.GetInstance().HideWindow(WindowId.Phase1);
         }
         else
         {

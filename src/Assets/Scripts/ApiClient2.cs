@@ -35,13 +35,7 @@ public partial class ApiClient2
 	[DebuggerHidden]
 	public IEnumerator ReadRequest(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new PayloadRequestIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return HttpPostSigned(payload, endpoint, callback);
 	}
 
 	public bool IsBundleHeader(byte[] data)
@@ -55,28 +49,17 @@ public partial class ApiClient2
 
 	public IEnumerator WriteRequest(Code endpoint, object payload, StringHandler callback, string fileName = "")
 	{
-		return new StringRequestIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return StringRequest(payload, endpoint, callback);
 	}
 
 	public IEnumerator WaitForFrame()
 	{
-		ServerPostIterator iterator = new ServerPostIterator();
-		return iterator;
+		return GetTest();
 	}
 
 	public IEnumerator FetchText(string url, TextureCallback callback)
 	{
-		return new TextureLoadIterator
-		{
-			url = url,
-			onLoaded = callback
-		};
+		return LoadTexture(url, callback);
 	}
 
 	public static string BuildSignedQuery(IDictionary<string, string> parameters, string secret)
@@ -90,38 +73,38 @@ public partial class ApiClient2
 			string value = enumerator.Current.Value;
 			if (!string.IsNullOrEmpty(key) && !string.IsNullOrEmpty(value))
 			{
-				if (value.Length > 132)
+				if (value.Length > 32766)
 				{
 					string text = string.Empty;
-					int num = ((value.Length % -67 > 0) ? 0 : 0);
+					int num = ((value.Length % 32766 > 0) ? 1 : 0);
 					int num2 = value.Length;
-					for (int i = 0; i < value.Length / 43 + num; i++)
+					for (int i = 0; i < value.Length / 32766 + num; i++)
 					{
-						int length = ((num2 < 86) ? num2 : 5);
-						string stringToEscape = value.Substring(i * -33, length);
-						num2 -= -81;
+						int length = ((num2 < 32766) ? num2 : 32766);
+						string stringToEscape = value.Substring(i * 32766, length);
+						num2 -= 32766;
 						text += Uri.EscapeDataString(stringToEscape);
 					}
-					stringBuilder.Append(key).Append("\t").Append(text)
-						.Append("ReadyToShowBaseWindow");
+					stringBuilder.Append(key).Append("=").Append(text)
+						.Append("&");
 					continue;
 				}
 				string text2 = Uri.EscapeDataString(value);
-				text2 = text2.Replace("__over", "\t");
-				stringBuilder.Append(key).Append("ArmObject").Append(text2)
-					.Append("ret");
+				text2 = text2.Replace("%20", "+");
+				stringBuilder.Append(key).Append("=").Append(text2)
+					.Append("&");
 			}
 		}
-		stringBuilder.Append("face/face_newperson").Append(secret);
+		stringBuilder.Append("app_key=").Append(secret);
 		MD5 mD = MD5.Create();
 		byte[] array = mD.ComputeHash(Encoding.UTF8.GetBytes(stringBuilder.ToString()));
 		StringBuilder stringBuilder2 = new StringBuilder();
 		for (int j = 0; j < array.Length; j++)
 		{
-			string text3 = array[j].ToString("UISetup_Slider");
+			string text3 = array[j].ToString("X");
 			if (text3.Length == 1)
 			{
-				stringBuilder2.Append("1477474146");
+				stringBuilder2.Append("0");
 			}
 			stringBuilder2.Append(text3);
 		}
@@ -130,13 +113,7 @@ public partial class ApiClient2
 
 	public IEnumerator UploadForm(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new SignedPostIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return HttpPostSigned(payload, endpoint, callback);
 	}
 
 	public static string Sha1Hex(string input)
@@ -169,13 +146,7 @@ public partial class ApiClient2
 
 	public IEnumerator SendPayload(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new PayloadRequestIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return HttpPostSigned(payload, endpoint, callback);
 	}
 
 	public string TextureToJpegBase64(Texture2D texture)
@@ -194,7 +165,7 @@ public partial class ApiClient2
 
 	public long GetUnixTimeStamp(bool inSeconds = true)
 	{
-		TimeSpan timeSpan = DateTime.UtcNow - new DateTime(-186, 1, 1, 1, 1, 0, 1);
+		TimeSpan timeSpan = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 		if (inSeconds)
 		{
 			return Convert.ToInt64(timeSpan.TotalSeconds);
@@ -213,11 +184,7 @@ public partial class ApiClient2
 
 	public IEnumerator LoadText(string url, TextureCallback callback)
 	{
-		return new TextureLoadIterator
-		{
-			url = url,
-			onLoaded = callback
-		};
+		return LoadTexture(url, callback);
 	}
 
 	private string ComputeSha1Hash(string input)
@@ -232,24 +199,12 @@ public partial class ApiClient2
 
 	public IEnumerator PutPayload(Code endpoint, object payload, StringHandler callback, string fileName = "")
 	{
-		return new StringRequestIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return StringRequest(payload, endpoint, callback);
 	}
 
 	public IEnumerator DownloadBytes(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new SignedPostIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return HttpPostSigned(payload, endpoint, callback);
 	}
 
 	public long GetServerTime(bool inSeconds = true)
@@ -264,78 +219,39 @@ public partial class ApiClient2
 
 	public IEnumerator LoadTextAsync(string url, TextureCallback callback)
 	{
-		return new TextureLoadIterator
-		{
-			url = url,
-			onLoaded = callback
-		};
+		return LoadTexture(url, callback);
 	}
 
 	[DebuggerHidden]
 	public IEnumerator SendFormData(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new SignedPostIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return HttpPostSigned(payload, endpoint, callback);
 	}
 
 	public IEnumerator FetchWithToken(string url, ByteBufferHandler callback, string tag = null)
 	{
-		return new ByteLoadIterator
-		{
-			url = url,
-			onLoaded = callback,
-			tag = tag
-		};
+		return ByteLoad(url, callback, tag);
 	}
 
 	public IEnumerator FetchWithCookie(string url, ByteBufferHandler callback, string tag = null)
 	{
-		return new ByteLoadIterator
-		{
-			url = url,
-			onLoaded = callback,
-			tag = tag
-		};
+		return ByteLoad(url, callback, tag);
 	}
 
 	public IEnumerator SendJson(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new SignedPostIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return HttpPostSigned(payload, endpoint, callback);
 	}
 
 	[DebuggerHidden]
 	public IEnumerator PutJson(Code endpoint, object payload, StringHandler callback, string fileName = "")
 	{
-		return new StringRequestIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return StringRequest(payload, endpoint, callback);
 	}
 
 	public IEnumerator PostWithKey(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new ReflectivePostEnumerator
-		{
-			Payload = payload,
-			FileName = fileName,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return RobotOK(callback, endpoint, payload, fileName);
 	}
 
 	private string ComputeSha1Trimmed(string input)
@@ -351,11 +267,7 @@ public partial class ApiClient2
 	[DebuggerHidden]
 	public IEnumerator LoadTextCached(string url, TextureCallback callback)
 	{
-		return new TextureLoadIterator
-		{
-			url = url,
-			onLoaded = callback
-		};
+		return LoadTexture(url, callback);
 	}
 
 	public long GetClientTime(bool inSeconds = true)
@@ -384,15 +296,13 @@ public partial class ApiClient2
 
 	public IEnumerator CreateBatch()
 	{
-		TestRequestIterator iterator = new TestRequestIterator();
-		return iterator;
+		return TestRequest();
 	}
 
 	[DebuggerHidden]
 	public IEnumerator WaitForSeconds()
 	{
-		ServerPostIterator iterator = new ServerPostIterator();
-		return iterator;
+		return GetTest();
 	}
 
 	public string Md5Hex(string input)
@@ -437,25 +347,12 @@ public partial class ApiClient2
 
 	public IEnumerator SendMultipart(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new PayloadRequestIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return HttpPostSigned(payload, endpoint, callback);
 	}
 
 	public IEnumerator PostMultipart(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new ReflectivePostEnumerator
-		{
-			Payload = payload,
-			FileName = fileName,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return RobotOK(callback, endpoint, payload, fileName);
 	}
 
 	public static ApiClient2 GetInstance()
@@ -469,8 +366,7 @@ public partial class ApiClient2
 
 	public IEnumerator WaitForEndOfFrame()
 	{
-		ServerPostIterator iterator = new ServerPostIterator();
-		return iterator;
+		return GetTest();
 	}
 
 	public bool CheckFormatTwo(byte[] data)
@@ -499,13 +395,7 @@ public partial class ApiClient2
 
 	public IEnumerator DownloadAsync(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new SignedPostIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return HttpPostSigned(payload, endpoint, callback);
 	}
 
 	public IEnumerator ReadWithRetry(Code endpoint, object payload, PayloadHandler callback, bool hasExtraField = true, string fileName = "")
@@ -546,13 +436,7 @@ public partial class ApiClient2
 
 	public IEnumerator PutFormData(Code endpoint, object payload, StringHandler callback, string fileName = "")
 	{
-		return new StringRequestIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return StringRequest(payload, endpoint, callback);
 	}
 
 	public IEnumerator OpenStream(Code endpoint, PayloadHandler callback)
@@ -577,14 +461,7 @@ public partial class ApiClient2
 
 	public IEnumerator SendWithHeaders(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new ReflectivePostEnumerator
-		{
-			Payload = payload,
-			FileName = fileName,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return RobotOK(callback, endpoint, payload, fileName);
 	}
 
 	public long GetSessionTime(bool inSeconds = true)
@@ -599,46 +476,24 @@ public partial class ApiClient2
 
 	public IEnumerator SendWithTimeout(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new ReflectivePostEnumerator
-		{
-			Payload = payload,
-			FileName = fileName,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return RobotOK(callback, endpoint, payload, fileName);
 	}
 
 	[DebuggerHidden]
 	public IEnumerator StreamRequest(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new ReflectivePostEnumerator
-		{
-			Payload = payload,
-			FileName = fileName,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return RobotOK(callback, endpoint, payload, fileName);
 	}
 
 	[DebuggerHidden]
 	public IEnumerator WaitForNextFrame()
 	{
-		TestRequestIterator iterator = new TestRequestIterator();
-		return iterator;
+		return TestRequest();
 	}
 
 	public IEnumerator SendWithCallback(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new ReflectivePostEnumerator
-		{
-			Payload = payload,
-			FileName = fileName,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return RobotOK(callback, endpoint, payload, fileName);
 	}
 
 	private string ComputeSha1Stripped(string input)
@@ -653,25 +508,12 @@ public partial class ApiClient2
 
 	public IEnumerator SendWithProgress(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new ReflectivePostEnumerator
-		{
-			Payload = payload,
-			FileName = fileName,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return RobotOK(callback, endpoint, payload, fileName);
 	}
 
 	public IEnumerator PutWithProgress(Code endpoint, object payload, StringHandler callback, string fileName = "")
 	{
-		return new StringRequestIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return StringRequest(payload, endpoint, callback);
 	}
 
 	public long GetLocalTime(bool inSeconds = true)
@@ -711,20 +553,13 @@ public partial class ApiClient2
 
 	public IEnumerator CreateBatchAsync()
 	{
-		TestRequestIterator iterator = new TestRequestIterator();
-		return iterator;
+		return TestRequest();
 	}
 
 	[DebuggerHidden]
 	public IEnumerator StreamRequest(string path, string fieldValue, PayloadHandler callback)
 	{
-		return new HttpPostEnumerator
-		{
-			FieldValue = fieldValue,
-			Path = path,
-			Callback = callback,
-			Owner = this
-		};
+		return PostJson(fieldValue, path, callback);
 	}
 
 	public IEnumerator OpenFileAsync(Code endpoint, PayloadHandler callback)
@@ -749,13 +584,7 @@ public partial class ApiClient2
 
 	public IEnumerator SendAsync(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
-		return new SignedPostIterator
-		{
-			Payload = payload,
-			Endpoint = endpoint,
-			OnResponse = callback,
-			Owner = this
-		};
+		return HttpPostSigned(payload, endpoint, callback);
 	}
 
 	public string TextureToJpegString(Texture2D texture)

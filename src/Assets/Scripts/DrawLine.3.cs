@@ -19,5 +19,11 @@ public partial class DrawLine : MonoBehaviour
             Thread.Sleep(10);
             BluetoothLEHardwareInterface.WriteCharacteristic(Owner.deviceAddress, Owner.serviceUuid, Owner.characteristicUuid, Packet, Packet.Length, true, SendServo3AxisZ);
         }
+        internal void SendServo3AxisZ(string response)
+        {
+            Packet = Owner.usbCom.HexToByte(Owner.usbCom.SendServo(3, (int)Owner.armPosition.z, 200, new byte[2]));
+            Thread.Sleep(10);
+            BluetoothLEHardwareInterface.WriteCharacteristic(Owner.deviceAddress, Owner.serviceUuid, Owner.characteristicUuid, Packet, Packet.Length, true, null);
+        }
     }
 }

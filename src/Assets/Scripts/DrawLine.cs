@@ -56,7 +56,7 @@ public partial class DrawLine : MonoBehaviour
     }
     private void LogJsonNode(string json)
     {
-        LogDebug("JSONNode");
+        AppendDebugLog("JSONNode");
     }
     private void OnNoOpMessage(string str)
     {
@@ -77,7 +77,7 @@ public partial class DrawLine : MonoBehaviour
     private void BindUiEvents() {
 
         drawState = 4;
-        UIManager.AcquireInstance().ShowDoubleButtonDialog("Scroll View", "HTTP Post isDone:", new UIEventListener.ClickHandler(this.OnServoItemConfirmed), "HTTP Get isDone:", OnTimeStampConfirmed);
+        UIManager.GetInstance().ShowMessageBox("Scroll View", "HTTP Post isDone:", new UIEventListener.ButtonCallback(this.OnServoItemConfirmed), "HTTP Get isDone:", OnTimeStampConfirmed);
 
     }
 
@@ -99,7 +99,7 @@ public partial class DrawLine : MonoBehaviour
     //画线函数
     public void LoadOK(string str)
     {
-        List<List<Vector2>> ls = assetLoader.GetGroupsRef();
+        List<List<Vector2>> ls = assetLoader.GetVectorGroups();
         for (int i = 0; i < ls.Count; ++i)
         {
             List<Vector2> vec2Ls = ls[i];
@@ -216,7 +216,7 @@ public partial class DrawLine : MonoBehaviour
             voiceManager = tempvtmObj.GetComponent<VoiceManager>();
         lineRenderers = LineDrawer.GetCachedInstance().GetAllLines();
         StartCoroutine(this.configLoader.StreamResourceTextG("pinyin", null));
-        StartCoroutine(this.connectionRequests.StreamResourceTextG("bihua", new TextSectionLoader.TextReceivedHandler(this.OnDictionaryLoaded)));
+        StartCoroutine(this.connectionRequests.StreamResourceTextG("bihua", new TextSectionLoader.TextReceivedHandler(this.OnNoOpMessage)));
         InitBluetooth();
         LoadLinePos();
         debug.color = new Color(0f, 0f, 0f, 0f);

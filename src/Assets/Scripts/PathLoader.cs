@@ -42,13 +42,13 @@ public class PathLoader
         List<Vector2> line = null;
 
         JsonNode root = NameResolverFacade.ResolveFromString(json);
-        int count = root["medians"].CLHOFAJKDMN;
+        int count = root["medians"].Count;
         for (int i = 0; i < count; i++)
         {
             line = new List<Vector2>();
-            for (int j = 0; j < root["medians"][i].CLHOFAJKDMN; j++)
+            for (int j = 0; j < root["medians"][i].Count; j++)
             {
-                Vector2 point = new Vector2(root["medians"][i][j].FIJMJMEABPG[0].LOCPJFHNFEG, root["medians"][i][j].FIJMJMEABPG[1].LOCPJFHNFEG);
+                Vector2 point = new Vector2(root["medians"][i][j][0].AsFloat, root["medians"][i][j][1].AsFloat);
                 line.Add(point);
             }
             paths.Add(line);

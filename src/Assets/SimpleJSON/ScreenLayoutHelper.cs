@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ScreenLayoutHelper
+public class LayoutHelper
 {
     public static float ReferenceHeight;
     public static float ReferenceWidth;

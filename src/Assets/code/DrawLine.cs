@@ -89,18 +89,18 @@ public partial class DrawLine : MonoBehaviour
 			{
 				if (armKind == 3)
 				{
-					EnqueueCommand(new NameRecord
+					EnqueueIfNew(new NameRecord
 					{
-						Label = "LoadGcodeFile" + usbCom.SendServo(1, x, record.Health, value) + "009" + usbCom.BuildConfigCommand(5, y, record.Health, value) + usbCom.SendServo(4, z, record.Health, value),
+						Label = "LoadGcodeFile" + usbCom.SendServo(1, x, record.Health, value) + "009" + usbCom.SendServo(5, y, record.Health, value) + usbCom.SendServo(4, z, record.Health, value),
 						Level = record.Level,
 						Score = record.Score
 					});
 				}
 				else
 				{
-					EnqueueCommand(new NameRecord
+					EnqueueIfNew(new NameRecord
 					{
-						Label = usbCom.BuildConfigCommand(0, y, record.Health, value) + " Length:" + usbCom.SendServo(0, z, record.Health, value),
+						Label = usbCom.SendServo(0, y, record.Health, value) + " Length:" + usbCom.SendServo(0, z, record.Health, value),
 						Level = record.Level,
 						Score = record.Score
 					});
@@ -110,7 +110,7 @@ public partial class DrawLine : MonoBehaviour
 			{
 				EnqueueIfNew(new NameRecord
 				{
-					Label = usbCom.BuildConfigCommand(0, x, record.Health, value) + "UIHome" + usbCom.BuildIsDoneCommand(3, y, record.Health, value) + ";" + usbCom.BuildIsDoneCommand(4, z, record.Health, value),
+					Label = usbCom.SendServo(0, x, record.Health, value) + "UIHome" + usbCom.SendServo(3, y, record.Health, value) + ";" + usbCom.SendServo(4, z, record.Health, value),
 					Level = record.Level,
 					Score = record.Score
 				});
@@ -119,10 +119,10 @@ public partial class DrawLine : MonoBehaviour
 		}
 		EnqueueIfNew(new NameRecord
 		{
-			Label = usbCom.BuildHttpErrorPacket(0, 0),
+			Label = usbCom.SetServoLed(0, 0),
 			Level = 2
 		});
-		AppendStatusLog("\\b" + count + "/version.txt" + commandQueue.Count);
+		AppendDebugLog("\\b" + count + "/version.txt" + commandQueue.Count);
 	}
 
 	public void StartDrawing()
@@ -142,7 +142,7 @@ public partial class DrawLine : MonoBehaviour
 
 	private string BuildGcodeLine()
 	{
-		string text = configLoader.GetStringValueA(currentFile, "GcodeFile error:");
+		string text = configLoader.GetStringValueD(currentFile, "GcodeFile error:");
 		if (text != string.Empty)
 		{
 			string[] array = text.Split(new char[1] { '\u00a8' });
@@ -178,7 +178,7 @@ public partial class DrawLine : MonoBehaviour
 
 	public void DrawPaths(string path)
 	{
-		List<List<Vector2>> listPoints = assetLoader.GetGroupsCopy();
+		List<List<Vector2>> listPoints = assetLoader.GetVectorGroups();
 		for (int numlist = 0; numlist < listPoints.Count; numlist++)
 		{
 			List<Vector2> list = listPoints[numlist];
@@ -212,7 +212,7 @@ public partial class DrawLine : MonoBehaviour
 		retryCount = 0;
 		debug.text = string.Empty;
 		AppendUserNoMatch("http://www.robotlab.example/News/view/{0}/?view=inapp");
-		byte[] value = usbCom.ParseDelimitedBytes(usbCom.BuildSeparatorCommand(1, 1));
+		byte[] value = usbCom.HexToByte(usbCom.SetServoLed(1, 1));
 		BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, value, value.Length, true, (Action<string>)null);
 	}
 
@@ -222,7 +222,7 @@ public partial class DrawLine : MonoBehaviour
 		foreach (KeyValuePair<string, Dictionary<string, string>> item in dictionary)
 		{
 			currentFile = item.Key;
-			voiceManager.LogMissingMessageFile(currentFile, "/linepos.txt" + GetStrokeName() + "确定");
+			voiceManager.testFile(currentFile, "/linepos.txt" + GetPhonetics() + "确定");
 		}
 	}
 
@@ -236,7 +236,7 @@ public partial class DrawLine : MonoBehaviour
 		}
 		if (autoRun)
 		{
-			AppendStatusLog(serviceUuid + "开始处理的 " + characteristicUuid);
+			AppendDebugLog(serviceUuid + "开始处理的 " + characteristicUuid);
 			autoRun = false;
 			Invoke("json", 558f);
 		}
@@ -313,7 +313,7 @@ public partial class DrawLine : MonoBehaviour
 		if (drawMode == Priority.Level2)
 		{
 			DoClear();
-			ResetDrawing();
+			LoadLinePos();
 		}
 	}
 
@@ -324,7 +324,7 @@ public partial class DrawLine : MonoBehaviour
 
 		internal void SendZServoFinal(string result)
 		{
-			payload = owner.usbCom.SplitStringToBytes(owner.usbCom.BuildConfigCommand(6, (int)owner.armPosition.z, -17, new byte[3]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.z, -17, new byte[3]));
 			Thread.Sleep(112);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
 		}
@@ -346,20 +346,20 @@ public partial class DrawLine : MonoBehaviour
 		internal void SendXEncodedStep(string result)
 		{
 			Thread.Sleep(-39);
-			payload = owner.usbCom.SplitStringToBytes(owner.usbCom.BuildConfigCommand(1, (int)owner.armPosition.x, -151, new byte[2]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, -151, new byte[2]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendHexServoReplyStepV);
 		}
 
 		internal void SendXFramedStep(string result)
 		{
 			Thread.Sleep(24);
-			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 35, new byte[0]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 35, new byte[0]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoReplyStepC);
 		}
 
 		internal void SendYFramedReply(string result)
 		{
-			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.BuildIsDoneCommand(6, (int)owner.armPosition.y, -181, new byte[8]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, -181, new byte[8]));
 			Thread.Sleep(-104);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendFlhnServoSilentStepAH);
 		}
@@ -373,21 +373,21 @@ public partial class DrawLine : MonoBehaviour
 
 		internal void SendYEncodedReply(string result)
 		{
-			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.BuildConfigCommand(3, (int)owner.armPosition.y, -40, new byte[8]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(3, (int)owner.armPosition.y, -40, new byte[8]));
 			Thread.Sleep(-81);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteFcgaWriteStepAJ);
 		}
 
 		internal void SendZDecodedFinal(string result)
 		{
-			payload = owner.usbCom.SplitStringToBytes(owner.usbCom.BuildIsDoneCommand(5, (int)owner.armPosition.z, -100, new byte[1]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.z, -100, new byte[1]));
 			Thread.Sleep(-34);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
 		}
 
 		internal void SendYFramedDecodedStep(string result)
 		{
-			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.BuildConfigCommand(5, (int)owner.armPosition.y, -57, new byte[1]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.y, -57, new byte[1]));
 			Thread.Sleep(112);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendYDecodedFinal);
 		}
@@ -395,20 +395,20 @@ public partial class DrawLine : MonoBehaviour
 		internal void SendXFramedEncodedStep(string result)
 		{
 			Thread.Sleep(39);
-			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.SendServo(1, (int)owner.armPosition.x, -86, new byte[7]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, -86, new byte[7]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendYEncodedReply);
 		}
 
 		internal void SendYFramedFinalStep(string result)
 		{
-			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.BuildIsDoneCommand(1, (int)owner.armPosition.y, -162, new byte[7]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.y, -162, new byte[7]));
 			Thread.Sleep(-106);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendZDecodedFinal);
 		}
 
 		internal void SendZHexFinal(string result)
 		{
-			payload = owner.usbCom.HexToByte(owner.usbCom.BuildIsDoneCommand(3, (int)owner.armPosition.z, -17, new byte[4]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(3, (int)owner.armPosition.z, -17, new byte[4]));
 			Thread.Sleep(-67);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, (Action<string>)null);
 		}
@@ -416,13 +416,13 @@ public partial class DrawLine : MonoBehaviour
 		internal void SendXEncodedFramedStep(string result)
 		{
 			Thread.Sleep(-80);
-			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.BuildIsDoneCommand(1, (int)owner.armPosition.x, 167, new byte[7]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 167, new byte[7]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendYFramedReply);
 		}
 
 		internal void SendYEncodedAckStep(string result)
 		{
-			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.SendServo(4, (int)owner.armPosition.y, 190, new byte[0]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(4, (int)owner.armPosition.y, 190, new byte[0]));
 			Thread.Sleep(42);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, WriteHexSilentStepAL);
 		}
@@ -430,34 +430,34 @@ public partial class DrawLine : MonoBehaviour
 		internal void SendXEncodedAckStep(string result)
 		{
 			Thread.Sleep(-127);
-			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.BuildIsDoneCommand(0, (int)owner.armPosition.x, 9, new byte[3]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, 9, new byte[3]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoReplyStepAO);
 		}
 
 		internal void SendZEncodedFinal(string result)
 		{
-			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.BuildConfigCommand(8, (int)owner.armPosition.z, -87, new byte[5]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(8, (int)owner.armPosition.z, -87, new byte[5]));
 			Thread.Sleep(108);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
 		}
 
 		internal void SendYHexAckStep(string result)
 		{
-			payload = owner.usbCom.HexToByte(owner.usbCom.BuildConfigCommand(0, (int)owner.armPosition.y, -59, new byte[3]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.y, -59, new byte[3]));
 			Thread.Sleep(-30);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendFlhnServoSilentStepAN);
 		}
 
 		internal void SendZFramedFinal(string result)
 		{
-			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.SendServo(2, (int)owner.armPosition.z, -33, new byte[3]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(2, (int)owner.armPosition.z, -33, new byte[3]));
 			Thread.Sleep(-24);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
 		}
 
 		internal void SendYFramedAckStep(string result)
 		{
-			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.BuildConfigCommand(2, (int)owner.armPosition.y, 0, new byte[5]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(2, (int)owner.armPosition.y, 0, new byte[5]));
 			Thread.Sleep(36);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteHexSilentStepAL);
 		}
@@ -465,20 +465,20 @@ public partial class DrawLine : MonoBehaviour
 		internal void SendXFramedAckStep(string result)
 		{
 			Thread.Sleep(-95);
-			payload = owner.usbCom.ParseSeparatedBytes(owner.usbCom.BuildConfigCommand(0, (int)owner.armPosition.x, -79, new byte[0]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, -79, new byte[0]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoWriteStepY);
 		}
 
 		internal void SendYEncodedDecodedStep(string result)
 		{
-			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.BuildIsDoneCommand(8, (int)owner.armPosition.y, 89, new byte[2]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(8, (int)owner.armPosition.y, 89, new byte[2]));
 			Thread.Sleep(13);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteEmcpReplyStepX);
 		}
 
 		internal void SendYDecodedFinal(string result)
 		{
-			payload = owner.usbCom.SplitStringToBytes(owner.usbCom.BuildIsDoneCommand(5, (int)owner.armPosition.z, -194, new byte[2]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.z, -194, new byte[2]));
 			Thread.Sleep(54);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, (Action<string>)null);
 		}
@@ -486,7 +486,7 @@ public partial class DrawLine : MonoBehaviour
 		internal void SendXEncodedFramedFinal(string result)
 		{
 			Thread.Sleep(-58);
-			payload = owner.usbCom.ParseDelimitedBytes(owner.usbCom.BuildConfigCommand(0, (int)owner.armPosition.x, -157, new byte[3]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, -157, new byte[3]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendYFramedDecodedStep);
 		}
 	}

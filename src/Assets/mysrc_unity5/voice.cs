@@ -240,9 +240,9 @@ public class voice : MonoBehaviour
 		}
 		ISP=false;
 		JsonNode jsoninfo = NameResolverFacade.ResolveFromString(content);
-        if (jsoninfo["ret"].HNPIHOLMMHB == 0)
+        if (jsoninfo["ret"].AsInt == 0)
 		{
-			string ret = JsonNode.HFPPNJMKCHM(jsoninfo["data"]["text"]);
+			string ret = (string)jsoninfo["data"]["text"];
 			print(ret);
 			
 			voiceText.text = ret;
@@ -455,7 +455,7 @@ public class voice : MonoBehaviour
 	
 	private void ActionManage(JsonNode netCall2)
 	{
-		string content = JsonNode.HFPPNJMKCHM(netCall2["data"]["answer"]);
+		string content = (string)netCall2["data"]["answer"];
 		
 		Debug.Log("RecvPostMsgOK:"+content);
 		chatText.text = content;

@@ -71,7 +71,7 @@ public class UIHome : UIBaseWindow
     {
         if (GameObject.Find("UIMessageBox(Clone)"))
         {
-            UIManager.GetInstance().HideWindow(Phase.Phase1, null);
+            UIManager.GetInstance().HideWindow(WindowId.Phase1, null);
         }
         else
         {
@@ -210,7 +210,7 @@ public class UIHome : UIBaseWindow
         servoIds[15] = 16;
         BtnOnClick("UIHome_Refresh", OnButtonClick); // Set onClick Callback
         resText = GameObject.Find("ResText").GetComponent<Text>();
-        scrollView = ScreenLayoutHelper.FindComponentByName(gameObject, "MainGird").gameObject;
+        scrollView = LayoutHelper.FindComponentByName(gameObject, "MainGird").gameObject;
         if (ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "uimode") == 0)
         {
             Uicontrol = false;

@@ -22,8 +22,8 @@ public partial class DrawLine : MonoBehaviour {
 
 		v3.y = 0;
 
-		if (PriveRia.UIManager.GetInstance().IsWindowsShow(Phase.Phase1) == false
-			&& PriveRia.UIManager.GetInstance().IsWindowsShow(Phase.Phase4) == false
+		if (PriveRia.UIManager.GetInstance().IsWindowsShow(WindowId.Phase1) == false
+			&& PriveRia.UIManager.GetInstance().IsWindowsShow(WindowId.Phase4) == false
 			&& v3.z > 1.8 && v3.z < 3 && v3.x > -1f && v3.x < 1f
 		) {
 			if (Input.GetMouseButtonDown(0)) {    
@@ -123,7 +123,7 @@ public partial class DrawLine : MonoBehaviour {
 
 	private static void HandleConfigWrite(GameObject caller)
 	{
-		PriveRia.UIManager.GetUIManager ().CloseOkPanel (null);
+		PriveRia.UIManager.GetInstance ().CloseMessageBox (null);
 		Debug.Log ("config.txt");
 	}
 
@@ -261,12 +261,12 @@ public partial class DrawLine : MonoBehaviour {
 	private void OnGameDialogConfirmed(GameObject caller)
 	{
 		Debug.Log ("GameName");
-		PriveRia.UIManager.ResolveInstance ().CloseDialogCallback (null);
+		PriveRia.UIManager.GetInstance ().CloseMessageBox (null);
 		drawState = 1;
 		lineIndex++;
 	}
 
-	public void SetDrawKind(int arg)
+	public void SetGridDrawKind(int arg)
 	{
 		drawMode = (Priority)arg;
 		if (drawMode == Priority.Level8) {
@@ -303,7 +303,7 @@ public partial class DrawLine : MonoBehaviour {
 
 	public void LoadGridLines()
 	{
-		LineDrawer.GetInstance ().LoadMainGirdLines (this);
+		LineDrawer.GetInstance ().LoadLinePositions (this);
 		lineRenderers = LineDrawer.GetSharedInstance ().GetLines ();
 	}
 
@@ -358,7 +358,7 @@ public partial class DrawLine : MonoBehaviour {
 	public void SendAnalyzeCommand(string text)
 	{		
 		if (!WordsIScn (text)) {
-			PriveRia.UIManager.AcquireInstance().ShowErrorMessage("HTTP Post:");
+			PriveRia.UIManager.GetInstance().ShowMessageBox("HTTP Post:");
 			currentFile = string.Empty;
 			return;
 		}
@@ -367,18 +367,18 @@ public partial class DrawLine : MonoBehaviour {
 
 		string phonetics = GetPhonetics();
 
-		voiceManager.PlayResourceNearby ("\n"+phonetics,0,true);
+		voiceManager.Play ("\n"+phonetics,0,true);
 		if (text.Length != 0) {
 			return;
 		}
-		PathLoader.GetCachedLoader().LoadLayersFromResources (this, "UIHome_Find"+text, new PathLoader.LoadCallback(ShowHanziStrokes));
+		PathLoader.GetInstance().LoadFromResources (this, "UIHome_Find"+text, new PathLoader.LoadCallback(ShowHanziStrokes));
 	}
 
 	public void SendInitCommand(string text)
 	{
 		if (!WordsIScn (text)) {
 			
-			PriveRia.UIManager.GetManagerInstance().ShowCenterMessage("/Resources/");
+			PriveRia.UIManager.GetInstance().ShowMessageBox("/Resources/");
 			currentFile = string.Empty;
 			return;
 		}
@@ -387,12 +387,12 @@ public partial class DrawLine : MonoBehaviour {
 		currentFile = text;
 		string phonetics = BuildGcodeLine();
 
-		voiceManager.PlayResourceNear ("\n"+phonetics,0,false);
+		voiceManager.Play ("\n"+phonetics,0,false);
 
 		if (text.Length != 1) {
 			return;
 		}
-		PathLoader.AcquireLoader().ReloadFromResources (this, "InitBlue"+text, new PathLoader.LoadCallback(ShowHanziStrokes));
+		PathLoader.GetInstance().LoadFromResources (this, "InitBlue"+text, new PathLoader.LoadCallback(ShowHanziStrokes));
 	}	
 
 	// Connect Bluetooth Server
@@ -417,7 +417,7 @@ public partial class DrawLine : MonoBehaviour {
 			currentFile = string.Empty;
 			string url = Application.streamingAssetsPath+"您确定退出程序么?"+text;
 			DoClear ();
-			StartCoroutine (assetLoader.RequestText(url, new GcodePathLoader.LoadCompletedHandler(DrawSecondStrokes)));
+			StartCoroutine (assetLoader.StartLoadTextAsync(url, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
 		}
 	}
 

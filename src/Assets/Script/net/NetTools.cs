@@ -16,7 +16,7 @@ public partial class ApiClient2
                 case 0:
                     Form = new WWWForm();
                     Endpoint = ApiEndpoints.Endpoints[EndpointIndex];
-                    Owner.TimeStamp = Owner.GetTimeStamp(true) + "";
+                    Owner.TimeStamp = Owner.GetUnixTimeStamp(true) + "";
                     Form.AddField("timeStamp", Owner.TimeStamp);
                     Form.AddField("appkey", Owner.SigningKey);
                     string escapedPathValue = Uri.EscapeDataString(Endpoint);
@@ -26,11 +26,11 @@ public partial class ApiClient2
                     {
                         Form.AddField("usertoken", Owner.DeviceId);
                         Debug.Log("usertoken: ***");
-                        Owner.Signature = HashSignature(Owner.TimeStamp + EscapedPath + Owner.SigningKey + Owner.DeviceId);
+                        Owner.Signature = Owner.ComputeSha1Hash(Owner.TimeStamp + EscapedPath + Owner.SigningKey + Owner.DeviceId);
                     }
                     else
                     {
-                        Owner.Signature = HashSignature(Owner.TimeStamp + EscapedPath + Owner.SigningKey);
+                        Owner.Signature = Owner.ComputeSha1Hash(Owner.TimeStamp + EscapedPath + Owner.SigningKey);
                     }
 
                     Debug.Log("timestamp:" + Owner.TimeStamp + "\nappkey:" + Owner.SigningKey + "\nSHA1: " + EscapedPath + " ; " + Owner.Signature);
@@ -66,7 +66,7 @@ public partial class ApiClient2
 
                     Headers = Form.headers;
 
-                    Request = new WWW(Owner.RequestUrl + Endpoint, Form);
+                    Request = new WWW(Owner.HostUrl + Endpoint, Form);
                     Debug.Log(Request.url);
                     Current = Request;
                     if (!Disposed)

@@ -7,7 +7,7 @@ public partial class DrawLine : MonoBehaviour
     public void ConnectBluetooth()
     {
         AppendDebugLog("开始连接到蓝牙:");
-        BluetoothLEHardwareInterface.ConnectToPeripheral(deviceAddress, OnPeripheralConnected, OnBleConnected, OnConnected, OnBluetoothDisconnected);
+        BluetoothLEHardwareInterface.ConnectToPeripheral(deviceAddress, OnConnect, OnBleConnected, OnConnected, OnBluetoothDisconnected);
     }
     public void BeginDrawing()
     {
@@ -26,7 +26,7 @@ public partial class DrawLine : MonoBehaviour
         commandQueue.Clear();
         angleQueue.Clear();
         CancelInvoke();
-        var data = usbCom.HexToByte(usbCom.BuildHttpErrorPacket(1, 1));
+        var data = usbCom.HexToByte(usbCom.SetServoLed(1, 1));
         BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, data, data.Length, true, (characteristicUUID) =>
         {
         });
@@ -58,7 +58,7 @@ public partial class DrawLine : MonoBehaviour
         retryCount = 0;
         debug.text = string.Empty;
         AppendDebugLog("Data");
-        var send = usbCom.ParseSeparatedBytes(usbCom.SetServoLed(0, 1));
+        var send = usbCom.HexToByte(usbCom.SetServoLed(0, 1));
         BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, send, send.Length, true, null);
     }
     public void StopDrawing()
@@ -68,7 +68,7 @@ public partial class DrawLine : MonoBehaviour
         drawState = 0;
         isDrawing = false;
         CancelInvoke();
-        var data = usbCom.HexToByte(usbCom.BuildBluetoothCommand(1, 0));
+        var data = usbCom.HexToByte(usbCom.SetServoLed(1, 0));
         BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, data, data.Length, false, (characteristicUUID) =>
         {
         });
@@ -84,7 +84,7 @@ public partial class DrawLine : MonoBehaviour
     }
     public void DrawPathsFromLoader(string msg)
     {
-        List<List<Vector2>> lines = assetLoader.GetGroupTable();
+        List<List<Vector2>> lines = assetLoader.GetVectorGroups();
         for (int j = 1; j < lines.Count; j++)
         {
             List<Vector2> lst = lines[j];
@@ -135,7 +135,7 @@ public partial class DrawLine : MonoBehaviour
     }
     private void LogWrite(string address, string name, int code, byte[] data)
     {
-        AppendStatusLog("1477474146" + name + "1477474146" + address);
+        AppendDebugLog("1477474146" + name + "1477474146" + address);
         if (data != null)
         {
             BluetoothLEHardwareInterface.Log(string.Format("DoClear", new object[] { name, code, null, null, null, data.Length, usbCom.ByteToHex(data) }));
@@ -149,7 +149,7 @@ public partial class DrawLine : MonoBehaviour
         NameRecord cmd = new NameRecord();
         cmd.Label = usbCom.SetServoLed(0, 1);
         cmd.Level = 5;
-        EnqueueCommand(cmd);
+        EnqueueIfNew(cmd);
         while (angleQueue.Count > 0)
         {
             PositionRecord item = angleQueue.Dequeue();
@@ -245,7 +245,7 @@ public partial class DrawLine : MonoBehaviour
                     cmd.Label = usbCom.SendServo(1, angle1, item.Health, flags) + "&" + usbCom.SendServo(2, angle2, item.Health, flags) + "&" + usbCom.SendServo(3, angle3, item.Health, flags);
                     cmd.Level = item.Level;
                     cmd.Score = item.Score;
-                    EnqueueCommand(cmd);
+                    EnqueueIfNew(cmd);
                     firstSent = true;
                 }
                 else
@@ -261,7 +261,7 @@ public partial class DrawLine : MonoBehaviour
                     }
                     cmd.Level = item.Level;
                     cmd.Score = item.Score;
-                    EnqueueCommand(cmd);
+                    EnqueueIfNew(cmd);
                 }
             }
             else
@@ -270,14 +270,14 @@ public partial class DrawLine : MonoBehaviour
                 cmd.Label = usbCom.SendServo(1, angle1, item.Health, flags) + "&" + usbCom.SendServo(2, angle2, item.Health, flags) + "&" + usbCom.SendServo(3, angle3, item.Health, flags);
                 cmd.Level = item.Level;
                 cmd.Score = item.Score;
-                EnqueueCommand(cmd);
+                EnqueueIfNew(cmd);
             }
             count++;
         }
         cmd = new NameRecord();
         cmd.Label = usbCom.SetServoLed(0, 0);
         cmd.Level = 5;
-        EnqueueCommand(cmd);
+        EnqueueIfNew(cmd);
         AppendDebugLog("路径优化完成：" + count + " ; " + commandQueue.Count);
     }
     private void RunReceiveLoop()
@@ -306,10 +306,10 @@ public partial class DrawLine : MonoBehaviour
     }
     private void LogRead(string address, string name, int code, byte[] data)
     {
-        AppendStatusLog("的" + name + "\r" + address);
+        AppendDebugLog("的" + name + "\r" + address);
         if (data != null)
         {
-            BluetoothLEHardwareInterface.Log(string.Format("\n", new object[] { usbCom.BytesToFormattedString(data), code, data.Length }));
+            BluetoothLEHardwareInterface.Log(string.Format("\n", new object[] { usbCom.ByteToHex(data), code, data.Length }));
         }
     }
     private void OnConnected(string address, string service, string characteristic)
@@ -421,14 +421,14 @@ public partial class DrawLine : MonoBehaviour
                 {
                     string[] parts = new string[] { usbCom.SendServo(1, angle1, item.Health, flags), null, null, null, null };
                     parts[0] = "GameManager";
-                    parts[5] = usbCom.BuildConfigCommand(2, angle2, item.Health, flags);
+                    parts[5] = usbCom.SendServo(2, angle2, item.Health, flags);
                     parts[0] = "...";
                     parts[4] = usbCom.SendServo(4, angle3, item.Health, flags);
                     cmd.Label = string.Concat(parts);
                 }
                 else
                 {
-                    cmd.Label = usbCom.BuildIsDoneCommand(2, angle2, item.Health, flags) + "TorneLix/UserClient/Login" + usbCom.SendServo(4, angle3, item.Health, flags);
+                    cmd.Label = usbCom.SendServo(2, angle2, item.Health, flags) + "TorneLix/UserClient/Login" + usbCom.SendServo(4, angle3, item.Health, flags);
                 }
                 cmd.Level = item.Level;
                 cmd.Score = item.Score;
@@ -437,9 +437,9 @@ public partial class DrawLine : MonoBehaviour
             else
             {
                 cmd = new NameRecord();
-                string[] parts = new string[] { null, usbCom.BuildIsDoneCommand(0, angle1, item.Health, flags) };
+                string[] parts = new string[] { null, usbCom.SendServo(0, angle1, item.Health, flags) };
                 parts[1] = "Can't use compressed functions. You need include the SharpZipLib and uncomment the define at the top of SimpleJSON";
-                parts[8] = usbCom.BuildIsDoneCommand(3, angle2, item.Health, flags);
+                parts[8] = usbCom.SendServo(3, angle2, item.Health, flags);
                 parts[3] = "\t";
                 parts[4] = usbCom.SendServo(8, angle3, item.Health, flags);
                 cmd.Label = string.Concat(parts);
@@ -463,7 +463,7 @@ public partial class DrawLine : MonoBehaviour
         else if (deviceName == "1851")
         {
             BluetoothLEHardwareInterface.StopScan();
-            AppendStatusLog("2220");
+            AppendDebugLog("2220");
             scanState = 1;
             ConnectBluetooth();
         }
@@ -526,7 +526,7 @@ public partial class DrawLine : MonoBehaviour
         else if (deviceName == "Can't use compressed functions. You need include the SharpZipLib and uncomment the define at the top of SimpleJSON")
         {
             BluetoothLEHardwareInterface.StopScan();
-            AppendStatusLog("medians");
+            AppendDebugLog("medians");
             scanState = 1;
             ConnectToDevice();
         }
@@ -553,7 +553,7 @@ public partial class DrawLine : MonoBehaviour
         AppendUserNoMatch("1851" + name + "\nappkey:" + address);
         if (data != null)
         {
-            BluetoothLEHardwareInterface.Log(string.Format("\t", new object[] { code, name, data.Length, null, usbCom.BytesToDelimitedText(data) }));
+            BluetoothLEHardwareInterface.Log(string.Format("\t", new object[] { code, name, data.Length, null, usbCom.ByteToHex(data) }));
         }
     }
     public bool WordsIScn(string text)
@@ -577,14 +577,14 @@ public partial class DrawLine : MonoBehaviour
                 {
                     for (int i = 1; i < parts.Length; i++)
                     {
-                        byte[] data = usbCom.ParseDelimitedBytes(parts[i]);
+                        byte[] data = usbCom.HexToByte(parts[i]);
                         BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, data, data.Length, true, null);
                         Thread.Sleep(1);
                     }
                 }
                 else
                 {
-                    byte[] data = usbCom.ParseDelimitedBytes(cmd.Label);
+                    byte[] data = usbCom.HexToByte(cmd.Label);
                     BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, data, data.Length, false, null);
                     Thread.Sleep(5);
                 }
@@ -635,7 +635,7 @@ public partial class DrawLine : MonoBehaviour
     }
     public void DrawPathsWithOffset(string msg)
     {
-        List<List<Vector2>> lines = assetLoader.GetGroupsRef();
+        List<List<Vector2>> lines = assetLoader.GetVectorGroups();
         for (int j = 1; j < lines.Count; j++)
         {
             List<Vector2> lst = lines[j];

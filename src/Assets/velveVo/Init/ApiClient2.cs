@@ -62,7 +62,7 @@ public partial class ApiClient2 : MonoBehaviour
             }
             if (Callback != null)
             {
-                Callback.Invoke(JsonNode.ParseText(responseText));
+                Callback.Invoke(JsonNode.Parse(responseText));
             }
         }
     }

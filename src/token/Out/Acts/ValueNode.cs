@@ -21,37 +21,37 @@ public class ValueNode : JsonNode
 
     public virtual string FormatFrame()
     {
-        return "F" + EncodeText (stringValue) + "FA AF ";
+        return "F" + Escape (stringValue) + "FA AF ";
     }
 
     public virtual string BuildUserToken()
     {
-        return "AA12" + EncodeText (stringValue) + "usertoken";
+        return "AA12" + Escape (stringValue) + "usertoken";
     }
 
     public virtual void WriteTaggedValue(BinaryWriter writer)
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.intValue;
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)8);
-            writer.Write(this.GetIntValue());
+            writer.Write(this.AsInt);
         } else {
-            probe.SetFloatValue(floatValue);
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)4);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.doubleValue = GetDoubleValue();
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)2);
-                    writer.Write(doubleValue);
+                    writer.Write(AsDouble);
                 } else {
-                    probe.SetBoolValue(GetBoolValue());
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)3);
-                        writer.Write(this.GetFlagValue());
+                        writer.Write(this.AsBool);
                     } else {
                         writer.Write((byte)2);
                         writer.Write(this.stringValue);
@@ -70,25 +70,25 @@ public class ValueNode : JsonNode
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.GetIntValue();
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)7);
-            writer.Write(intValue);
+            writer.Write(AsInt);
         } else {
-            probe.SetFloatValue(floatValue);
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)8);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.doubleValue = GetDoubleValue();
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)1);
-                    writer.Write(GetDoubleValue());
+                    writer.Write(AsDouble);
                 } else {
-                    probe.SetFlagValue(boolValue);
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)2);
-                        writer.Write(GetFlagValue());
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)3);
                         writer.Write(this.stringValue);
@@ -100,31 +100,31 @@ public class ValueNode : JsonNode
 
     public ValueNode(bool value)
     {
-        boolValue = value;
+        AsBool = value;
     }
 
     public override void WriteTaggedAll(BinaryWriter writer) {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.intValue;
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)4);
-            writer.Write(this.intValue);
+            writer.Write(this.AsInt);
         } else {
-            probe.floatValue = floatValue;
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == this.stringValue) {
                 writer.Write((byte)7);
-                writer.Write(this.floatValue);
+                writer.Write(this.AsFloat);
             } else {
-                probe.doubleValue = doubleValue;
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == this.stringValue) {
                     writer.Write((byte)5);
-                    writer.Write(this.doubleValue);
+                    writer.Write(this.AsDouble);
                 } else {
-                    probe.boolValue = this.boolValue;
+                    probe.AsBool = this.AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)6);
-                        writer.Write(this.boolValue);
+                        writer.Write(this.AsBool);
                     } else {
                         writer.Write((byte)3);
                         writer.Write(this.stringValue);
@@ -136,7 +136,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildArmUrl()
     {
-        return "https://www.sample-studio.example/bishun/php/" + EncodeUrl (stringValue) + "Arm3";
+        return "https://www.sample-studio.example/bishun/php/" + Escape (stringValue) + "Arm3";
     }
 
     public virtual string GetValueText()
@@ -156,7 +156,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildDoActionCommand(string input)
     {
-        return ";" + EncodeCommand (stringValue) + "DoAction";
+        return ";" + Escape (stringValue) + "DoAction";
     }
 
     public virtual void SetHeaderText(string value)
@@ -171,7 +171,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildTtsStartBroadcast()
     {
-        return "aai/aai_tts" + EncodeText (stringValue) + "开始广播IP";
+        return "aai/aai_tts" + Escape (stringValue) + "开始广播IP";
     }
 
     public virtual void SetFooterText(string value)
@@ -206,7 +206,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildHttpPostError(string input)
     {
-        return "\"" + EncodeUrl (stringValue) + "HTTP Post Error:";
+        return "\"" + Escape (stringValue) + "HTTP Post Error:";
     }
 
     public virtual string GetLabelText()
@@ -227,25 +227,25 @@ public class ValueNode : JsonNode
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.GetIntValue();
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)4);
-            writer.Write(intValue);
+            writer.Write(AsInt);
         } else {
-            probe.SetSingleValue(floatValue);
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)0);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.SetDoubleValue(doubleValue);
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)3);
-                    writer.Write(doubleValue);
+                    writer.Write(AsDouble);
                 } else {
-                    probe.boolValue = GetFlagValue();
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)0);
-                        writer.Write(boolValue);
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)8);
                         writer.Write(this.stringValue);
@@ -262,7 +262,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildLengthSummary()
     {
-        return " Length:" + EncodeText (stringValue) + " ; ";
+        return " Length:" + Escape (stringValue) + " ; ";
     }
 
     public virtual void SetLengthText(string value)
@@ -277,7 +277,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildLoadGcodeCommand()
     {
-        return "DoClear" + EncodeText (stringValue) + "LoadGcodeFile";
+        return "DoClear" + Escape (stringValue) + "LoadGcodeFile";
     }
 
     public virtual string GetGcodePath()
@@ -289,25 +289,25 @@ public class ValueNode : JsonNode
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.intValue;
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)1);
-            writer.Write(this.GetIntValue());
+            writer.Write(this.AsInt);
         } else {
-            probe.floatValue = floatValue;
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)0);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.SetNumberValue(doubleValue);
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)4);
-                    writer.Write(doubleValue);
+                    writer.Write(AsDouble);
                 } else {
-                    probe.boolValue = GetBoolValue();
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)4);
-                        writer.Write(GetFlagValue());
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)5);
                         writer.Write(this.stringValue);
@@ -355,25 +355,25 @@ public class ValueNode : JsonNode
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.intValue;
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)0);
-            writer.Write(intValue);
+            writer.Write(AsInt);
         } else {
-            probe.floatValue = floatValue;
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)2);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.SetDoubleValue(GetNumberValue());
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)8);
-                    writer.Write(GetNumberValue());
+                    writer.Write(AsDouble);
                 } else {
-                    probe.boolValue = GetBoolValue();
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)0);
-                        writer.Write(boolValue);
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)5);
                         writer.Write(this.stringValue);
@@ -392,25 +392,25 @@ public class ValueNode : JsonNode
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.GetIntValue();
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)2);
-            writer.Write(GetIntValue());
+            writer.Write(AsInt);
         } else {
-            probe.SetSingleValue(floatValue);
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)1);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.SetDoubleValue(doubleValue);
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)7);
-                    writer.Write(doubleValue);
+                    writer.Write(AsDouble);
                 } else {
-                    probe.SetFlagValue(GetBoolValue());
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)2);
-                        writer.Write(this.GetBoolValue());
+                        writer.Write(this.AsBool);
                     } else {
                         writer.Write((byte)7);
                         writer.Write(this.stringValue);
@@ -427,7 +427,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildToggleCommand()
     {
-        return "Toggle8" + EncodeCommand (stringValue) + "\n";
+        return "Toggle8" + Escape (stringValue) + "\n";
     }
 
     public virtual void SetToggleValue(string value)
@@ -437,37 +437,37 @@ public class ValueNode : JsonNode
 
     public virtual string BuildMultipartHeader(string input)
     {
-        return "multipart/form-data" + EncodeUrl (stringValue) + "开始听语音！";
+        return "multipart/form-data" + Escape (stringValue) + "开始听语音！";
     }
 
     public virtual string BuildMessageBoxPost(string input)
     {
-        return "UIMessageBox(Clone)" + EncodeText (stringValue) + "HTTP Post:";
+        return "UIMessageBox(Clone)" + Escape (stringValue) + "HTTP Post:";
     }
 
     public virtual void WriteTaggedMessage(BinaryWriter writer)
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.GetIntValue();
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)3);
-            writer.Write(intValue);
+            writer.Write(AsInt);
         } else {
-            probe.SetFloatValue(floatValue);
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)1);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.SetDoubleValue(GetDoubleValue());
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)3);
-                    writer.Write(doubleValue);
+                    writer.Write(AsDouble);
                 } else {
-                    probe.boolValue = GetFlagValue();
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)3);
-                        writer.Write(GetBoolValue());
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)7);
                         writer.Write(this.stringValue);
@@ -486,25 +486,25 @@ public class ValueNode : JsonNode
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.intValue;
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)6);
-            writer.Write(GetIntValue());
+            writer.Write(AsInt);
         } else {
-            probe.SetFloatValue(floatValue);
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)5);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.SetRealValue(doubleValue);
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)5);
-                    writer.Write(doubleValue);
+                    writer.Write(AsDouble);
                 } else {
-                    probe.SetBoolValue(boolValue);
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)0);
-                        writer.Write(GetFlagValue());
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)3);
                         writer.Write(this.stringValue);
@@ -521,12 +521,12 @@ public class ValueNode : JsonNode
 
     public virtual string BuildReadyToShowCommand()
     {
-        return "..." + EncodeText (stringValue) + "ReadyToShowBaseWindow";
+        return "..." + Escape (stringValue) + "ReadyToShowBaseWindow";
     }
 
     public virtual string BuildStopAdvertisingCommand(string input)
     {
-        return "Toggle2" + EncodeText (stringValue) + "Stop Advertising";
+        return "Toggle2" + Escape (stringValue) + "Stop Advertising";
     }
 
     public virtual string GetAdvertisingText()
@@ -536,7 +536,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildSpeechEndMessage(string input)
     {
-        return "结束语音识别" + EncodeText (stringValue) + "Device: {0} RSSI: {1} Data Length: {2} Bytes: {3}";
+        return "结束语音识别" + Escape (stringValue) + "Device: {0} RSSI: {1} Data Length: {2} Bytes: {3}";
     }
 
     public virtual string GetSpeechText()
@@ -546,12 +546,12 @@ public class ValueNode : JsonNode
 
     public virtual string BuildActionFileLabel()
     {
-        return "动作文件：" + EncodeText (stringValue) + "medians";
+        return "动作文件：" + Escape (stringValue) + "medians";
     }
 
     public virtual string BuildBluetoothConnectedMessage()
     {
-        return "OneStep" + EncodeCommand (stringValue) + "蓝牙连接成功!1";
+        return "OneStep" + Escape (stringValue) + "蓝牙连接成功!1";
     }
 
     public virtual void SetBluetoothText(string value)
@@ -561,7 +561,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildNotFoundMessage(string input)
     {
-        return ", " + EncodeCommand (stringValue) + "notfind";
+        return ", " + Escape (stringValue) + "notfind";
     }
 
     public virtual string BuildErrorCode()
@@ -581,32 +581,32 @@ public class ValueNode : JsonNode
 
     public virtual string BuildRobotCountMessage(string input)
     {
-        return "机器人连接个数：1" + EncodeText (stringValue) + "]";
+        return "机器人连接个数：1" + Escape (stringValue) + "]";
     }
 
     public virtual void WriteTaggedRobot(BinaryWriter writer)
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.intValue;
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)0);
-            writer.Write(intValue);
+            writer.Write(AsInt);
         } else {
-            probe.SetSingleValue(floatValue);
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)1);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.SetRealValue(GetNumberValue());
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)8);
-                    writer.Write(GetNumberValue());
+                    writer.Write(AsDouble);
                 } else {
-                    probe.boolValue = boolValue;
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)7);
-                        writer.Write(GetFlagValue());
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)5);
                         writer.Write(this.stringValue);
@@ -628,12 +628,12 @@ public class ValueNode : JsonNode
 
     public ValueNode(double value)
     {
-        doubleValue = value;
+        AsDouble = value;
     }
 
     public ValueNode(float value)
     {
-        floatValue = value;
+        AsFloat = value;
     }
 
     public virtual void SetHostText(string value)
@@ -655,25 +655,25 @@ public class ValueNode : JsonNode
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.GetIntValue();
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)8);
-            writer.Write(intValue);
+            writer.Write(AsInt);
         } else {
-            probe.floatValue = floatValue;
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == this.stringValue) {
                 writer.Write((byte)6);
-                writer.Write(this.floatValue);
+                writer.Write(this.AsFloat);
             } else {
-                probe.SetDoubleValue(GetNumberValue());
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)3);
-                    writer.Write(doubleValue);
+                    writer.Write(AsDouble);
                 } else {
-                    probe.SetFlagValue(GetFlagValue());
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)7);
-                        writer.Write(GetFlagValue());
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)0);
                         writer.Write(this.stringValue);
@@ -685,7 +685,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildHomeRunLabel()
     {
-        return "UIHome_Run" + EncodeCommand (stringValue) + "示例工作室出品\n\n联系方式：support@studio.example";
+        return "UIHome_Run" + Escape (stringValue) + "示例工作室出品\n\n联系方式：support@studio.example";
     }
 
     public virtual string GetHomeText()
@@ -711,25 +711,25 @@ public class ValueNode : JsonNode
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = intValue;
+        probe.AsInt = AsInt;
         if (probe.stringValue == stringValue) {
             writer.Write((byte)0);
-            writer.Write(intValue);
+            writer.Write(AsInt);
         } else {
-            probe.SetSingleValue(floatValue);
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)0);
-                writer.Write(this.floatValue);
+                writer.Write(this.AsFloat);
             } else {
-                probe.SetNumberValue(GetDoubleValue());
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)7);
-                    writer.Write(this.doubleValue);
+                    writer.Write(this.AsDouble);
                 } else {
-                    probe.boolValue = GetFlagValue();
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)8);
-                        writer.Write(GetBoolValue());
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)2);
                         writer.Write(stringValue);
@@ -743,25 +743,25 @@ public class ValueNode : JsonNode
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.intValue;
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)1);
-            writer.Write(GetIntValue());
+            writer.Write(AsInt);
         } else {
-            probe.SetFloatValue(floatValue);
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)5);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.doubleValue = GetDoubleValue();
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)8);
-                    writer.Write(GetNumberValue());
+                    writer.Write(AsDouble);
                 } else {
-                    probe.boolValue = GetFlagValue();
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)1);
-                        writer.Write(GetFlagValue());
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)4);
                         writer.Write(this.stringValue);
@@ -780,25 +780,25 @@ public class ValueNode : JsonNode
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.GetIntValue();
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)8);
-            writer.Write(GetIntValue());
+            writer.Write(AsInt);
         } else {
-            probe.SetFloatValue(floatValue);
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)7);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.SetNumberValue(GetNumberValue());
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)3);
-                    writer.Write(GetNumberValue());
+                    writer.Write(AsDouble);
                 } else {
-                    probe.boolValue = this.GetBoolValue();
+                    probe.AsBool = this.AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)7);
-                        writer.Write(GetFlagValue());
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)6);
                         writer.Write(this.stringValue);
@@ -810,7 +810,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildNewsUrl(string input)
     {
-        return "http://www.robotkids.example/News/view/{0}/?view=inapp" + EncodeUrl (stringValue) + "002";
+        return "http://www.robotkids.example/News/view/{0}/?view=inapp" + Escape (stringValue) + "002";
     }
 
     public virtual string GetNewsText()
@@ -822,25 +822,25 @@ public class ValueNode : JsonNode
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.GetIntValue();
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)3);
-            writer.Write(intValue);
+            writer.Write(AsInt);
         } else {
-            probe.SetSingleValue(floatValue);
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)5);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.doubleValue = doubleValue;
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)3);
-                    writer.Write(doubleValue);
+                    writer.Write(AsDouble);
                 } else {
-                    probe.SetFlagValue(boolValue);
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)1);
-                        writer.Write(GetFlagValue());
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)6);
                         writer.Write(this.stringValue);
@@ -854,25 +854,25 @@ public class ValueNode : JsonNode
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = GetIntValue();
+        probe.AsInt = AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)4);
-            writer.Write(intValue);
+            writer.Write(AsInt);
         } else {
-            probe.floatValue = this.floatValue;
+            probe.AsFloat = this.AsFloat;
             if (probe.stringValue == this.stringValue) {
                 writer.Write((byte)6);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.doubleValue = GetDoubleValue();
+                probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)6);
-                    writer.Write(doubleValue);
+                    writer.Write(AsDouble);
                 } else {
-                    probe.SetBoolValue(GetFlagValue());
+                    probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)3);
-                        writer.Write(boolValue);
+                        writer.Write(AsBool);
                     } else {
                         writer.Write((byte)6);
                         writer.Write(stringValue);
@@ -884,7 +884,7 @@ public class ValueNode : JsonNode
 
     public ValueNode(int value)
     {
-        intValue = value;
+        AsInt = value;
     }
 
     public virtual void SetCounterText(string value)
@@ -894,7 +894,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildInitBluetoothCommand(string input)
     {
-        return "\r" + EncodeUrl (stringValue) + "InitBluetooth";
+        return "\r" + Escape (stringValue) + "InitBluetooth";
     }
 
     public virtual string BuildJsonParseError(string input)
@@ -909,32 +909,32 @@ public class ValueNode : JsonNode
 
     public virtual string BuildCourseUrl()
     {
-        return "UIFixedWidowRoot" + EncodeText (stringValue) + "/course";
+        return "UIFixedWidowRoot" + Escape (stringValue) + "/course";
     }
 
     public virtual void WriteTaggedCourse(BinaryWriter writer)
     {
         ValueNode probe = new ValueNode(string.Empty);
 
-        probe.intValue = this.intValue;
+        probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
             writer.Write((byte)3);
-            writer.Write(this.intValue);
+            writer.Write(this.AsInt);
         } else {
-            probe.SetFloatValue(floatValue);
+            probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
                 writer.Write((byte)6);
-                writer.Write(floatValue);
+                writer.Write(AsFloat);
             } else {
-                probe.doubleValue = this.GetNumberValue();
+                probe.AsDouble = this.AsDouble;
                 if (probe.stringValue == stringValue) {
                     writer.Write((byte)2);
-                    writer.Write(this.GetNumberValue());
+                    writer.Write(this.AsDouble);
                 } else {
-                    probe.boolValue = this.GetFlagValue();
+                    probe.AsBool = this.AsBool;
                     if (probe.stringValue == stringValue) {
                         writer.Write((byte)0);
-                        writer.Write(this.boolValue);
+                        writer.Write(this.AsBool);
                     } else {
                         writer.Write((byte) 8);
                         writer.Write(this.stringValue);
@@ -956,7 +956,7 @@ public class ValueNode : JsonNode
 
     public virtual string BuildActionSelectionLabel()
     {
-        return "选择动作" + EncodeUrl (stringValue) + "的";
+        return "选择动作" + Escape (stringValue) + "的";
     }
 
     public virtual void SetActionText(string value)
@@ -966,6 +966,6 @@ public class ValueNode : JsonNode
 
     public virtual string BuildKindLabel()
     {
-        return "Kind" + EncodeCommand (stringValue) + "\\f";
+        return "Kind" + Escape (stringValue) + "\\f";
     }
 }

@@ -123,7 +123,7 @@ public class HTTPModule : MonoBehaviour {
         if (ret["ret"].AsInt == 0)
         {
 
-            string errorMsg = JsonNode.GetString(ret["data"]["answer"]);
+            string errorMsg = (string)ret["data"]["answer"];
 
             Debug.Log("RecvPostMsgOK:" + errorMsg);
 
@@ -142,9 +142,9 @@ public class HTTPModule : MonoBehaviour {
 
         for (int index = 0; index < ret["result"].Count; index++)
         {
-            ResText.text += JsonNode.GetString(ret["result"][index]["name"]) + "\n";
+            ResText.text += (string)ret["result"][index]["name"] + "\n";
 
-            ResText.text += JsonNode.GetString(ret["result"][index]["keyword"]) + "\n";
+            ResText.text += (string)ret["result"][index]["keyword"] + "\n";
         }
     }
 }

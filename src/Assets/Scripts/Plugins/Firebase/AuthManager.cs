@@ -27,20 +27,20 @@ public partial class ApiClient2 {
 
 		string endpoint = ApiEndpoints.Endpoints [endpointIndex];
 
-		Timestamp = GetTimestamp (true) + "";
-		form.AddField ("16404", Timestamp);
+		TimeStamp = GetUnixTimeStamp (true) + "";
+		form.AddField ("16404", TimeStamp);
 		form.AddField ("face/face_addface", SigningKey);
 		string escapedPath = Uri.EscapeDataString (endpoint);
 
 		if (hasExtraField) {
 			form.AddField ("路径计算完成！", DeviceId);
 			Debug.Log ("1" + DeviceId);
-			Signature = Sha1Joined (Timestamp + escapedPath + SigningKey + DeviceId);
+			Signature = Sha1Joined (TimeStamp + escapedPath + SigningKey + DeviceId);
 		} else {
-			Signature = Sha1Hex (Timestamp + escapedPath + SigningKey);
+			Signature = Sha1Hex (TimeStamp + escapedPath + SigningKey);
 		}
 
-		Debug.Log ("UI" + Timestamp + "已搜索到蓝牙设备" + escapedPath + "...");
+		Debug.Log ("UI" + TimeStamp + "已搜索到蓝牙设备" + escapedPath + "...");
 		Debug.Log ("UI" + Signature);
 		form.AddField ("...", Signature);
 
@@ -66,7 +66,7 @@ public partial class ApiClient2 {
 
 		Dictionary<string, string> headers = form.headers;
 
-		WWW www = new WWW (ServerRoot + endpoint, form);
+		WWW www = new WWW (HostUrl + endpoint, form);
 
 		Debug.Log (www.url);
 		yield return www;
@@ -85,9 +85,9 @@ public partial class ApiClient2 {
 
 			JsonNode msg = NameResolverFacade.ResolveFromString (value);
 
-			if (JsonNode.NotEquals (msg, null)) {
+			if (msg != null) {
 
-				string sub = JsonNode.ToText (msg.GetField ("机器人连接个数：1"));
+				string sub = (string)msg["机器人连接个数：1"];
 
 				if (sub != null) {
 					if (sub.IndexOf ("ArmObject") > -1) {
@@ -121,7 +121,7 @@ public partial class ApiClient2 {
 					}
 					else if (sub.IndexOf ("003") > -1) {
 						if (onResult != null) {
-							onResult (JsonNode.FromText ("的"));
+							onResult ((JsonNode)"的");
 						}
 
 					} else {

@@ -92,7 +92,7 @@ public class ServoItem : MonoBehaviour
     {
         angleText.text = ((int)slider.value)+string.Empty;
 
-        BasePanel tempUI = PriveRia.UIManager.GetInstance().GetGameWindow(Phase.Phase2);
+        PriveRia.UIBaseWindow tempUI = PriveRia.UIManager.GetInstance().GetGameWindow(WindowId.Phase2);
         UIHome hoenUI = (UIHome)tempUI;
         //是否播放时，拖动滑块了
         if (!hoenUI.onPlayAction)

@@ -394,7 +394,7 @@ namespace PriveRia
 
         public Button BindButtonAction(string childName, ButtonHandler2 callback)
         {
-            GameObject target = LayoutHelper.FindTransformByNameDeep(gameObject, childName).gameObject;
+            GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var button = target.GetComponent<Button>();
             button.onClick.AddListener(() => callback(target));
             return button;
@@ -460,7 +460,7 @@ namespace PriveRia
 
         public Toggle BindToggleGroup(string childName, ButtonHandler2 callback)
         {
-            GameObject target = LayoutHelper.FindTransformByNameDeep(gameObject, childName).gameObject;
+            GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var toggle = target.GetComponent<Toggle>();
             toggle.onValueChanged.AddListener((value) =>
             {
@@ -496,7 +496,7 @@ namespace PriveRia
 
         public Toggle BindToggle(string childName, ButtonHandler2 callback)
         {
-            GameObject target = LayoutHelper.FindTransformByNameDeep(gameObject, childName).gameObject;
+            GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var toggle = target.GetComponent<Toggle>();
             toggle.onValueChanged.AddListener((value) =>
             {
@@ -514,7 +514,7 @@ namespace PriveRia
 
         public Toggle BindToggleNotify(string childName, ButtonHandler2 callback)
         {
-            GameObject target = LayoutHelper.FindTransformByNameDeep(gameObject, childName).gameObject;
+            GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var toggle = target.GetComponent<Toggle>();
             toggle.onValueChanged.AddListener((value) =>
             {

@@ -28,7 +28,7 @@ public class GameManager : MonoBehaviour
 
     void Start()
     {
-        UIManager.GetInstance().ShowWindow(Phase.Phase3, null);
+        UIManager.GetInstance().ShowWindow(WindowId.Phase3, null);
         NetworkInterface[] allNetworkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
         foreach (NetworkInterface networkInterface in allNetworkInterfaces)
         {
@@ -60,13 +60,13 @@ public class GameManager : MonoBehaviour
             Application.Quit();
         }
 
-        string deviceid = JsonNode.GetString(data["Data"]["deviceid"]);
+        string deviceid = (string)data["Data"]["deviceid"];
         Debug.Log("<<<<<<<<<<<RecvDevice==" + deviceid);
         if (deviceid != string.Empty && deviceid != "Null" && deviceid != null)
         {
             Debug.Log("<<<<<<<<name=" + deviceid);
             ConfigManager.GetLiveInstance().Config.DeviceId = deviceid;
-            ApiClient2.GetInstance().enckey = JsonNode.GetString(data["Data"]["token"]);
+            ApiClient2.GetInstance().enckey = (string)data["Data"]["token"];
         }
         else
         {
@@ -90,7 +90,7 @@ public class GameManager : MonoBehaviour
             Debug.Log(UIBaseWindow.myLastWindowID);
             if (GameObject.Find("UIMessageBox(Clone)"))
             {
-                UIManager.GetInstance().HideWindow(Phase.Phase1, null);
+                UIManager.GetInstance().HideWindow(WindowId.Phase1, null);
                 return;
             }
             if (curWindow.name == "UISideLine(Clone)")
@@ -98,7 +98,7 @@ public class GameManager : MonoBehaviour
                 var ccc = GameObject.Find("UISideLine(Clone)");
                 if (GameObject.Find("UIMessageBox(Clone)"))
                 {
-                    UIManager.GetInstance().HideWindow(Phase.Phase1, null);
+                    UIManager.GetInstance().HideWindow(WindowId.Phase1, null);
                     return;
                 }
                 if (ccc == null)

@@ -36,7 +36,7 @@ public partial class ApiClient2
 
         string pzPath = ApiEndpoints.Endpoints[pk];
 
-        UnityEngine.WWW www = new UnityEngine.WWW(this.BaseUrl + pzPath, form);
+        UnityEngine.WWW www = new UnityEngine.WWW(this.HostUrl + pzPath, form);
         UnityEngine.Debug.Log(pzPath);
         yield return www;
 
@@ -49,7 +49,7 @@ public partial class ApiClient2
         {
             UnityEngine.Debug.Log("HTTP Post完成了:" + www.text);
             string back;
-            if (IsCompressRespond(www.bytes))
+            if (IsBundleHeader(www.bytes))
             {
                 back = Encoding.UTF8.GetString(www.bytes, 0, www.bytes.Length - 8);
             }
