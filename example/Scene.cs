@@ -45,11 +45,23 @@ public static partial class Scene
         game.AddComponent<UsbCom>();
         game.AddComponent<GameManager>();
         BuildArm(game);
+        BuildVoice(game);
+        BuildParts(game);
         game.SetActive(true);
+        BuildNetwork();
+        BuildBluetoothDemo();
     }
 
     // ArmObject, the arms and the paper (SceneArm.cs)
     static partial void BuildArm(GameObject game);
+    // HTTPModule and the voice parts (SceneVoice.cs)
+    static partial void BuildVoice(GameObject game);
+    // settings, records and helpers (SceneParts.cs)
+    static partial void BuildParts(GameObject game);
+    // the UDP server's network object (SceneNetwork.cs)
+    static partial void BuildNetwork();
+    // the SensorTag Bluetooth demo panels (SceneBluetooth.cs)
+    static partial void BuildBluetoothDemo();
 
     static void RegisterPrefabs()
     {
