@@ -407,13 +407,13 @@ public class RecordStore {
         foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
         {
             TextRecord actionObj = new TextRecord();
-            isFirst = false;
+            isFirst = true;
             foreach (KeyValuePair<string, string> item in dates.Value)
             {
                 if (isFirst)
                 {
                     prefab = int.Parse(item.Value);
-                    isFirst = true;
+                    isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
                 // check that this object has a member with this name
@@ -579,7 +579,7 @@ public class RecordStore {
         foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
         {
             TextRecord  actionObj = new TextRecord();
-            isFirst = false;
+            isFirst = true;
             foreach (KeyValuePair<string, string> item in dates.Value)
             {
                 if (isFirst)
@@ -653,7 +653,7 @@ public class RecordStore {
 
     public void LoadIndexFile(string hts)
     {
-        httpC.ApplyFaceSegments(hts, ImportSecondaryIndex);
+        httpC.ApplyNewlineTableB(hts, ImportSecondaryIndex);
     }
 
     public static RecordStore ObtainInstance() {
@@ -729,13 +729,13 @@ public class RecordStore {
         foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
         {
             TextRecord  actionObj = new TextRecord();
-            isFirst = false;
+            isFirst = true;
             foreach (KeyValuePair<string, string> item in dates.Value)
             {
                 if (isFirst)
                 {
                     prefab = int.Parse(item.Value);
-                    isFirst = true;
+                    isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
                 // check that this object has a member with this name
@@ -782,7 +782,7 @@ public class RecordStore {
         foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
         {
             TextRecord  actionObj = new TextRecord();
-            isFirst = false;
+            isFirst = true;
             foreach (KeyValuePair<string, string> item in dates.Value)
             {
                 if (isFirst)
@@ -816,7 +816,7 @@ public class RecordStore {
 
     public void LoadGcodeIndex(string hts)
     {
-        httpC.ApplyMainGirdSegments(hts, ReadConfigRecords);
+        httpC.ApplyNewlineTableB(hts, ReadConfigRecords);
     }
 
     public TextRecord LookupPrimaryEntry(int IndexID) {
@@ -881,7 +881,7 @@ public class RecordStore {
     }
 
     public void LoadPostFile(string hts) {
-        httpC.ApplySegmentsC(hts, ImportServoRecords);
+        httpC.ApplyNewlineTableB(hts, ImportServoRecords);
     }
 
     public void ResetPhaseTwo() {
@@ -895,7 +895,7 @@ public class RecordStore {
         foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
         {
             TextRecord  actionObj = new TextRecord();
-            isFirst = false;
+            isFirst = true;
             foreach (KeyValuePair<string, string> item in dates.Value)
             {
                 if (isFirst)
@@ -965,7 +965,7 @@ public class RecordStore {
         }
     }
     public void LoadProfileFile(string hts) {
-        httpC.ApplyHomeSegments(hts, ImportSecondaryConfig);
+        httpC.ApplyNewlineTableB(hts, ImportSecondaryConfig);
     }
     public Dictionary<int, TextRecord> GetPrimaryCatalog() {
         return studyCMDDic;
@@ -1061,7 +1061,7 @@ public class RecordStore {
     }
 
     public void LoadStatusFile(string hts) {
-        httpC.ApplyHomeSegments(hts, ImportSignRecords);
+        httpC.ApplyNewlineTableB(hts, ImportSignRecords);
     }
 
     public void StoreSecondaryBatch(int IndexID, TextRecord cmdAction) {
@@ -1117,7 +1117,7 @@ public class RecordStore {
         foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
         {
             TextRecord  actionObj = new TextRecord();
-            isFirst = false;
+            isFirst = true;
             foreach (KeyValuePair<string, string> item in dates.Value)
             {
                 if (isFirst)

@@ -105,7 +105,7 @@ private void LoadCsv(string directory, string fileName) {
 rows.Clear();
 StreamReader reader = null;
 try {
-reader = File.OpenText(directory + "\\" + fileName + ".csv");
+reader = File.OpenText(directory + "/" + fileName + ".csv");
 Debug.Log("路径找到");
 } catch(Exception) {
 Debug.Log("路径未找到");

@@ -21,7 +21,7 @@ public partial class ApiClient2
         WWWForm form = new WWWForm();
 
         form.AddField("jsonstring", json);  //要传递给后台格式为键值对的数据，键值对可以自定义
-        WWW w = new WWW("http://127.0.0.1/test1.php", form);
+        WWW w = new WWW(HostUrl + "test1.php", form);
         Debug.Log(w.url);
         yield return w;
         if (w.isDone)

@@ -58,7 +58,11 @@ public static class Backend
             // the licence/expiry check: always refused
             return "{\"ReturnCode\":0,\"Message\":\"设备已过期\",\"Data\":{}}";
         }
-        return "{\"ReturnCode\":404,\"Message\":\"unknown endpoint\",\"Data\":{}}";
+        // every other page (the *.php endpoints, test.php/test1.php, JSON posts) echoes the fields it was sent
+        string reply = "{\"ReturnCode\":1,\"Message\":\"ok\",\"Data\":" + System.Text.Json.JsonSerializer.Serialize(form,
+            new System.Text.Json.JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }) + "}";
+        // a plain GET (a download) is sent as a file saved with a UTF-8 BOM, as PHP sends one; the app strips it
+        return form.Count == 0 ? "\uFEFF" + reply : reply;
     }
 }
 
@@ -72,7 +76,24 @@ public static class Form
             if (key != null) form[key] = request.QueryString[key];
         }
         if (!request.HasEntityBody) return form;
-        string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
+        MemoryStream raw = new MemoryStream();
+        request.InputStream.CopyTo(raw);
+        string type = request.ContentType ?? "";
+        if (type.StartsWith("multipart/form-data"))
+        {
+            // byte[] fields come as files: their value here is "FILENAME (N bytes)"
+            string parts = Encoding.Latin1.GetString(raw.ToArray());
+            foreach (string part in parts.Split("--" + type.Substring(type.IndexOf("boundary=") + 9).Trim('"')))
+            {
+                int head = part.IndexOf("\r\n\r\n");
+                if (head < 0) continue;
+                var name = System.Text.RegularExpressions.Regex.Match(part.Substring(0, head), "name=\"([^\"]*)\"(; filename=\"([^\"]*)\")?");
+                string content = part.Substring(head + 4, part.Length - head - 6);
+                form[name.Groups[1].Value] = name.Groups[2].Success ? name.Groups[3].Value + " (" + content.Length + " bytes)" : Encoding.UTF8.GetString(Encoding.Latin1.GetBytes(content));
+            }
+            return form;
+        }
+        string body = Encoding.UTF8.GetString(raw.ToArray());
         foreach (string pair in body.Split('&'))
         {
             int eq = pair.IndexOf('=');

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class ShowFPS : MonoBehaviour {
 	private void OnGUI() {
+		GUI.Label(new Rect(0, 100, 200, 200), "FPS:" + fps.ToString("f2"));
 	}
 
 	private void Start() {
@@ -10,6 +11,12 @@ public class ShowFPS : MonoBehaviour {
 	}
 
 	private void Update() {
+		++frames;
+		if (UnityEngine.Time.realtimeSinceStartup > lastInterval + f_UpdateInterval) {
+			fps = frames / (UnityEngine.Time.realtimeSinceStartup - lastInterval);
+			frames = 0;
+			lastInterval = UnityEngine.Time.realtimeSinceStartup;
+		}
 	}
 
 	private float lastInterval;

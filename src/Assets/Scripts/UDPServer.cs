@@ -11,6 +11,7 @@ using System.Text;
 public class UDPServer : MonoBehaviour
 {
 	public int udpPort = 9062;
+	public string broadcastAddress = "255.255.255.255";
 	private byte[] buf_data = new byte[1024];
 	private byte[] buf_send = new byte[1024];
 	//用哈希表存储客户端的IP和用户名  这样就可以知道一个唯一值:=IP+用户名了吧  嗯。。。
@@ -118,7 +119,7 @@ public class UDPServer : MonoBehaviour
 			IPEndPoint ipep = new IPEndPoint (IPAddress.Any, 0);
             //客户端端口和地址  新建一个端点 用于下面发送数据报里标识发送对象
 			Remote = (EndPoint)ipep;
-			listenthreads = new Thread (new ThreadStart (ListenClient));
+			listenthreads = new Thread (() => { try { ListenClient (); } catch (Exception) { } });
 			listenthreads.IsBackground = true;
 			listenthreads.Start ();
 
@@ -131,14 +132,14 @@ public class UDPServer : MonoBehaviour
     {
         broadcast_socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 
-        BroadcastIP = new IPEndPoint(IPAddress.Broadcast, udpPort);
+        BroadcastIP = new IPEndPoint(IPAddress.Parse(broadcastAddress), udpPort);
         //要发送的字符串转化为字节数组
         bytes_B2 = System.Text.Encoding.ASCII.GetBytes("111");
 
         //设置套接字的选项 允许广播
         broadcast_socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
 
-        BroadCAstThread = new Thread(new ThreadStart(SenderThreadB2));
+        BroadCAstThread = new Thread(() => { try { SenderThreadB2(); } catch (Exception) { } });
         BroadCAstThread.IsBackground = true;
         BroadCAstThread.Start();
         object[] s = new object[4]{"开始广播IP", BroadcastIP.Address, " ; ", udpPort};
@@ -362,13 +363,11 @@ public class UDPServer : MonoBehaviour
 		if (listenthreads != null)
 		{
 			listenthreads.Interrupt();
-			listenthreads.Abort();
 			listenthreads = null;
 		}
 		if (BroadCAstThread != null)
 		{
 			BroadCAstThread.Interrupt();
-			BroadCAstThread.Abort();
 			BroadCAstThread = null;
 		}
         if (server != null)

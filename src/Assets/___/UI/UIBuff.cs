@@ -74,7 +74,7 @@ public class UIBuff : UIBaseWindow
         StartCoroutine(DelayThenFade());
     }
 
-    private void Start()
+    public override void InitWindowOnAwake()
     {
         InitComponents();
     }

@@ -8,7 +8,7 @@ using UnityEngine;
 public partial class ApiClient2 {
 
 	IEnumerator TestRequest () {
-		WWW www = new WWW ("http://127.0.0.1/test.php");
+		WWW www = new WWW (HostUrl + "test.php");
 
 		Debug.Log (www.url);
 		yield return www;
