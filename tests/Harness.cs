@@ -23,7 +23,6 @@ public static class Harness
     {
         data = data ?? NewData();
         Engine.EchoToConsole = false;
-        Engine.Shutdown(); // the previous scene quits first: its UDPServer frees port 7759
         Scene.Build(data, backend, ai);
         Engine.Run(seconds);
         return data;

@@ -259,6 +259,19 @@ public class PartsTests
     }
 
     [Fact]
+    public void DoApiCopiesTheCameraTextureIntoATexture2D()
+    {
+        Harness.Start();
+        HTTPModule module = new GameObject("CameraCopy").AddComponent<HTTPModule>();
+        module.cameraTexture1 = module.gameObject.AddComponent<UnityEngine.UI.RawImage>();
+        module.cameraTexture1.texture = new RenderTexture(640, 480, 0);
+        module.DoApi();
+        Texture2D copy = (Texture2D)typeof(HTTPModule).GetField("_playerSig", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(module);
+        Assert.Equal(640, copy.width);
+        Assert.Equal(480, copy.height);
+    }
+
+    [Fact]
     public void TransferPathsLoadsTheMediansFromAUrlAndNoneOnAnError()
     {
         int port = Harness.FreePort();

@@ -35,9 +35,10 @@ namespace UnityEngine
         public static event Action<string> LogWritten;
         public static bool EchoToConsole = true;
 
-        /// <summary>A new empty scene; clears every static state of the stand-in.</summary>
+        /// <summary>A new empty scene (the previous one quits first); clears every static state of the stand-in.</summary>
         public static void Reset(string streamingAssetsPath, string resourcesPath, string persistentDataPath)
         {
+            Shutdown();
             foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
             lock (posted) posted.Clear();
