@@ -23,6 +23,7 @@ public static class Program
         Directory.CreateDirectory(data);
         Scene.Build(data, backend, ai);
         Engine.Run(0.5f);
+        Command("windows");
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
@@ -60,6 +61,12 @@ public static class Program
                 Vector3 pos = new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0);
                 if (name == "drag") Input.MoveMouse(pos);
                 else Input.SetMouse(0, name == "down", pos);
+                return true;
+            case "windows":
+                foreach (var window in WindowRegistry.WindowPrefabNames)
+                {
+                    if (UIManager.GetInstance().IsWindowsShow(window.Key)) Console.WriteLine("window shown: " + window.Value);
+                }
                 return true;
             case "show":
                 foreach (var window in WindowRegistry.WindowPrefabNames)

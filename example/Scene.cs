@@ -90,6 +90,7 @@ public static partial class Scene
         Child(Add<ScrollRect>(draw, "Scroll View").gameObject, "LeftContent");
 
         GameObject home = Prefab<UIHome>("UIHome");
+        home.GetComponent<UIHome>().windowData.Connection = BackMode.Kind1;
         foreach (string btn in new[] { "UIHome_MsgBtn", "UIHome_Refresh", "UIHome_Run", "UIHome_Stop" })
         {
             Add<Button>(home, btn);
@@ -112,6 +113,7 @@ public static partial class Scene
         servoItem.slider.maxValue = 180;
         servoItem.pic = Add<RawImage>(servo, "Pic");
         servoItem.news_Time_Cousrse = Add<Text>(servo, "Time");
+        servo.AddComponent<ServoSliderHook>();
 
         GameObject item = Prefab<DrawItem>("DrawItem");
         DrawItem drawItem = item.GetComponent<DrawItem>();

@@ -1,5 +1,5 @@
 // The arm part of the scene: ArmObject (ArmManager), Arm1 (DrawLine with its line prefab, IK target and joints),
-// RawImage (the LineRenderer LineDrawer clones for saved lines), the paper and the arm's Bluetooth peripheral.
+// RawImage (the LineRenderer LineDrawer clones for saved lines), the paper with the camera above it and the arm's Bluetooth peripheral.
 // FinalIK's CCDIK is a plain stand-in: the joints keep the angles set here.
 using RootMotion.FinalIK;
 using UnityEngine;
@@ -17,6 +17,7 @@ public static partial class Scene
         GameObject paper = new GameObject("Paper");
         paper.layer = LayerMask.NameToLayer("paper");
         paper.AddComponent<Collider>();
+        new GameObject("Main Camera").AddComponent<Camera>().transform.position = new Vector3(0f, 1.5f, 2.4f);
         new GameObject("RawImage").AddComponent<LineRenderer>();
 
         GameObject line = GameObject.CreateDetached("Line");

@@ -1,6 +1,7 @@
 // Stand-ins for the servers the app talks to, on 127.0.0.1 only:
 //   backend PORT  - the robot backend (PHP endpoints of ApiEndpoints). devicelogin.php is the app's
 //                   expiry check: this stand-in always refuses it.
+//   ai PORT [--transcript TEXT] [--appkey KEY] - the AI service (speech output, speech recognition, text chat): Ai.cs
 // Usage: dotnet run --project stubs/Servers -- backend 8090
 using System;
 using System.Collections.Generic;
@@ -12,11 +13,12 @@ public static class StandInServers
 {
     public static int Main(string[] args)
     {
-        if (args.Length < 2 || args[0] != "backend")
+        if (args.Length < 2 || (args[0] != "backend" && args[0] != "ai"))
         {
-            Console.Error.WriteLine("usage: Servers backend PORT");
+            Console.Error.WriteLine("usage: Servers backend PORT | ai PORT [--transcript TEXT] [--appkey KEY]");
             return 2;
         }
+        Ai.Setup(args);
         Start(args[0], int.Parse(args[1]));
         Console.WriteLine(args[0] + " stand-in listening on http://127.0.0.1:" + args[1] + "/");
         System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
@@ -37,7 +39,7 @@ public static class StandInServers
                 try { context = listener.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
                 Dictionary<string, string> form = Form.Read(context.Request);
                 string path = context.Request.Url.AbsolutePath.TrimStart('/');
-                string reply = Backend.Answer(path, form);
+                string reply = mode == "ai" ? Ai.Answer(path, form) : Backend.Answer(path, form);
                 Console.WriteLine(context.Request.HttpMethod + " /" + path + " " + string.Join("&", form.Keys) + " -> " + reply);
                 byte[] body = Encoding.UTF8.GetBytes(reply);
                 context.Response.ContentType = "application/json; charset=utf-8";

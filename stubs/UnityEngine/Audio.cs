@@ -118,7 +118,7 @@ namespace UnityEngine
         public static int GetPosition(string deviceName)
         {
             if (recording == null) return 0;
-            long pos = (long)((Engine.time - startTime) * recording.frequency);
+            long pos = 1 + (long)((Engine.time - startTime) * recording.frequency); // the first sample arrives at once (voice.StartRecord waits for it)
             return (int)(looping ? pos % Math.Max(1, recording.samples) : Math.Min(pos, recording.samples));
         }
 

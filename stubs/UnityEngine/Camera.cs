@@ -1,5 +1,6 @@
 // Stand-in for Unity's Camera, Collider, Physics and LayerMask (plain: a fixed mapping of screen pixels
-// onto the paper, 100 px per world unit around the screen centre; raycasts hit the first collider in the scene).
+// onto the paper, 100 px per world unit around the screen centre; the camera looks straight down from its
+// position: screen x → world x, screen y → world z, the depth downwards; raycasts hit the first collider in the scene).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,13 +23,12 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
-            return new Vector3((p.x - Screen.width / 2f) / 100f, (p.y - Screen.height / 2f) / 100f, p.z);
+            return transform.position + new Vector3((p.x - Screen.width / 2f) / 100f, -p.z, (p.y - Screen.height / 2f) / 100f);
         }
 
         public Ray ScreenPointToRay(Vector3 p)
         {
-            var w = ScreenToWorldPoint(p);
-            return new Ray(new Vector3(w.x, w.y, 0), Vector3.forward);
+            return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.down);
         }
 
         internal static void ResetState() { fallback = null; }

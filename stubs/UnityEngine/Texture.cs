@@ -1,5 +1,5 @@
 // Stand-in for Unity's Texture, Texture2D, RenderTexture, Graphics and Sprite (plain: no pixels, no real encoding;
-// Encode* return "STANDIN" + width + height as 4-byte ints).
+// Encode* return "STANDIN" + width + height as 4-byte ints, and LoadImage reads that size back).
 using System;
 using System.Text;
 
@@ -25,7 +25,12 @@ namespace UnityEngine
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public void Compress(bool highQuality) { }
-        public bool LoadImage(byte[] data) { raw = data; return true; }
+        public bool LoadImage(byte[] data)
+        {
+            raw = data;
+            if (data.Length == 15 && Encoding.ASCII.GetString(data, 0, 7) == "STANDIN") { width = BitConverter.ToInt32(data, 7); height = BitConverter.ToInt32(data, 11); }
+            return true;
+        }
         public byte[] EncodeToPNG() { return Encode(); }
         public byte[] EncodeToJPG() { return Encode(); }
 

@@ -64,7 +64,7 @@ public partial class ApiClient2
 
 	public static string BuildSignedQuery(IDictionary<string, string> parameters, string secret)
 	{
-		IDictionary<string, string> dictionary = new SortedDictionary<string, string>(parameters);
+		IDictionary<string, string> dictionary = new SortedDictionary<string, string>(parameters, StringComparer.Ordinal);
 		IEnumerator<KeyValuePair<string, string>> enumerator = dictionary.GetEnumerator();
 		StringBuilder stringBuilder = new StringBuilder();
 		while (enumerator.MoveNext())
