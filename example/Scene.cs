@@ -96,7 +96,7 @@ public static partial class Scene
             Add<Button>(home, btn);
         }
         Add<Toggle>(home, "Toggle1");
-        Add<Toggle>(home, "Toggle2");
+        Add<Toggle>(home, "Toggle2").isOn = false;
         Child(home, "MainGird");
 
         Prefab<UIBaseWindow>("UISetup");

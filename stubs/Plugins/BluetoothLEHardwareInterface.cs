@@ -1,5 +1,7 @@
-// Stand-in for the Shatalmic Bluetooth LE plugin facade (a device, plain): peripherals come from AddPeripheral or
-// BLE_PERIPHERALS; every write is recorded; callbacks arrive through Engine.Post (next frame), in the plugin's order.
+// Stand-in for the Shatalmic Bluetooth LE plugin facade (a device, plain): peripherals come from AddPeripheral and
+// BLE_PERIPHERALS (found first), notification data from AddNotification and BLE_NOTIFICATIONS; every write is recorded;
+// callbacks arrive through Engine.Post (next frame), in the plugin's order. A scan started again while one runs goes on
+// where it was (the next peripheral to advertise); after StopScan a scan starts from the first.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,7 +22,7 @@ public static class BluetoothLEHardwareInterface
     static readonly List<KeyValuePair<string, byte[]>> notifications = new List<KeyValuePair<string, byte[]>>();
     static readonly Dictionary<string, Action<string>> disconnectActions = new Dictionary<string, Action<string>>();
     static bool envRead;
-    static int scanId;
+    static int scanId, cursor;
 
     /// <summary>Every WriteCharacteristic call, in order.</summary>
     public static readonly List<BleWrite> Writes = new List<BleWrite>();
@@ -41,22 +43,35 @@ public static class BluetoothLEHardwareInterface
         peripherals.Add(p);
     }
 
+    /// <summary>Setting: the peripheral drops the connection (the connect call's disconnect callback, next frame).</summary>
+    public static void DropConnection(string address)
+    {
+        disconnectActions.TryGetValue(address, out var disconnect);
+        disconnectActions.Remove(address);
+        if (disconnect != null) Engine.Post(() => disconnect(address));
+    }
+
     /// <summary>Setting: data sent, in order, after a subscription to that characteristic.</summary>
     public static void AddNotification(string characteristic, byte[] data) { notifications.Add(new KeyValuePair<string, byte[]>(characteristic, data)); }
 
     internal static void ResetState()
     {
         peripherals.Clear(); notifications.Clear(); disconnectActions.Clear(); Writes.Clear(); Calls.Clear();
-        envRead = false; scanId++;
+        envRead = false; scanId++; cursor = 0;
     }
 
     static List<Peripheral> Peripherals
     {
         get
         {
-            if (peripherals.Count == 0 && !envRead)
+            if (!envRead)
             {
                 envRead = true;
+                var added = new List<Peripheral>(peripherals);
+                peripherals.Clear();
+                // BLE_NOTIFICATIONS=CHR=HEXBYTES;CHR2=HEXBYTES
+                foreach (var entry in (Environment.GetEnvironmentVariable("BLE_NOTIFICATIONS") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
+                    AddNotification(entry.Split('=')[0], Convert.FromHexString(entry.Split('=')[1]));
                 // BLE_PERIPHERALS=ADDR=NAME=SVC/CHR,SVC/CHR;ADDR2=NAME2
                 var env = Environment.GetEnvironmentVariable("BLE_PERIPHERALS");
                 if (!string.IsNullOrEmpty(env))
@@ -65,6 +80,7 @@ public static class BluetoothLEHardwareInterface
                         var f = entry.Split('=');
                         if (f.Length >= 2) AddPeripheral(f[0], f[1], f.Length > 2 ? f[2].Split(',') : new string[0]);
                     }
+                peripherals.AddRange(added);
             }
             return peripherals;
         }
@@ -91,12 +107,12 @@ public static class BluetoothLEHardwareInterface
         Calls.Add("Scan");
         int id = ++scanId;
         var found = new List<Peripheral>(Peripherals);
-        int next = 0;
+        int left = found.Count;
         Action report = null;
         report = () =>
         {
-            if (id != scanId || next >= found.Count) return;
-            var p = found[next++];
+            if (id != scanId || left-- <= 0) return;
+            var p = found[cursor++ % found.Count];
             if (!rssiOnly) action?.Invoke(p.Address, p.Name);
             actionAdvertisingInfo?.Invoke(p.Address, p.Name, -60, new byte[0]);
             Engine.Post(report);
@@ -107,7 +123,7 @@ public static class BluetoothLEHardwareInterface
     public static void StopScan()
     {
         Calls.Add("StopScan");
-        scanId++;
+        scanId++; cursor = 0;
     }
 
     public static void ConnectToPeripheral(string name, Action<string> connectAction, Action<string, string> serviceAction,

@@ -40,7 +40,7 @@ public static class StandInServers
                 Dictionary<string, string> form = Form.Read(context.Request);
                 string path = context.Request.Url.AbsolutePath.TrimStart('/');
                 string reply = mode == "ai" ? Ai.Answer(path, form) : Backend.Answer(path, form);
-                Console.WriteLine(context.Request.HttpMethod + " /" + path + " " + string.Join("&", form.Keys) + " -> " + reply);
+                Console.WriteLine(context.Request.HttpMethod + " /" + path + " " + string.Join("&", form.Keys) + " -> " + (reply.Length > 200 ? reply.Substring(0, 200) + "..." : reply));
                 byte[] body = Encoding.UTF8.GetBytes(reply);
                 context.Response.ContentType = "application/json; charset=utf-8";
                 context.Response.OutputStream.Write(body, 0, body.Length);
@@ -63,7 +63,7 @@ public static class Backend
         // every other page (the *.php endpoints, test.php/test1.php, JSON posts) echoes the fields it was sent
         string reply = "{\"ReturnCode\":1,\"Message\":\"ok\",\"Data\":" + System.Text.Json.JsonSerializer.Serialize(form,
             new System.Text.Json.JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }) + "}";
-        // a plain GET (a download) is sent as a file saved with a UTF-8 BOM, as PHP sends one; the app strips it
+        // a request without fields (a download: OpenStream, test.php) comes with a UTF-8 BOM, as PHP sends one; the app strips it
         return form.Count == 0 ? "\uFEFF" + reply : reply;
     }
 }

@@ -1,0 +1,191 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+// ApiClient2's request forms against the backend and AI stand-ins (issue 10).
+public class ApiTests : IDisposable
+{
+    public class Upload { public string name = "arm"; public byte[] photo = { 1, 2, 0, 255, 13 }; }
+    public class Question { public string PersonId = "你会写字吗？"; }
+
+    readonly HttpListener backend, ai;
+    readonly string backendUrl, data;
+    readonly ApiClient2 api = ApiClient2.GetInstance();
+
+    public ApiTests()
+    {
+        int port = Harness.FreePort(), aiPort = Harness.FreePort();
+        backend = StandInServers.Start("backend", port);
+        ai = StandInServers.Start("ai", aiPort);
+        data = Harness.Start();
+        backendUrl = api.HostUrl = "http://127.0.0.1:" + port + "/";
+        api.PostBaseUrl = "http://127.0.0.1:" + aiPort + "/";
+    }
+
+    public void Dispose()
+    {
+        backend.Stop();
+        ai.Stop();
+    }
+
+    static void Run(IEnumerator routine)
+    {
+        GameObject.Find("GameManager").GetComponent<GameManager>().StartCoroutine(routine);
+        Engine.Run(0.1f);
+    }
+
+    [Fact]
+    public void FormPostSendsTokenFieldsAndBytesAsFiles()
+    {
+        JsonNode got = null;
+        Run(api.StreamRequest(Code.Code1, new Upload(), n => got = n, "face.jpg"));
+        Assert.Equal("arm", (string)got["Data"]["name"]);
+        Assert.Equal("face.jpg (5 bytes)", (string)got["Data"]["photo"]);
+        Assert.NotNull((string)got["Data"]["token"]);
+    }
+
+    [Fact]
+    public void SignedBackendPostSendsTimestampAppkeyAndSignature()
+    {
+        JsonNode got = null;
+        Run(api.ReadWithRetry(Code.Code2, new Question(), n => got = n));
+        JsonNode sent = got["Data"];
+        string signed = sent["timeStamp"] + "getdevice.php" + sent["appkey"] + sent["usertoken"];
+        Assert.Equal(Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(signed))).ToLower(), (string)sent["signature"]);
+        Assert.InRange(long.Parse(sent["timeStamp"]) - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -5, 1);
+        Assert.Equal("你会写字吗？", (string)sent["PersonId"]);
+    }
+
+    [Theory]
+    [InlineData("{\"Message\":\"ok\"}", "ok")]
+    [InlineData("{\"Message\":\"001 expired\"}", null)]
+    [InlineData("{\"Message\":\"E012\"}", null)]
+    [InlineData("{\"Message\":\"009 no user\"}", "error")]
+    [InlineData("{\"ReturnCode\":1}", null)]
+    public void SignedBackendPostScreensMessageCodes(string reply, string handed)
+    {
+        File.WriteAllText(Path.Combine(data, "getdevice.php"), reply);
+        api.HostUrl = data + "/";
+        string got = null;
+        Run(api.ReadWithRetry(Code.Code2, null, n => got = n["Message"] == null ? (string)n : (string)n["Message"]));
+        Assert.Equal(handed, got);
+    }
+
+    [Fact]
+    public void FormPostHandsOnOnlyRepliesWithAMessage()
+    {
+        File.WriteAllText(Path.Combine(data, "getdevice.php"), "{\"ReturnCode\":1}");
+        api.HostUrl = data + "/";
+        bool handed = false;
+        Run(api.PostWithKey(Code.Code2, null, n => handed = true));
+        Assert.False(handed);
+    }
+
+    [Fact]
+    public void SignedAiPostGetsTheChatAnswer()
+    {
+        JsonNode got = null;
+        Run(api.ReadRequest(Code.Code21, new Question(), n => got = n));
+        Assert.Equal("你会写字！", (string)got["data"]["answer"]);
+    }
+
+    [Theory]
+    [InlineData("0", true)]
+    [InlineData("16404", true)]
+    [InlineData("16388", false)]
+    [InlineData("1", false)]
+    public void SignedAiPostScreensRet(string ret, bool handed)
+    {
+        Directory.CreateDirectory(Path.Combine(data, "nlp"));
+        File.WriteAllText(Path.Combine(data, "nlp", "nlp_textchat"), "{\"ret\":" + ret + "}");
+        api.PostBaseUrl = data + "/";
+        bool got = false;
+        Run(api.SendJson(Code.Code21, new Question(), n => got = true));
+        Assert.Equal(handed, got);
+    }
+
+    [Fact]
+    public void SignedAiStringFormHandsOnTheReplyTextOrEmpty()
+    {
+        string got = null;
+        Run(api.PutJson(Code.Code21, new Question(), s => got = s));
+        Assert.Contains("\"answer\":\"你会写字！\"", got);
+        api.PostBaseUrl = Harness.Nowhere;
+        Run(api.WriteRequest(Code.Code21, new Question(), s => got = s));
+        Assert.Equal("", got);
+    }
+
+    [Fact]
+    public void JsonFormPostSendsTheJsonString()
+    {
+        JsonNode got = null;
+        Run(api.StreamRequest("savejson.php", "{\"a\":\"字\"}", n => got = n));
+        Assert.Equal("{\"a\":\"字\"}", (string)got["Data"]["jsonstring"]);
+    }
+
+    [Fact]
+    public void DownloadsComeWithABomThatIsStripped()
+    {
+        byte[] raw = null;
+        JsonNode got = null;
+        Run(api.FetchWithToken(backendUrl + "getdeviceuser.php", b => raw = b));
+        Run(api.OpenStream(Code.Code4, n => got = n));
+        Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF, (byte)'{' }, raw[0..4]);
+        Assert.Equal("ok", (string)got["Message"]);
+        Directory.CreateDirectory(Path.Combine(data, "nlp"));
+        File.WriteAllBytes(Path.Combine(data, "nlp", "nlp_textchat"), raw);
+        api.PostBaseUrl = data + "/";
+        string text = null;
+        Run(api.PutPayload(Code.Code21, null, s => text = s));
+        Assert.StartsWith("{\"ReturnCode\"", text);
+    }
+
+    [Fact]
+    public void TextureLoadGivesATextureOrNullOnError()
+    {
+        Texture2D got = null, failed = new Texture2D(1, 1);
+        Run(api.FetchText(backendUrl + "face.png", t => got = t));
+        Run(api.LoadText(Harness.Nowhere + "face.png", t => failed = t));
+        Assert.NotNull(got);
+        Assert.Null(failed);
+    }
+
+    [Fact]
+    public void BytesLoadGivesTheBytesOrNullOnError()
+    {
+        byte[] got = null, failed = new byte[1];
+        Run(api.FetchWithCookie(backendUrl + "file.bin?part=2", b => got = b));
+        Run(api.FetchWithToken(Harness.Nowhere + "file.bin", b => failed = b, "file"));
+        Assert.Contains("\"part\":\"2\"", Encoding.UTF8.GetString(got));
+        Assert.Null(failed);
+        Assert.True(Harness.Logged("HTTP Get Error:file"));
+    }
+
+    [Fact]
+    public void TestPagesAndJsonRoundTripsAreLogged()
+    {
+        Run(api.CreateBatch());
+        Run(api.WaitForFrame());
+        api.TestJsonRoundTrip();
+        api.TestJsonWithUnicode();
+        Assert.True(Harness.Logged("PostTest:\uFEFF{\"ReturnCode\":1"));
+        Assert.True(Harness.Logged("GetTest:{\"ReturnCode\":1,\"Message\":\"ok\",\"Data\":{\"jsonstring\":\"{\\\"username\\\":\\\"天下无敌\\\""));
+        Assert.True(Harness.Logged("ServoItem/-12"));
+        Assert.True(Harness.Logged("通天塔 100"));
+    }
+
+    [Fact]
+    public void HelpersHashStampNonceAndTexturePair()
+    {
+        Assert.Equal("900150983CD24FB0D6963F7D28E17F72", api.Md5Hex("abc"));
+        Assert.InRange(api.GetUnixTimeStamp(false) / 1000 - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -2, 0);
+        Assert.Matches("^[0-9a-zA-Z]{6}$", ApiClient2.GenerateNonce(6));
+        Texture2D back = ApiClient2.DecodeTexture(api.TextureToBase64(new Texture2D(4, 3)));
+        Assert.Equal((4, 3), (back.width, back.height));
+    }
+}
