@@ -275,14 +275,14 @@ public class PartsTests
     public void TransferPathsLoadsTheMediansFromAUrlAndNoneOnAnError()
     {
         int port = Harness.FreePort();
-        HttpListener server = Serve(port, File.ReadAllText(Path.Combine(Scene.Root(), "src", "Resources", "data", "云.json")));
+        HttpListener server = StandInServers.Start("backend", port);
         try
         {
             Harness.Start();
             PathLoader loader = new PathLoader();
             PathLoader failing = new PathLoader();
             int calls = 0;
-            Runner.StartCoroutine(loader.TransferPaths("http://127.0.0.1:" + port + "/data/云", () => calls++));
+            Runner.StartCoroutine(loader.TransferPaths("http://127.0.0.1:" + port + "/data/云.json", () => calls++));
             Runner.StartCoroutine(failing.TransferPaths(Harness.Nowhere, () => calls++));
             Engine.Run(0.1f);
             Assert.Equal(2, calls);

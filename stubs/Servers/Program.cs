@@ -60,6 +60,12 @@ public static class Backend
             // the licence/expiry check: always refused
             return "{\"ReturnCode\":0,\"Message\":\"设备已过期\",\"Data\":{}}";
         }
+        if (path.StartsWith("data/"))
+        {
+            // a character's stroke data (the app's own Resources/data, copied beside the stand-in)
+            string file = Path.Combine(AppContext.BaseDirectory, Uri.UnescapeDataString(path));
+            return File.Exists(file) ? File.ReadAllText(file) : "{}";
+        }
         // every other page (the *.php endpoints, test.php/test1.php, JSON posts) echoes the fields it was sent
         string reply = "{\"ReturnCode\":1,\"Message\":\"ok\",\"Data\":" + System.Text.Json.JsonSerializer.Serialize(form,
             new System.Text.Json.JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }) + "}";
