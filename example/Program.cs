@@ -96,7 +96,8 @@ public static class Program
                 go.GetComponent<InputField>().text = rest;
                 break;
             case "text":
-                Console.WriteLine(name + ": " + go.GetComponent<Text>().text);
+                Text label = go.GetComponent<Text>();
+                Console.WriteLine(name + ": " + (label != null ? label.text : "(no Text)"));
                 break;
             default:
                 Console.WriteLine("unknown command " + verb);

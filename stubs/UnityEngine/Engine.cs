@@ -298,7 +298,7 @@ namespace UnityEngine
                     var v = f.GetValue(c);
                     if (v == null) continue;
                     if (v is Object o) { if (map.TryGetValue(o, out var n)) f.SetValue(c, n); }
-                    else if (v is Events.UnityEventBase ev) f.SetValue(c, ev.Copy());
+                    else if (v is Events.UnityEventBase ev) f.SetValue(c, ev.Copy(map));
                     else if (v is Array arr)
                     {
                         var na = (Array)arr.Clone();

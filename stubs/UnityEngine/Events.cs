@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.Events (plain: listener lists; a throwing listener is logged and the rest still run).
+// Stand-in for Unity's UnityEngine.Events (plain: listener lists; a throwing listener is logged and the rest still run;
+// in a clone, a listener on an object of the cloned tree calls the clone's object, as persistent listeners do).
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +10,11 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
-        internal abstract UnityEventBase Copy();
+        internal abstract UnityEventBase Copy(Dictionary<Object, Object> map);
+        internal static T Remap<T>(T call, Dictionary<Object, Object> map) where T : Delegate
+        {
+            return call.Target is Object o && map.TryGetValue(o, out var n) ? (T)Delegate.CreateDelegate(typeof(T), n, call.Method) : call;
+        }
     }
 
     public class UnityEvent : UnityEventBase
@@ -22,10 +27,10 @@ namespace UnityEngine.Events
         {
             foreach (var l in listeners.ToArray()) { try { l(); } catch (Exception e) { Engine.LogException(e); } }
         }
-        internal override UnityEventBase Copy()
+        internal override UnityEventBase Copy(Dictionary<Object, Object> map)
         {
             var copy = (UnityEvent)MemberwiseClone();
-            copy.listeners = new List<UnityAction>(listeners);
+            copy.listeners = listeners.ConvertAll(l => Remap(l, map));
             return copy;
         }
     }
@@ -40,10 +45,10 @@ namespace UnityEngine.Events
         {
             foreach (var l in listeners.ToArray()) { try { l(arg0); } catch (Exception e) { Engine.LogException(e); } }
         }
-        internal override UnityEventBase Copy()
+        internal override UnityEventBase Copy(Dictionary<Object, Object> map)
         {
             var copy = (UnityEvent<T0>)MemberwiseClone();
-            copy.listeners = new List<UnityAction<T0>>(listeners);
+            copy.listeners = listeners.ConvertAll(l => Remap(l, map));
             return copy;
         }
     }

@@ -44,6 +44,7 @@ public class UIDraw : UIBaseWindow
         BtnOnClick("UIHome_Save", OnButtonClick);
 
         BtnOnClick("UIHome_Find", OnButtonClick);
+        BtnOnClick("UIHome_MsgBtn", OnButtonClick);
 
 
         GameObject bnt1 = LayoutHelper.FindComponentByName(this.gameObject, "UIHome_Speech").gameObject;

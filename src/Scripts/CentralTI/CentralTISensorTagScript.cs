@@ -322,7 +322,7 @@ public class CentralTISensorTagScript : MonoBehaviour
     // Actual format is depending on the service so the function is appropriately named in the following scripts
     private int ConvertUInt8sToInt16(byte[] bytes, int offset)
     {
-        return (int)((bytes[offset + 1] << 8) + bytes[offset]);
+        return (int)(short)((bytes[offset + 1] << 8) + bytes[offset]);
     }
 
     private bool IsEqual(string uuid1, string uuid2)

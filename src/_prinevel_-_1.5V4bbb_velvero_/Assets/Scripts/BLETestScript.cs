@@ -34,7 +34,7 @@ public class BLETestScript : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        BusyScript.IsBusy = false;
+        BusyScript.EEHMNHPAILI = false;
 
         Show(PanelTypeSelection);
     }

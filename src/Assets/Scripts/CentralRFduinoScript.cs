@@ -1,0 +1,6 @@
+using UnityEngine;                                  // Needed for MonoBehaviour
+
+
+public class CentralRFduinoScript : MonoBehaviour
+{
+}
