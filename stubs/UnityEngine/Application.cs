@@ -2,7 +2,6 @@
 // fixed 1280x720 screen, paths given to Engine.Reset).
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsPlayer = 2, Android = 11, LinuxPlayer = 13 }
 
     public static class Application
     {
@@ -10,7 +9,6 @@ namespace UnityEngine
         public static string persistentDataPath { get { return Engine.persistentData; } }
         public static string dataPath { get { return System.IO.Path.GetDirectoryName(Engine.resources.TrimEnd('/', '\\')); } }
         public static bool isPlaying { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static void Quit() { Engine.QuitRequested = true; }
         public static AsyncOperation LoadLevelAsync(string levelName) { return new AsyncOperation { doneFrame = Time.frameCount + 1 }; }
     }

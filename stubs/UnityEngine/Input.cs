@@ -52,7 +52,6 @@ namespace UnityEngine
             lock (mouseQueue) mouseQueue.Enqueue(new MouseEvent { move = true, position = position });
         }
         /// <summary>Host API: the touches reported from the next frame on (none: touchCount 0).</summary>
-        public static void SetTouches(params Touch[] current) { pendingTouches = current ?? new Touch[0]; }
 
         internal static void BeginFrame()
         {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Texture, Texture2D, RenderTexture, Graphics and Sprite (plain: no pixels, no real encoding;
+// Stand-in for Unity's Texture, Texture2D, RenderTexture, and Graphics (plain: no pixels, no real encoding;
 // Encode* return "STANDIN" + width + height as 4-byte ints, and LoadImage reads that size back).
 using System;
 using System.Text;
@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public enum TextureFormat { ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
-    public class Sprite : Object { }
 
     public class Texture : Object
     {
@@ -31,7 +30,6 @@ namespace UnityEngine
             if (data.Length == 15 && Encoding.ASCII.GetString(data, 0, 7) == "STANDIN") { width = BitConverter.ToInt32(data, 7); height = BitConverter.ToInt32(data, 11); }
             return true;
         }
-        public byte[] EncodeToPNG() { return Encode(); }
         public byte[] EncodeToJPG() { return Encode(); }
 
         byte[] Encode()

@@ -18,7 +18,6 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public Sprite sprite;
     }
 
     public class RawImage : Graphic
@@ -102,9 +101,7 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public class OnChangeEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
         string value = "";
 
         public string text
