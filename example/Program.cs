@@ -1,6 +1,7 @@
 // The start: builds the scene, runs the frame loop and takes typed commands on stdin, printing the log.
 //   dotnet run --project example [-- --data DIR --backend URL --ai URL]
 using System;
+using System.Globalization;
 using System.IO;
 using PriveRia;
 using UnityEngine;
@@ -9,6 +10,8 @@ using UnityEngine.UI;
 
 public static class Program
 {
+    static int bleShown;
+
     public static int Main(string[] args)
     {
         string data = Path.Combine(Path.GetTempPath(), "robotarm-example");
@@ -74,6 +77,24 @@ public static class Program
                     if (window.Value == name || window.Key.ToString() == name) UIManager.GetInstance().ShowWindow(window.Key);
                 }
                 return true;
+            case "ble":
+                string[] calls = BluetoothLEHardwareInterface.Calls.ToArray();
+                for (int i = Math.Min(bleShown, calls.Length); i < calls.Length; i++) Console.WriteLine(calls[i]);
+                bleShown = calls.Length;
+                return true;
+            case "lines":
+                foreach (LineRenderer drawn in LineDrawer.GetInstance().GetAllLines())
+                {
+                    if (!drawn || drawn.positionCount == 0) continue;
+                    string points = "";
+                    for (int i = 0; i < drawn.positionCount; i++)
+                    {
+                        Vector3 p = drawn.GetPosition(i);
+                        points += string.Format(CultureInfo.InvariantCulture, " ({0:F3}, {1:F3}, {2:F3})", p.x, p.y, p.z);
+                    }
+                    Console.WriteLine(drawn.gameObject.name + " " + drawn.positionCount + ":" + points);
+                }
+                return true;
         }
         if (go == null)
         {
@@ -97,7 +118,8 @@ public static class Program
                 break;
             case "text":
                 Text label = go.GetComponent<Text>();
-                Console.WriteLine(name + ": " + (label != null ? label.text : "(no Text)"));
+                InputField field = go.GetComponent<InputField>();
+                Console.WriteLine(name + ": " + (label != null ? label.text : field != null ? field.text : "(no Text)"));
                 break;
             default:
                 Console.WriteLine("unknown command " + verb);
