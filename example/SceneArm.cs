@@ -1,6 +1,7 @@
 // The arm part of the scene: ArmObject (ArmManager), Arm1 (DrawLine with its line prefab, IK target and joints),
 // RawImage (the LineRenderer LineDrawer clones for saved lines), the paper with the camera above it and the arm's Bluetooth peripheral.
-// FinalIK's CCDIK is a plain stand-in: the joints keep the angles set here.
+// FinalIK's CCDIK turns the joints toward the target; two links of 1.6 reach the paper (1.8 < z < 3) with the servo angles
+// inside DrawLine's armKind 2 clamps.
 using RootMotion.FinalIK;
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,12 +32,12 @@ public static partial class Scene
         draw.runObj = Child(arm, "Target");
         draw.runObj.transform.position = new Vector3(0f, 0.3f, 2.3f);
         draw.arm1 = Child(arm, "Joint1");
-        draw.arm1.transform.localEulerAngles = new Vector3(15f, 0f, 0f);
         draw.arm2 = Child(draw.arm1, "Joint2");
-        draw.arm2.transform.localEulerAngles = new Vector3(0f, 60f, 0f);
         draw.arm3 = Child(draw.arm2, "Joint3");
-        draw.arm3.transform.localEulerAngles = new Vector3(0f, 120f, 0f);
-        draw.arm1.AddComponent<CCDIK>();
+        CCDIK ik = draw.arm1.AddComponent<CCDIK>();
+        ik.target = draw.runObj.transform;
+        ik.upperLength = 1.6f;
+        ik.lowerLength = 1.6f;
         draw.debug = Add<Text>(arm, "DebugText");
         arm.SetActive(true);
     }

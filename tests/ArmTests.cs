@@ -75,9 +75,21 @@ public class ArmTests
         Engine.Run(1f);
         List<string> frames = Frames;
         int on = frames.IndexOf(LedOn);
-        Assert.Contains("FA-AF-01-01-69-0A-00-01-76-ED", frames.Skip(on));
-        Assert.Contains("FA-AF-03-01-78-02-00-02-80-ED", frames.Skip(on));
         Assert.Equal(LedOff, frames.Last());
+        // the IK keeps the angles inside armKind 2's clamps; the frames with the pen down (level 2) come one run a
+        // stroke, and the elbow (servo 3) is more bent for the top stroke, near the base, than for the bottom one
+        List<byte[]> servos = BluetoothLEHardwareInterface.Writes.Skip(on).Select(w => w.Data).Where(d => d[3] == 1).ToList();
+        Assert.All(servos, d => Assert.True(d[2] == 1 ? d[4] < 135 : d[2] == 2 ? d[4] > 1 && d[4] < 120 : d[4] > 60));
+        List<List<int>> strokes = new List<List<int>>();
+        bool down = false;
+        foreach (byte[] d in servos)
+        {
+            if (d[7] == 2 && !down) strokes.Add(new List<int>());
+            down = d[7] == 2;
+            if (down && d[2] == 3) strokes.Last().Add(d[4]);
+        }
+        Assert.Equal(4, strokes.Count);
+        Assert.True(strokes[0].Max() < strokes[3].Min());
         Assert.True(Harness.Logged("aai/aai_tts"));
     }
 
