@@ -79,7 +79,7 @@ public static class Program
                 return true;
             case "ble":
                 string[] calls = BluetoothLEHardwareInterface.Calls.ToArray();
-                for (int i = Math.Min(bleShown, calls.Length); i < calls.Length; i++) Console.WriteLine(calls[i]);
+                for (int i = bleShown; i < calls.Length; i++) Console.WriteLine(calls[i]);
                 bleShown = calls.Length;
                 return true;
             case "lines":

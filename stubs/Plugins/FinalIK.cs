@@ -14,7 +14,6 @@ namespace RootMotion.FinalIK
 
         void LateUpdate()
         {
-            if (target == null) return;
             Vector3 offset = target.position - transform.position;
             float reach = Mathf.Sqrt(offset.x * offset.x + offset.z * offset.z);
             float distance = Mathf.Clamp(Mathf.Sqrt(reach * reach + offset.y * offset.y),
