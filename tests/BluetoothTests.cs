@@ -119,6 +119,44 @@ public class BluetoothTests
         Assert.Equal(0, GameObject.Find("Canvas").transform.Find("PanelInActive/PanelCentral/PanelScrollContents").childCount);
     }
 
+    [Fact]
+    public void AConnectDroppedBeforeItSucceedsLetsConnectBePressedAgain()
+    {
+        Start(SensorTag, 0.5f);
+        Click("ButtonCentral");
+        Click("ButtonScan");
+        Click("PeripheralButton(Clone)");
+        Program.Command("click ButtonConnect");
+        var drops = (System.Collections.Generic.Dictionary<string, Action<string>>)typeof(BluetoothLEHardwareInterface).GetField("disconnectActions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        drops[Tag](Tag);
+        Assert.Null(GameObject.Find("PanelBusy"));
+        Program.Command("click ButtonConnect");
+        Assert.Equal(2, BluetoothLEHardwareInterface.Calls.Count(c => c == "Connect " + Tag));
+    }
+
+    // Each panel switch moves every panel shown (PanelTypeSelection after Start) to PanelInActive.
+    [Theory]
+    [InlineData("ShowHomeDebugPanel")]
+    [InlineData("ShowSetupTogglePanel")]
+    [InlineData("ShowNotFoundPanel")]
+    [InlineData("ShowAnswerPanel")]
+    [InlineData("ShowSynthesisFailedPanel")]
+    [InlineData("ShowCallWavPanel")]
+    [InlineData("ShowEllipsisAltPanel")]
+    [InlineData("ShowUdpRunningPanel")]
+    [InlineData("ShowSemicolonPanel")]
+    [InlineData("ShowResourcesPanel")]
+    [InlineData("ShowBackslashPairPanel")]
+    [InlineData("ShowNormalWindowPanel")]
+    public void PanelSwitchesShowOnlyTheGivenPanel(string method)
+    {
+        Start(seconds: 0.5f);
+        Transform central = GameObject.Find("Canvas").transform.Find("PanelInActive/PanelCentral");
+        typeof(BLETestScript).GetMethod(method).Invoke(null, new object[] { central });
+        Assert.True(Shown("PanelCentral"));
+        Assert.False(Shown("PanelTypeSelection"));
+    }
+
     [Theory]
     [InlineData(new byte[] { 0x00, 0x00, 0x00, 0x0C }, 24f, 28.80f)]
     [InlineData(new byte[] { 0x9C, 0xFF, 0x00, 0x0C }, 24f, 26.23f)]

@@ -187,6 +187,8 @@ public class CentralTISensorTagScript : MonoBehaviour
                 (address) =>
                 {
                     Connected = false;
+                    mConnecting = false;
+                    BusyScript.EEHMNHPAILI = false;
                 });
 
                 mConnecting = true;

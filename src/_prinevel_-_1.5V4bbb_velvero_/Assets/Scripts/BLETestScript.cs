@@ -102,7 +102,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -149,7 +149,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount >0)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -332,7 +332,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -378,7 +378,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -401,7 +401,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -471,7 +471,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -494,7 +494,7 @@ public class BLETestScript : MonoBehaviour {
 			//清空PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -518,7 +518,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -704,7 +704,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -727,7 +727,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -796,7 +796,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -819,7 +819,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
