@@ -270,6 +270,7 @@ public class RecordFileParser
         byte[] result = new byte[3];
         result[0] = (byte)records[recordIndex][29];
         result[1] = (byte)records[recordIndex][30];
+        result[2] = (byte)records[recordIndex][31];
         return result;
     }
 

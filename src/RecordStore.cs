@@ -58,7 +58,7 @@ public class RecordStore {
                 if (isFirst)
                 {
                     prefab = int.Parse(item.Value);
-                    isFirst = true;
+                    isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
                 // check that this object has a member with this name
@@ -183,7 +183,7 @@ public class RecordStore {
         foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
         {
             TextRecord actionObj = new TextRecord();
-            isFirst = false;
+            isFirst = true;
             foreach (KeyValuePair<string, string> item in dates.Value)
             {
                 if (isFirst)
@@ -292,7 +292,7 @@ public class RecordStore {
                 if (isFirst)
                 {
                     prefab = int.Parse(item.Value);
-                    isFirst = true;
+                    isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
                 // check that this object has a member with this name
@@ -365,7 +365,7 @@ public class RecordStore {
                 if (isFirst)
                 {
                     prefab = int.Parse(item.Value);
-                    isFirst = true;
+                    isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
                 // check that this object has a member with this name
@@ -933,7 +933,7 @@ public class RecordStore {
         foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
         {
             TextRecord  actionObj = new TextRecord();
-            isFirst = false;
+            isFirst = true;
             foreach (KeyValuePair<string, string> item in dates.Value)
             {
                 if (isFirst)
@@ -992,7 +992,7 @@ public class RecordStore {
                 if (isFirst)
                 {
                     prefab = int.Parse(item.Value);
-                    isFirst = true;
+                    isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
                 // check that this object has a member with this name
@@ -1205,7 +1205,7 @@ public class RecordStore {
         foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
         {
             TextRecord  actionObj = new TextRecord();
-            isFirst = false;
+            isFirst = true;
             foreach (KeyValuePair<string, string> item in dates.Value)
             {
                 if (isFirst)

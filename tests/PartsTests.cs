@@ -295,4 +295,75 @@ public class PartsTests
             server.Stop();
         }
     }
+
+    [Fact]
+    public void EveryImportKeysEachRecordByItsFirstColumnAndKeepsItsTextFields()
+    {
+        RecordStore store = new RecordStore();
+        TextSectionLoader tables = (TextSectionLoader)typeof(RecordStore).GetField("httpC", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(store);
+        tables.ApplyNewlineTableB("id\tTitle\tAuthor\n7\t永\t王羲之\n8\t云\t\n");
+        foreach (Action<string> import in new Action<string>[] { store.ImportSecondaryRecords, store.ImportTertiaryRecords, store.ImportIndexedRecords, store.ImportPrimaryBatch, store.ImportIndexBatch, store.ImportSecondaryKeyed, store.ImportTimedRecords })
+        {
+            store.ClearStores();
+            import(string.Empty);
+            Assert.Equal("王羲之", store.FindSecondaryRecord(7)?.Author);
+            Assert.Equal("云", store.FindSecondaryRecord(8)?.Title);
+        }
+    }
+
+    [Fact]
+    public void ActionRecordGivesAllThreeStatusBytes()
+    {
+        string data = BareScene();
+        byte[] bytes = new byte[33];
+        bytes[0] = 0xFB; bytes[29] = 0x01; bytes[30] = 0x2C; bytes[31] = 0x09;
+        File.WriteAllBytes(Path.Combine(data, "s.hts"), bytes);
+        RecordFileParser parser = new RecordFileParser();
+        Runner.StartCoroutine(parser.LoadFileCoroutine08("file:///" + Path.Combine(data, "s.hts")));
+        Engine.Run(0.1f);
+        Assert.Equal(new byte[] { 0x01, 0x2C, 0x09 }, parser.GetStatusBytesAt29(0));
+    }
+
+    [Theory]
+    [InlineData("WriteTaggedValue")]
+    [InlineData("WriteTaggedText")]
+    [InlineData("WriteTaggedFlag")]
+    [InlineData("WriteTaggedStatus")]
+    [InlineData("WriteTaggedNote")]
+    [InlineData("WriteTaggedMessage")]
+    [InlineData("WriteTaggedPayload")]
+    [InlineData("WriteTaggedAnswer")]
+    [InlineData("WriteTaggedChoice")]
+    [InlineData("WriteTaggedOption")]
+    [InlineData("WriteTaggedNews")]
+    [InlineData("WriteTaggedDetail")]
+    public void TaggedWriterGivesIntFloatDoubleBoolAndTextTagsOfTheirOwn(string writer)
+    {
+        byte[] tags = new[] { "7", "1.5", "0.123456789", "true", "abc" }.Select(text =>
+        {
+            MemoryStream stream = new MemoryStream();
+            typeof(ValueNode).GetMethod(writer).Invoke(new ValueNode(text), new object[] { new BinaryWriter(stream) });
+            return stream.ToArray()[0];
+        }).ToArray();
+        Assert.Equal(5, tags.Distinct().Count());
+    }
+
+    [Fact]
+    public void TableFloatsAreReadAndWrittenWithADotOnACommaLocale()
+    {
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            TextSectionLoader table = new TextSectionLoader();
+            table.ApplyNewlineTableA("id\tspeed\n1\t1.5\n");
+            Assert.Equal(1.5f, table.GetFloatValueG("1", "speed"));
+            table.SetFloatSectionA("2", "speed", 2.5f);
+            Assert.Equal("2.5", table.GetStringValueG("2", "speed"));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
 }

@@ -39,7 +39,7 @@ public class TextSectionLoader
 
     public void SetFloatSectionA(string rowId, string column, float value)
     {
-        SetSectionValue(rowId, column, value + string.Empty);
+        SetSectionValue(rowId, column, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
     }
 
@@ -96,7 +96,7 @@ public class TextSectionLoader
 
     public void SetFloatSectionB(string rowId, string column, float value)
     {
-        SetSectionValue(rowId, column, value + string.Empty);
+        SetSectionValue(rowId, column, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
     public void ClearTextB()
     {
@@ -567,7 +567,7 @@ public class TextSectionLoader
             return 0;
         }
 
-        return float.Parse(row[column]);
+        return float.Parse(row[column], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public IEnumerator StreamResourceTextE(string resourcePath, TextReceivedHandler onComplete = null)
@@ -764,7 +764,7 @@ public class TextSectionLoader
 
     public void SetFloatSectionC(string rowId, string column, float value)
     {
-        SetSectionValue(rowId, column, value + string.Empty);
+        SetSectionValue(rowId, column, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
     }
 

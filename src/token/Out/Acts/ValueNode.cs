@@ -45,7 +45,7 @@ public class ValueNode : JsonNode
             } else {
                 probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
-                    writer.Write((byte)2);
+                    writer.Write((byte)5);
                     writer.Write(AsDouble);
                 } else {
                     probe.AsBool = AsBool;
@@ -244,7 +244,7 @@ public class ValueNode : JsonNode
                 } else {
                     probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
-                        writer.Write((byte)0);
+                        writer.Write((byte)6);
                         writer.Write(AsBool);
                     } else {
                         writer.Write((byte)8);
@@ -306,7 +306,7 @@ public class ValueNode : JsonNode
                 } else {
                     probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
-                        writer.Write((byte)4);
+                        writer.Write((byte)6);
                         writer.Write(AsBool);
                     } else {
                         writer.Write((byte)5);
@@ -372,7 +372,7 @@ public class ValueNode : JsonNode
                 } else {
                     probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
-                        writer.Write((byte)0);
+                        writer.Write((byte)6);
                         writer.Write(AsBool);
                     } else {
                         writer.Write((byte)5);
@@ -409,10 +409,10 @@ public class ValueNode : JsonNode
                 } else {
                     probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
-                        writer.Write((byte)2);
+                        writer.Write((byte)6);
                         writer.Write(this.AsBool);
                     } else {
-                        writer.Write((byte)7);
+                        writer.Write((byte)3);
                         writer.Write(this.stringValue);
                     }
                 }
@@ -461,12 +461,12 @@ public class ValueNode : JsonNode
             } else {
                 probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
-                    writer.Write((byte)3);
+                    writer.Write((byte)5);
                     writer.Write(AsDouble);
                 } else {
                     probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
-                        writer.Write((byte)3);
+                        writer.Write((byte)6);
                         writer.Write(AsBool);
                     } else {
                         writer.Write((byte)7);
@@ -493,7 +493,7 @@ public class ValueNode : JsonNode
         } else {
             probe.AsFloat = AsFloat;
             if (probe.stringValue == stringValue) {
-                writer.Write((byte)5);
+                writer.Write((byte)7);
                 writer.Write(AsFloat);
             } else {
                 probe.AsDouble = AsDouble;
@@ -713,7 +713,7 @@ public class ValueNode : JsonNode
 
         probe.AsInt = AsInt;
         if (probe.stringValue == stringValue) {
-            writer.Write((byte)0);
+            writer.Write((byte)4);
             writer.Write(AsInt);
         } else {
             probe.AsFloat = AsFloat;
@@ -760,7 +760,7 @@ public class ValueNode : JsonNode
                 } else {
                     probe.AsBool = AsBool;
                     if (probe.stringValue == stringValue) {
-                        writer.Write((byte)1);
+                        writer.Write((byte)6);
                         writer.Write(AsBool);
                     } else {
                         writer.Write((byte)4);
@@ -797,7 +797,7 @@ public class ValueNode : JsonNode
                 } else {
                     probe.AsBool = this.AsBool;
                     if (probe.stringValue == stringValue) {
-                        writer.Write((byte)7);
+                        writer.Write((byte)4);
                         writer.Write(AsBool);
                     } else {
                         writer.Write((byte)6);
@@ -824,7 +824,7 @@ public class ValueNode : JsonNode
 
         probe.AsInt = this.AsInt;
         if (probe.stringValue == this.stringValue) {
-            writer.Write((byte)3);
+            writer.Write((byte)4);
             writer.Write(AsInt);
         } else {
             probe.AsFloat = AsFloat;
@@ -861,12 +861,12 @@ public class ValueNode : JsonNode
         } else {
             probe.AsFloat = this.AsFloat;
             if (probe.stringValue == this.stringValue) {
-                writer.Write((byte)6);
+                writer.Write((byte)7);
                 writer.Write(AsFloat);
             } else {
                 probe.AsDouble = AsDouble;
                 if (probe.stringValue == stringValue) {
-                    writer.Write((byte)6);
+                    writer.Write((byte)5);
                     writer.Write(AsDouble);
                 } else {
                     probe.AsBool = AsBool;
