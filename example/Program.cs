@@ -54,14 +54,14 @@ public static class Program
                 Application.Quit();
                 return false;
             case "wait":
-                Engine.Run(float.Parse(name));
+                Engine.Run(float.Parse(name, CultureInfo.InvariantCulture));
                 return true;
             case "key":
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), name));
                 return true;
             case "mouse":
                 string[] xy = rest.Split(' ');
-                Vector3 pos = new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0);
+                Vector3 pos = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0);
                 if (name == "drag") Input.MoveMouse(pos);
                 else Input.SetMouse(0, name == "down", pos);
                 return true;

@@ -54,7 +54,7 @@ namespace PriveRia
 
         public override void HideWindow(Action callback)
         {
-            IsHidden = false;
+            IsHidden = true;
             LayoutHelper.SetActiveIfNotNull(base.gameObject, false);
             if (callback != null)
             {

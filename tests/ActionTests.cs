@@ -88,6 +88,26 @@ public class ActionTests
     }
 
     [Fact]
+    public void FewerThan16ServosMakeAnItemEachAndTheActionRuns()
+    {
+        var table = (TextSectionLoader)typeof(ConfigLoader).GetField("table", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ConfigLoader.Instance);
+        table.SetIntSection("sys", "servonum", 8);
+        try
+        {
+            UIHome home = ShowHome();
+            Program.Command("click UIHome_Refresh");
+            Engine.Run(0.1f);
+            Assert.Equal(Enumerable.Range(1, 8), Items(home).Select(item => item.GetID()));
+            Assert.True(Harness.Logged("动作： 0/2 ; 500"));
+            Assert.False(Harness.Logged("IndexOutOfRangeException"));
+        }
+        finally
+        {
+            table.SetIntSection("sys", "servonum", 16);
+        }
+    }
+
+    [Fact]
     public void ServoItemSliderShowsItsAngleAndSaveFileWritesTheCourseImage()
     {
         UIHome home = ShowHome();

@@ -129,6 +129,29 @@ public class VoiceTests
     }
 
     [Fact]
+    public void AMicrophoneWithoutSamplesLeavesTheFramesRunning()
+    {
+        Harness.Start();
+        typeof(voice).GetField("SAMPLING_RATE", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Voice, 0); // its clip holds no samples
+        Assert.True(System.Threading.Tasks.Task.Run(Voice.StartRecord).Wait(3000));
+        Engine.Run(0.1f);
+        Assert.NotEqual("开始听语音！", TextOf("UIHome_Debug"));
+    }
+
+    [Fact]
+    public void VoiceManagerWithoutSourcesAddsOneToPlayOnAndStopsIt()
+    {
+        Harness.Start();
+        VoiceManager voices = new GameObject("Voices").AddComponent<VoiceManager>();
+        Engine.Step();
+        voices.Play("pinyin/bai2", 0, true);
+        Assert.True(voices.IsPlaying(0));
+        Assert.Equal("bai2", voices.GetComponent<AudioSource>().clip.name);
+        voices.Stop(0);
+        Assert.False(voices.IsPlaying());
+    }
+
+    [Fact]
     public void SignatureSortsKeysByAsciiAndUrlEncodesValues()
     {
         var parameters = new Dictionary<string, string> { { "time_stamp", "1" }, { "app_id", "10" }, { "PersonId", "白 云+" }, { "nonce_str", "" } };

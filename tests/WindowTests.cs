@@ -1,3 +1,4 @@
+using System.Globalization;
 using PriveRia;
 using UnityEngine;
 using UnityEngine.UI;
@@ -149,5 +150,52 @@ public class WindowTests
         Engine.Step();
         Program.Command("click Btns_LeftBtn");
         Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void ClosingTheMessageBoxHidesItAndCallsBack()
+    {
+        SecondStart();
+        Manager.ShowMessageBox("x");
+        UIBaseWindow box = Manager.GetGameWindow(WindowId.Phase1);
+        bool called = false;
+        Manager.CloseMessageBox(() => called = true);
+        Assert.True(box.IsHidden);
+        Assert.True(called);
+    }
+
+    [Fact]
+    public void UIDrawStartsWithFewerThan16Servos()
+    {
+        var table = (TextSectionLoader)typeof(ConfigLoader).GetField("table", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ConfigLoader.Instance);
+        table.SetIntSection("sys", "servonum", 8);
+        try
+        {
+            Harness.Start();
+            Assert.False(Harness.Logged("IndexOutOfRangeException"));
+            Assert.Equal(2, GameObject.Find("LeftContent").transform.childCount);
+        }
+        finally
+        {
+            table.SetIntSection("sys", "servonum", 16);
+        }
+    }
+
+    [Fact]
+    public void MouseCoordinatesAreReadWithAPointUnderACommaLocale()
+    {
+        Harness.Start();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Program.Command("mouse drag 600.5 330.25");
+            Engine.Step();
+            Assert.Equal(new Vector3(600.5f, 330.25f, 0f), Input.mousePosition);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }

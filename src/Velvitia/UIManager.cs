@@ -158,7 +158,7 @@ namespace PriveRia
 
         public void CloseMessageBox(Action callback = null)
         {
-            HideWindow(WindowId.Phase1, null);
+            HideWindow(WindowId.Phase1, callback);
         }
 
         public void RefreshBackSequenceData(UIBaseWindow curWindow)

@@ -68,6 +68,7 @@ public class UDPServer : MonoBehaviour
         //比较最后收到心跳的时间 1分钟为没收到心跳
         try
         {
+            lock (userHashtable)
             if (userHashtable.Count > 0)
             {
                 foreach (DictionaryEntry user in userHashtable)
@@ -259,6 +260,7 @@ public class UDPServer : MonoBehaviour
                 break;
             case Token.Token4:
                 Debug.Log("新连接接入 " + Remote);
+                lock (userHashtable)
                 if (!userHashtable.Contains(Remote))
                 {
                     ConnectionInfo newClient = new ConnectionInfo();
@@ -274,6 +276,7 @@ public class UDPServer : MonoBehaviour
                 client.LastActivity = DateTime.Now;
                 client.IsConnected = true;
                 client.RemoteEndPoint = Remote;
+                lock (userHashtable)
                 userHashtable[Remote] = client;
                 HeartbeatMessage heartbeat = new HeartbeatMessage();
                 SendMessage(heartbeat, client.RemoteEndPoint);
@@ -323,6 +326,7 @@ public class UDPServer : MonoBehaviour
 
     public void Broadcast(string sendStr)
     {
+        lock (userHashtable)
         foreach (DictionaryEntry user in userHashtable)
         {
             ConnectionInfo tempClient = (ConnectionInfo)user.Value;
@@ -340,6 +344,7 @@ public class UDPServer : MonoBehaviour
     //发送数据
     private void SendString(string sendStr, EndPoint point)
     {
+        lock (userHashtable)
         try
         {
             buf_send = System.Text.Encoding.UTF8.GetBytes(sendStr);
@@ -382,6 +387,7 @@ public class UDPServer : MonoBehaviour
             broadcast_socket = null;
         }
         CancelInvoke();
+        lock (userHashtable)
         userHashtable.Clear();
         Debug.LogWarning("UDPServer断开连接");
     }

@@ -17,11 +17,12 @@ public class VoiceManager : MonoBehaviour
                     return;
                 }
     
-                AudioSource audioSource = audioSources[index];
+                AudioSource audioSource = index < audioSources.Length ? audioSources[index] : null;
     
                 if (audioSource == null)
                 {
                     audioSource = gameObject.AddComponent<AudioSource>();
+                    audioSources = gameObject.GetComponents<AudioSource>();
                 }
     
                 audioSource.clip = clip;
@@ -34,7 +35,7 @@ public class VoiceManager : MonoBehaviour
             }
     public void Stop(int index)
     {
-        AudioSource audioSource = audioSources[index];
+        AudioSource audioSource = index < audioSources.Length ? audioSources[index] : null;
     
         if (audioSource != null)
         {
@@ -57,7 +58,7 @@ public class VoiceManager : MonoBehaviour
     }
     public bool IsPlaying(int index)
     {
-        AudioSource audioSource = audioSources[index];
+        AudioSource audioSource = index < audioSources.Length ? audioSources[index] : null;
     
         if (audioSource != null && audioSource.isPlaying == true)
         {
