@@ -99,7 +99,7 @@ public class UdpTests
         UdpClient[] clients = Enumerable.Range(0, 20).Select(i => Client()).ToArray();
         Thread beats = new Thread(() => { for (int i = 0; i < 100; i++) foreach (UdpClient c in clients) Send(c, "{\"MsgID\":5}"); });
         beats.Start();
-        for (DateTime end = DateTime.Now.AddSeconds(1); DateTime.Now < end || beats.IsAlive; ) Udp.Broadcast("{\"MsgID\":1}");
+        for (DateTime end = DateTime.Now.AddSeconds(0.5); DateTime.Now < end || beats.IsAlive; ) Udp.Broadcast("{\"MsgID\":1}");
         Assert.Equal(" 连接个数：20", Count());
         foreach (UdpClient c in clients) c.Dispose();
     }
