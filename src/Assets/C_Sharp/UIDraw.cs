@@ -75,11 +75,24 @@ public class UIDraw : UIBaseWindow
         ToggleOnClick("Toggle9", OnButtonClick);
         findHanzi = InputOnChanged("InputField_Find", OnButtonClick);
 
-        ServoIdx = new int[ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum")];
-        for (int i = 0; i < ServoIdx.Length; i++)
-        {
-            ServoIdx[i] = i + 1;
-        }
+        ServoIdx = new int[Mathf.Max(16, ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum"))];
+        ServoIdx[0] = 1;
+        ServoIdx[1] = 2;
+        ServoIdx[2] = 3;
+        ServoIdx[3] = 4;
+        ServoIdx[4] = 5;
+        ServoIdx[5] = 6;
+        ServoIdx[6] = 7;
+        ServoIdx[7] = 8;
+        ServoIdx[8] = 9;
+        ServoIdx[9] = 10;
+        ServoIdx[10] = 11;
+        ServoIdx[11] = 12;
+        ServoIdx[12] = 13;
+        ServoIdx[13] = 14;
+        ServoIdx[14] = 15;
+        ServoIdx[15] = 16;
+        System.Array.Resize(ref ServoIdx, ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum"));
 
         message = GameObject.Find("ResText").GetComponent<Text>();
         scrollView = LayoutHelper.FindComponentByName(this.gameObject, "MainGird").gameObject;

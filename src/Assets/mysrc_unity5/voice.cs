@@ -580,11 +580,11 @@ public class voice : MonoBehaviour
         StartCoroutine(WaitForMicrophone());
         IEnumerator WaitForMicrophone()
         {
-        while (!(Microphone.GetPosition(null) > 0)) { yield return null; }
-        voiceText.text = "开始听语音！";
-        volume = 0;
-        btnText.text = "结束语音识别";
-        InvokeRepeating("FJAIAMINKEC", 0.1f, 10);//开始听语音、结束语言识别
+            while (!(Microphone.GetPosition(null) > 0)) { yield return null; }
+            voiceText.text = "开始听语音！";
+            volume = 0;
+            btnText.text = "结束语音识别";
+            InvokeRepeating("FJAIAMINKEC", 0.1f, 10);//开始听语音、结束语言识别
         }
     }
 

@@ -191,11 +191,24 @@ public class UIHome : UIBaseWindow
         BtnOnClick("UIHome_Stop", OnButtonClick);
         toggleDebug = ToggleOnClick("Toggle1", OnButtonClick);
         toggleRun = ToggleOnClick("Toggle2", OnButtonClick);
-        servoIds = new int[ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum")];
-        for (int i = 0; i < servoIds.Length; i++)
-        {
-            servoIds[i] = i + 1;
-        }
+        servoIds = new int[Mathf.Max(16, ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum"))];
+        servoIds[0] = 1;
+        servoIds[1] = 2;
+        servoIds[2] = 3;
+        servoIds[3] = 4;
+        servoIds[4] = 5;
+        servoIds[5] = 6;
+        servoIds[6] = 7;
+        servoIds[7] = 8;
+        servoIds[8] = 9;
+        servoIds[9] = 10;
+        servoIds[10] = 11;
+        servoIds[11] = 12;
+        servoIds[12] = 13;
+        servoIds[13] = 14;
+        servoIds[14] = 15;
+        servoIds[15] = 16;
+        System.Array.Resize(ref servoIds, ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum"));
         BtnOnClick("UIHome_Refresh", OnButtonClick); // Set onClick Callback
         resText = GameObject.Find("ResText").GetComponent<Text>();
         scrollView = LayoutHelper.FindComponentByName(gameObject, "MainGird").gameObject;
