@@ -75,7 +75,7 @@ public class UIDraw : UIBaseWindow
         ToggleOnClick("Toggle9", OnButtonClick);
         findHanzi = InputOnChanged("InputField_Find", OnButtonClick);
 
-        ServoIdx = new int[ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum")];
+        ServoIdx = new int[Mathf.Max(16, ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum"))];
         ServoIdx[0] = 1;
         ServoIdx[1] = 2;
         ServoIdx[2] = 3;
@@ -92,6 +92,7 @@ public class UIDraw : UIBaseWindow
         ServoIdx[13] = 14;
         ServoIdx[14] = 15;
         ServoIdx[15] = 16;
+        System.Array.Resize(ref ServoIdx, ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum"));
 
         message = GameObject.Find("ResText").GetComponent<Text>();
         scrollView = LayoutHelper.FindComponentByName(this.gameObject, "MainGird").gameObject;

@@ -191,7 +191,7 @@ public class UIHome : UIBaseWindow
         BtnOnClick("UIHome_Stop", OnButtonClick);
         toggleDebug = ToggleOnClick("Toggle1", OnButtonClick);
         toggleRun = ToggleOnClick("Toggle2", OnButtonClick);
-        servoIds = new int[ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum")];
+        servoIds = new int[Mathf.Max(16, ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum"))];
         servoIds[0] = 1;
         servoIds[1] = 2;
         servoIds[2] = 3;
@@ -208,6 +208,7 @@ public class UIHome : UIBaseWindow
         servoIds[13] = 14;
         servoIds[14] = 15;
         servoIds[15] = 16;
+        System.Array.Resize(ref servoIds, ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum"));
         BtnOnClick("UIHome_Refresh", OnButtonClick); // Set onClick Callback
         resText = GameObject.Find("ResText").GetComponent<Text>();
         scrollView = LayoutHelper.FindComponentByName(gameObject, "MainGird").gameObject;
