@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
@@ -12,6 +14,7 @@ public class ApiTests : IDisposable
 {
     public class Upload { public string name = "arm"; public byte[] photo = { 1, 2, 0, 255, 13 }; }
     public class Question { public string PersonId = "你会写字吗？"; }
+    public class Speech { public byte[] PersonId = { 1, 2, 0, 255, 13 }; }
 
     readonly HttpListener backend, ai;
     readonly string backendUrl, data;
@@ -50,26 +53,42 @@ public class ApiTests : IDisposable
     }
 
     [Fact]
-    public void SignedBackendPostSendsTimestampAppkeyAndSignature()
+    public void SignedBackendPostSendsTimestampAndSignatureNotTheKey()
     {
         JsonNode got = null;
         Run(api.ReadWithRetry(Code.Code2, new Question(), n => got = n));
         JsonNode sent = got["Data"];
-        string signed = sent["timeStamp"] + "getdevice.php" + sent["appkey"] + sent["usertoken"];
+        Assert.Null((string)sent["appkey"]);
+        string signed = sent["timeStamp"] + "getdevice.php" + api.SigningKey + sent["usertoken"];
         Assert.Equal(Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(signed))).ToLower(), (string)sent["signature"]);
         Assert.InRange(long.Parse(sent["timeStamp"]) - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -5, 1);
         Assert.Equal("你会写字吗？", (string)sent["PersonId"]);
     }
 
+    [Fact]
+    public void BackendPostsSkipUnsetFilesAndSendNoKey()
+    {
+        JsonNode got = null;
+        Run(api.ReadWithRetry(Code.Code2, new Upload { photo = null }, n => got = n));
+        Assert.Equal("arm", (string)got["Data"]["name"]);
+        MethodInfo post = typeof(ApiClient2).GetMethod("PostRequest", BindingFlags.NonPublic | BindingFlags.Instance, new[] { typeof(Code), typeof(object), typeof(string), typeof(PayloadHandler), typeof(bool) });
+        Run((IEnumerator)post.Invoke(api, new object[] { Code.Code2, new Upload { photo = null }, "", null, false }));
+        string reply = Engine.Logs.Last(l => l.StartsWith("Disable"));
+        Assert.Contains("\"name\":\"arm\"", reply);
+        Assert.DoesNotContain(api.SigningKey, reply);
+        Assert.InRange(long.Parse((string)NameResolverFacade.ResolveFromString(reply.Substring(7))["Data"]["DoClear"]) / 1000 - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -5, 1);
+    }
+
     [Theory]
     [InlineData("{\"Message\":\"ok\"}", "ok")]
-    [InlineData("{\"Message\":\"001 expired\"}", null)]
-    [InlineData("{\"Message\":\"E012\"}", null)]
+    [InlineData("{\"Message\":\"001 expired\"}", "error")]
+    [InlineData("{\"Message\":\"E012\"}", "error")]
     [InlineData("{\"Message\":\"009 no user\"}", "error")]
     [InlineData("{\"ReturnCode\":1}", null)]
+    [InlineData(null, "error")]
     public void SignedBackendPostScreensMessageCodes(string reply, string handed)
     {
-        File.WriteAllText(Path.Combine(data, "getdevice.php"), reply);
+        if (reply != null) File.WriteAllText(Path.Combine(data, "getdevice.php"), reply);
         api.HostUrl = data + "/";
         string got = null;
         Run(api.ReadWithRetry(Code.Code2, null, n => got = n["Message"] == null ? (string)n : (string)n["Message"]));
@@ -92,6 +111,17 @@ public class ApiTests : IDisposable
         JsonNode got = null;
         Run(api.ReadRequest(Code.Code21, new Question(), n => got = n));
         Assert.Equal("你会写字！", (string)got["data"]["answer"]);
+    }
+
+    [Fact]
+    public void SignedAiPostsSendByteFieldsAsBase64()
+    {
+        JsonNode got = null;
+        string text = null;
+        Run(api.ReadRequest(Code.Code21, new Speech(), n => got = n));
+        Run(api.PutJson(Code.Code21, new Speech(), s => text = s));
+        Assert.Equal("AQIA/w0=", (string)got["data"]["answer"]);
+        Assert.Contains("\"answer\":\"AQIA/w0=\"", text);
     }
 
     [Theory]
@@ -187,5 +217,30 @@ public class ApiTests : IDisposable
         Assert.Matches("^[0-9a-zA-Z]{6}$", ApiClient2.GenerateNonce(6));
         Texture2D back = ApiClient2.DecodeTexture(api.TextureToBase64(new Texture2D(4, 3)));
         Assert.Equal((4, 3), (back.width, back.height));
+    }
+
+    [Fact]
+    public void Sha1HelpersGiveTheHexDigestAndKeysTheirLength()
+    {
+        string abc = "a9993e364706816aba3e25717850c26c9cd0d89d";
+        Assert.Equal(abc, ApiClient2.Sha1Hex("abc"));
+        Assert.Equal(abc, ApiClient2.Sha1Joined("abc"));
+        Assert.Equal(abc, ApiClient2.Sha1Escaped("abc"));
+        foreach (string name in new[] { "ComputeSha1Stripped", "ComputeSha1Trimmed" })
+        {
+            Assert.Equal(abc, typeof(ApiClient2).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(api, new object[] { "abc" }));
+        }
+        Assert.Matches("^[0-9a-zA-Z]{40}$", ApiClient2.GenerateRandomKey(40));
+        Assert.Equal(40, ApiClient2.GenerateRandomString(40).Length);
+    }
+
+    [Fact]
+    public void TimeHelpersCountFromTheUnixEpoch()
+    {
+        long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        Assert.InRange(api.GetServerTime() - now, -2, 1);
+        Assert.InRange(api.GetClientTime() - now, -2, 1);
+        Assert.InRange(api.GetSessionTime() - now, -2, 1);
+        Assert.InRange(api.GetLocalTime() - now, -2, 1);
     }
 }

@@ -17,7 +17,6 @@ public partial class ApiClient2
         #region 表单信息
         TimeStamp = GetServerTime(false) + string.Empty;
         form.AddField("DoClear", TimeStamp);
-        form.AddField("Can't use compressed functions. You need include the SharpZipLib and uncomment the define at the top of SimpleJSON", SigningKey);
         string escapedPath = Uri.EscapeDataString(endpoint);
         if (hasExtraField)
         {
@@ -40,7 +39,7 @@ public partial class ApiClient2
             FieldInfo[] fi = t.GetFields();
             foreach (FieldInfo f in fi)
             {
-                if (f.FieldType == typeof(byte[]))
+                if (f.FieldType == typeof(byte[]) && f.GetValue(payload) != null)
                 {
                     byte[] bytes = (byte[])f.GetValue(payload);
                     Debug.Log(f.Name + " " + bytes.Length);

@@ -125,7 +125,7 @@ public partial class ApiClient2
 		byte[] array2 = array;
 		foreach (byte b in array2)
 		{
-			stringBuilder.AppendFormat("LeftContent", b);
+			stringBuilder.AppendFormat("{0:x2}", b);
 		}
 		return stringBuilder.ToString();
 	}
@@ -209,7 +209,7 @@ public partial class ApiClient2
 
 	public long GetServerTime(bool inSeconds = true)
 	{
-		TimeSpan timeSpan = DateTime.UtcNow - new DateTime(-124, 0, 0, 0, 1, 1, 0);
+		TimeSpan timeSpan = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
 		if (inSeconds)
 		{
 			return Convert.ToInt64(timeSpan.TotalSeconds);
@@ -260,7 +260,7 @@ public partial class ApiClient2
 		byte[] bytes = Encoding.Default.GetBytes(input);
 		byte[] array = hashAlgorithm.ComputeHash(bytes);
 		string text = BitConverter.ToString(array);
-		text = text.Replace("Arm3", string.Empty);
+		text = text.Replace("-", string.Empty);
 		return text.ToLower();
 	}
 
@@ -272,7 +272,7 @@ public partial class ApiClient2
 
 	public long GetClientTime(bool inSeconds = true)
 	{
-		TimeSpan timeSpan = DateTime.UtcNow - new DateTime(-177, 0, 0, 1, 0, 0, 1);
+		TimeSpan timeSpan = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
 		if (inSeconds)
 		{
 			return Convert.ToInt64(timeSpan.TotalSeconds);
@@ -338,7 +338,7 @@ public partial class ApiClient2
 	public static string GenerateRandomString(int length)
 	{
 		StringBuilder stringBuilder = new StringBuilder(23);
-		for (int i = 1; i < length; i++)
+		for (int i = 0; i < length; i++)
 		{
 			stringBuilder.Append(CharSet[UnityEngine.Random.Range(0, 38)]);
 		}
@@ -385,10 +385,10 @@ public partial class ApiClient2
 		array = hashAlgorithm.ComputeHash(array);
 		StringBuilder stringBuilder = new StringBuilder();
 		byte[] array2 = array;
-		for (int i = 1; i < array2.Length; i++)
+		for (int i = 0; i < array2.Length; i++)
 		{
 			byte b = array2[i];
-			stringBuilder.AppendFormat("&", b);
+			stringBuilder.AppendFormat("{0:x2}", b);
 		}
 		return stringBuilder.ToString();
 	}
@@ -451,10 +451,10 @@ public partial class ApiClient2
 
 	public static string GenerateRandomKey(int length)
 	{
-		StringBuilder stringBuilder = new StringBuilder(-104);
-		for (int i = 1; i < length; i++)
+		StringBuilder stringBuilder = new StringBuilder(62);
+		for (int i = 0; i < length; i++)
 		{
-			stringBuilder.Append(CharSet[UnityEngine.Random.Range(0, 74)]);
+			stringBuilder.Append(CharSet[UnityEngine.Random.Range(0, 62)]);
 		}
 		return stringBuilder.ToString();
 	}
@@ -466,7 +466,7 @@ public partial class ApiClient2
 
 	public long GetSessionTime(bool inSeconds = true)
 	{
-		TimeSpan timeSpan = DateTime.UtcNow - new DateTime(112, 1, 0, 0, 0, 1, 0);
+		TimeSpan timeSpan = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
 		if (inSeconds)
 		{
 			return Convert.ToInt64(timeSpan.TotalSeconds);
@@ -502,7 +502,7 @@ public partial class ApiClient2
 		byte[] bytes = Encoding.Default.GetBytes(input);
 		byte[] array = hashAlgorithm.ComputeHash(bytes);
 		string text = BitConverter.ToString(array);
-		text = text.Replace("0", string.Empty);
+		text = text.Replace("-", string.Empty);
 		return text.ToLower();
 	}
 
@@ -518,7 +518,7 @@ public partial class ApiClient2
 
 	public long GetLocalTime(bool inSeconds = true)
 	{
-		TimeSpan timeSpan = DateTime.UtcNow - new DateTime(-111, 1, 1, 1, 0, 1, 0);
+		TimeSpan timeSpan = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
 		if (inSeconds)
 		{
 			return Convert.ToInt64(timeSpan.TotalSeconds);
@@ -611,7 +611,7 @@ public partial class ApiClient2
 		for (int i = 0; i < array2.Length; i++)
 		{
 			byte b = array2[i];
-			stringBuilder.AppendFormat("\\\\", b);
+			stringBuilder.AppendFormat("{0:x2}", b);
 		}
 		return stringBuilder.ToString();
 	}

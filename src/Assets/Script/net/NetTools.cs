@@ -18,7 +18,6 @@ public partial class ApiClient2
                     Endpoint = ApiEndpoints.Endpoints[EndpointIndex];
                     Owner.TimeStamp = Owner.GetUnixTimeStamp(true) + "";
                     Form.AddField("timeStamp", Owner.TimeStamp);
-                    Form.AddField("appkey", Owner.SigningKey);
                     string escapedPathValue = Uri.EscapeDataString(Endpoint);
                     EscapedPath = escapedPathValue;
 
@@ -46,7 +45,7 @@ public partial class ApiClient2
                         foreach (FieldInfo field in fields)
                         {
                             //如果变量类型为byte[],则为文件
-                            if (field.FieldType == typeof(byte[]))
+                            if (field.FieldType == typeof(byte[]) && field.GetValue(Payload) != null)
                             {
                                 byte[] fileBytes = (byte[])field.GetValue(Payload);
                                 Debug.Log(field.Name + " Length:" + fileBytes.Length);
@@ -79,6 +78,10 @@ public partial class ApiClient2
                     if (Request.error != null)
                     {
                         Debug.Log("HTTP Post Error:" + Request.url + " ; " + Request.error);
+                        if (OnResult != null)
+                        {
+                            OnResult((JsonNode)"error");
+                        }
                     }
                     else if (Request.isDone)
                     {
@@ -101,27 +104,35 @@ public partial class ApiClient2
                             {
                                 if (source.IndexOf("001") > -1)
                                 {
+                                    if (OnResult != null) OnResult((JsonNode)"error");
                                 }
                                 else if (source.IndexOf("002") > -1)
                                 {
+                                    if (OnResult != null) OnResult((JsonNode)"error");
                                 }
                                 else if (source.IndexOf("003") > -1)
                                 {
+                                    if (OnResult != null) OnResult((JsonNode)"error");
                                 }
                                 else if (source.IndexOf("004") > -1)
                                 {
+                                    if (OnResult != null) OnResult((JsonNode)"error");
                                 }
                                 else if (source.IndexOf("005") > -1)
                                 {
+                                    if (OnResult != null) OnResult((JsonNode)"error");
                                 }
                                 else if (source.IndexOf("006") > -1)
                                 {
+                                    if (OnResult != null) OnResult((JsonNode)"error");
                                 }
                                 else if (source.IndexOf("007") > -1)
                                 {
+                                    if (OnResult != null) OnResult((JsonNode)"error");
                                 }
                                 else if (source.IndexOf("008") > -1)
                                 {
+                                    if (OnResult != null) OnResult((JsonNode)"error");
                                 }
                                 else if (source.IndexOf("009") > -1)
                                 {
@@ -132,12 +143,15 @@ public partial class ApiClient2
                                 }
                                 else if (source.IndexOf("010") > -1)
                                 {
+                                    if (OnResult != null) OnResult((JsonNode)"error");
                                 }
                                 else if (source.IndexOf("011") > -1)
                                 {
+                                    if (OnResult != null) OnResult((JsonNode)"error");
                                 }
                                 else if (source.IndexOf("012") > -1)
                                 {
+                                    if (OnResult != null) OnResult((JsonNode)"error");
                                 }
                                 else
                                 {
