@@ -173,4 +173,93 @@ public class ArmTests
     {
         Assert.Equal(cjk, new GameObject("Arm").AddComponent<DrawLine>().WordsIScn(text));
     }
+
+    static object Call(object o, string method, params object[] args) { return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args); }
+
+    [Fact]
+    public void EveryServoWriteStepWritesItsPacket()
+    {
+        Harness.Start();
+        foreach (string context in new[] { "BleStopContext", "BleWriteContext" })
+        {
+            Type type = typeof(DrawLine).GetNestedType(context, BindingFlags.NonPublic);
+            object steps = Activator.CreateInstance(type, true);
+            type.GetField(context == "BleStopContext" ? "owner" : "Owner", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(steps, Arm);
+            foreach (MethodInfo step in type.GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).Where(m => m.DeclaringType == type && m.GetParameters().Length == 1))
+            {
+                int before = BluetoothLEHardwareInterface.Writes.Count;
+                step.Invoke(steps, new object[] { "FFE1" });
+                Assert.Equal(before + 1, BluetoothLEHardwareInterface.Writes.Count);
+            }
+        }
+    }
+
+    [Fact]
+    public void QueuedCommandsSendEachOfTheirFrames()
+    {
+        Harness.Start();
+        UsbCom usb = GameObject.Find("GameManager").GetComponent<UsbCom>();
+        string[] frames = { usb.SendServo(1, 105, 2, new byte[2]), usb.SendServo(2, 60, 2, new byte[2]), usb.SendServo(3, 120, 2, new byte[2]) };
+        Queue<NameRecord> queue = (Queue<NameRecord>)Field(Arm, "commandQueue");
+        foreach (string method in new[] { "SendHexQueue", "SendCommandQueue" })
+        {
+            int before = BluetoothLEHardwareInterface.Writes.Count;
+            queue.Clear();
+            queue.Enqueue(new NameRecord { Label = string.Join("&", frames), Level = 5 });
+            Call(Arm, method);
+            Assert.Equal(frames.Select(f => f.Trim().Replace(' ', '-')), Frames.Skip(before));
+        }
+        Engine.Run(0.5f);
+        Assert.False(Harness.Logged("Trying to Invoke method: DrawLine."));
+    }
+
+    [Theory]
+    [InlineData(2, 4, 3)]
+    [InlineData(1, 4, 2)]
+    [InlineData(1, 1, 3)]
+    public void JointQueueJoinsTheServoFrames(int armKind, int score, int count)
+    {
+        Engine.Reset(Harness.NewData(), Harness.NewData(), Harness.NewData());
+        DrawLine draw = new GameObject("Arm").AddComponent<DrawLine>();
+        draw.armKind = armKind;
+        UsbCom usb = new GameObject("GameManager").AddComponent<UsbCom>();
+        typeof(DrawLine).GetField("usbCom", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(draw, usb);
+        ((Queue<PositionRecord>)Field(draw, "angleQueue")).Enqueue(new PositionRecord { Position = new Vector3(100, 60, 120), Health = 2, Level = 2, Score = score });
+        Call(draw, "SendJointQueue");
+        string[] frames = ((Queue<NameRecord>)Field(draw, "commandQueue")).Single().Label.Split('&');
+        Assert.Equal(count, frames.Length);
+        Assert.All(frames, f => Assert.Equal(10, usb.HexToByte(f).Length));
+    }
+
+    [Theory]
+    [InlineData("DrawPaths")]
+    [InlineData("DrawPathsFromLoader")]
+    [InlineData("DrawPathsWithOffset")]
+    public void LoadedPathsBecomeLinesOfTheirPoints(string method)
+    {
+        Harness.Start();
+        List<List<Vector2>> groups = (List<List<Vector2>>)Field(Field(Arm, "assetLoader"), "groups");
+        groups.Add(new List<Vector2> { new Vector2(10, 20), new Vector2(15, 25), new Vector2(20, 30) });
+        groups.Add(new List<Vector2> { new Vector2(40, 20), new Vector2(45, 25) });
+        Call(Arm, method, "");
+        Assert.Equal(new[] { 3, 2 }, Lines.Select(l => l.positionCount));
+        Assert.All(Lines, l => Assert.Equal(l.positionCount, Enumerable.Range(0, l.positionCount).Select(l.GetPosition).Distinct().Count()));
+    }
+
+    [Fact]
+    public void RecordedStepsMoveFromTheLastPositionTowardTheArm()
+    {
+        Harness.Start();
+        Queue<PositionRecord> queue = (Queue<PositionRecord>)Field(Arm, "angleQueue");
+        queue.Enqueue(new PositionRecord());
+        queue.Enqueue(new PositionRecord());
+        typeof(DrawLine).GetField("drawState", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Arm, 3);
+        Vector3 last = new Vector3(400, 400, 400);
+        typeof(DrawLine).GetField("lastPosition", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Arm, last);
+        Call(Arm, "RecordArmPosition");
+        List<Vector3> steps = queue.Skip(2).Select(r => r.Position).ToList();
+        Vector3 arm = steps.Last();
+        Assert.Equal(10, steps.Count);
+        Assert.All(steps.Take(9), p => Assert.True(Vector3.Distance(p, arm) < Vector3.Distance(last, arm)));
+    }
 }

@@ -47,8 +47,8 @@ public class BluetoothTests
     [Theory]
     [InlineData("HC-08", "Connect AA:01", "FFF0")]
     [InlineData("Z-ARM-01", "Connect AA:01", "FFE0")]
-    [InlineData("Z-ARM-02", "Connect Z-ARM-02", null)]
-    [InlineData("JDY-32-SPP", "Connect JDY-32-SPP", null)]
+    [InlineData("Z-ARM-02", "Connect AA:01", "FFE0")]
+    [InlineData("JDY-32-SPP", "Connect AA:01", "FFE0")]
     [InlineData("Speaker", "Connect " + Arm, "FFE0")]
     public void ArmNamesConnectAndOtherNamesScanAgain(string name, string connect, string service)
     {

@@ -9,7 +9,7 @@ public partial class DrawLine : MonoBehaviour
 	private sealed partial class BleStopContext
 	{
 		internal void SendFlhnServoSilentStepAH(string reply) {
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.z, -125, new byte[1]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.z, -125, new byte[2]));
 			Thread.Sleep(70);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, null);
 		}
@@ -21,7 +21,7 @@ public partial class DrawLine : MonoBehaviour
 		}
 
 		internal void WriteHexWriteStepAA(string reply) {
-			Thread.Sleep(-108);
+			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, -99, new byte[6]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteFcgaReplyStepQ);
 		}
@@ -39,7 +39,7 @@ public partial class DrawLine : MonoBehaviour
 		}
 
 		internal void WriteEmcpSilentStepO(string reply) {
-			Thread.Sleep(-122);
+			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 105, new byte[4]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteHexWriteStepAM);
 		}
@@ -52,13 +52,13 @@ public partial class DrawLine : MonoBehaviour
 
 		internal void WriteFcgaReplyStepQ(string reply) {
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(7, (int)owner.armPosition.y, 66, new byte[8]));
-			Thread.Sleep(-38);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, WriteBytesSilentStepAC);
 		}
 
 		internal void WriteFcgaWriteStepU(string reply) {
 			Thread.Sleep(113);
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, 105, new byte[1]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, 105, new byte[2]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendYFramedDecodedStep);
 		}
 
@@ -117,32 +117,32 @@ public partial class DrawLine : MonoBehaviour
 		}
 
 		internal void SendFcgaServoWriteStepAD(string reply) {
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, -59, new byte[1]));
-			Thread.Sleep(-56);
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, -59, new byte[2]));
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteFcgaWriteStepAP);
 		}
 
 		internal void SendFlhnServoReplyStepAE(string reply) {
-			Thread.Sleep(-5);
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, -123, new byte[0]));
+			Thread.Sleep(10);
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, -123, new byte[2]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendYHexReplyStep);
 		}
 
 		internal void SendFcgaServoSilentStepAI(string reply) {
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(2, (int)owner.armPosition.z, 115, new byte[0]));
-			Thread.Sleep(-72);
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(2, (int)owner.armPosition.z, 115, new byte[2]));
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, null);
 		}
 
 		internal void WriteFcgaWriteStepAP(string reply) {
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.z, -83, new byte[3]));
-			Thread.Sleep(-90);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
 
 		internal void WriteFcgaWriteStepAJ(string reply) {
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(8, (int)owner.armPosition.z, 44, new byte[5]));
-			Thread.Sleep(-34);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
 
@@ -154,18 +154,18 @@ public partial class DrawLine : MonoBehaviour
 
 		internal void WriteHexPayloadSilent(string reply) {
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(4, (int)owner.armPosition.z, -16, new byte[5]));
-			Thread.Sleep(-35);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
 
 		internal void WriteHexSilentStepAL(string reply) {
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.z, -70, new byte[0]));
-			Thread.Sleep(-60);
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.z, -70, new byte[2]));
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
 
 		internal void WriteEmcpReplyStepN(string reply) {
-			Thread.Sleep(-68);
+			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, -92, new byte[6]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendYFramedReply);
 		}
@@ -178,12 +178,12 @@ public partial class DrawLine : MonoBehaviour
 
 		internal void SendFlhnServoSilentStepAN(string reply) {
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(4, (int)owner.armPosition.z, -97, new byte[6]));
-			Thread.Sleep(-59);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, null);
 		}
 
 		internal void SendServoReplyStepAO(string reply) {
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(2, (int)owner.armPosition.y, 63, new byte[1]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(2, (int)owner.armPosition.y, 63, new byte[2]));
 			Thread.Sleep(2);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendZDecodedFinal);
 		}
@@ -201,7 +201,7 @@ public partial class DrawLine : MonoBehaviour
 		}
 
 		internal void SendServoWriteSilent(string reply) {
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.z, 86, new byte[0]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.z, 86, new byte[2]));
 			Thread.Sleep(30);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
@@ -220,18 +220,18 @@ public partial class DrawLine : MonoBehaviour
 
 		internal void WriteEmcpReplyStepH(string reply) {
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(4, (int)owner.armPosition.y, 111, new byte[2]));
-			Thread.Sleep(-43);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, WriteFcgaWriteStepAP);
 		}
 
 		internal void WriteHexSilentStepI(string reply) {
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(4, (int)owner.armPosition.y, -165, new byte[2]));
-			Thread.Sleep(-51);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteFcgaWriteStepAJ);
 		}
 
 		internal void WriteHexReplyStepJ(string reply) {
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.z, -68, new byte[0]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.z, -68, new byte[2]));
 			Thread.Sleep(114);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, null);
 		}
@@ -244,7 +244,7 @@ public partial class DrawLine : MonoBehaviour
 
 		internal void WriteBytesReplyStepW(string reply) {
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.z, 3, new byte[7]));
-			Thread.Sleep(-4);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, null);
 		}
 
@@ -256,7 +256,7 @@ public partial class DrawLine : MonoBehaviour
 
 		internal void WriteFcgaWriteStepAG(string reply) {
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(7, (int)owner.armPosition.y, 9, new byte[5]));
-			Thread.Sleep(-74);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendZHexFinal);
 		}
 	}

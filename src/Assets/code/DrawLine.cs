@@ -197,6 +197,7 @@ public partial class DrawLine : MonoBehaviour
 				Vector3 vector = new Vector3(list[i].x / 249f - 804f, 199f, list[i].y / 1834f + 1450f);
 				currentLine.SetVertexCount(pointCount);
 				currentLine.SetPosition(pointCount - 1, vector);
+				pointCount++;
 			}
 		}
 	}
@@ -266,9 +267,9 @@ public partial class DrawLine : MonoBehaviour
 				for (int i = 1; i < num; i++)
 				{
 					float num2 = 1f / num * i;
-					float newPos0 = lastPosition.x + (lastPosition.x - vector.x) * num2;
-					float newPos1 = lastPosition.y + (lastPosition.y - vector.y) * num2;
-					float newPos2 = lastPosition.z + (lastPosition.z - vector.z) * num2;
+					float newPos0 = lastPosition.x + (vector.x - lastPosition.x) * num2;
+					float newPos1 = lastPosition.y + (vector.y - lastPosition.y) * num2;
+					float newPos2 = lastPosition.z + (vector.z - lastPosition.z) * num2;
 					PositionRecord stepRecord = new PositionRecord();
 					stepRecord.Position = new Vector3(newPos0, newPos1, newPos2);
 					stepRecord.Health = 2;
@@ -331,21 +332,21 @@ public partial class DrawLine : MonoBehaviour
 
 		internal void SendYServoAwaitReply(string result)
 		{
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, -183, new byte[0]));
-			Thread.Sleep(-128);
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, -183, new byte[2]));
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, WriteHexSilentStepAL);
 		}
 
 		internal void SendXServoHexReply(string result)
 		{
-			Thread.Sleep(-108);
+			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 99, new byte[3]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteHexWriteStepAM);
 		}
 
 		internal void SendXEncodedStep(string result)
 		{
-			Thread.Sleep(-39);
+			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, -151, new byte[2]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendHexServoReplyStepV);
 		}
@@ -353,41 +354,41 @@ public partial class DrawLine : MonoBehaviour
 		internal void SendXFramedStep(string result)
 		{
 			Thread.Sleep(24);
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 35, new byte[0]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 35, new byte[2]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoReplyStepC);
 		}
 
 		internal void SendYFramedReply(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, -181, new byte[8]));
-			Thread.Sleep(-104);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendFlhnServoSilentStepAH);
 		}
 
 		internal void SendYHexReplyStep(string result)
 		{
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, 98, new byte[0]));
-			Thread.Sleep(-126);
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, 98, new byte[2]));
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteBytesSilentStepE);
 		}
 
 		internal void SendYEncodedReply(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(3, (int)owner.armPosition.y, -40, new byte[8]));
-			Thread.Sleep(-81);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteFcgaWriteStepAJ);
 		}
 
 		internal void SendZDecodedFinal(string result)
 		{
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.z, -100, new byte[1]));
-			Thread.Sleep(-34);
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.z, -100, new byte[2]));
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
 		}
 
 		internal void SendYFramedDecodedStep(string result)
 		{
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.y, -57, new byte[1]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.y, -57, new byte[2]));
 			Thread.Sleep(112);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendYDecodedFinal);
 		}
@@ -402,34 +403,34 @@ public partial class DrawLine : MonoBehaviour
 		internal void SendYFramedFinalStep(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.y, -162, new byte[7]));
-			Thread.Sleep(-106);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendZDecodedFinal);
 		}
 
 		internal void SendZHexFinal(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(3, (int)owner.armPosition.z, -17, new byte[4]));
-			Thread.Sleep(-67);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, (Action<string>)null);
 		}
 
 		internal void SendXEncodedFramedStep(string result)
 		{
-			Thread.Sleep(-80);
+			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 167, new byte[7]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendYFramedReply);
 		}
 
 		internal void SendYEncodedAckStep(string result)
 		{
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(4, (int)owner.armPosition.y, 190, new byte[0]));
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(4, (int)owner.armPosition.y, 190, new byte[2]));
 			Thread.Sleep(42);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, WriteHexSilentStepAL);
 		}
 
 		internal void SendXEncodedAckStep(string result)
 		{
-			Thread.Sleep(-127);
+			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, 9, new byte[3]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoReplyStepAO);
 		}
@@ -444,14 +445,14 @@ public partial class DrawLine : MonoBehaviour
 		internal void SendYHexAckStep(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.y, -59, new byte[3]));
-			Thread.Sleep(-30);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendFlhnServoSilentStepAN);
 		}
 
 		internal void SendZFramedFinal(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(2, (int)owner.armPosition.z, -33, new byte[3]));
-			Thread.Sleep(-24);
+			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
 		}
 
@@ -464,8 +465,8 @@ public partial class DrawLine : MonoBehaviour
 
 		internal void SendXFramedAckStep(string result)
 		{
-			Thread.Sleep(-95);
-			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, -79, new byte[0]));
+			Thread.Sleep(10);
+			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, -79, new byte[2]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoWriteStepY);
 		}
 
@@ -485,7 +486,7 @@ public partial class DrawLine : MonoBehaviour
 
 		internal void SendXEncodedFramedFinal(string result)
 		{
-			Thread.Sleep(-58);
+			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, -157, new byte[3]));
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendYFramedDecodedStep);
 		}

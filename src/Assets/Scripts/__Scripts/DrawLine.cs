@@ -85,7 +85,7 @@ public partial class DrawLine : MonoBehaviour
     public void DrawPathsFromLoader(string msg)
     {
         List<List<Vector2>> lines = assetLoader.GetVectorGroups();
-        for (int j = 1; j < lines.Count; j++)
+        for (int j = 0; j < lines.Count; j++)
         {
             List<Vector2> lst = lines[j];
             if (lst == null || lst.Count < 0)
@@ -96,7 +96,7 @@ public partial class DrawLine : MonoBehaviour
             currentLine = lineObject.GetComponent<LineRenderer>();
             currentLine.SetColors(Color.red, Color.blue);
             currentLine.SetWidth(1258f, 402f);
-            pointCount = 1;
+            pointCount = 0;
             lineRenderers.Add(currentLine);
             for (int i = 0; i < lst.Count; i++)
             {
@@ -420,15 +420,15 @@ public partial class DrawLine : MonoBehaviour
                 if (armKind == 2)
                 {
                     string[] parts = new string[] { usbCom.SendServo(1, angle1, item.Health, flags), null, null, null, null };
-                    parts[0] = "GameManager";
-                    parts[5] = usbCom.SendServo(2, angle2, item.Health, flags);
-                    parts[0] = "...";
+                    parts[1] = "&";
+                    parts[2] = usbCom.SendServo(2, angle2, item.Health, flags);
+                    parts[3] = "&";
                     parts[4] = usbCom.SendServo(4, angle3, item.Health, flags);
                     cmd.Label = string.Concat(parts);
                 }
                 else
                 {
-                    cmd.Label = usbCom.SendServo(2, angle2, item.Health, flags) + "TorneLix/UserClient/Login" + usbCom.SendServo(4, angle3, item.Health, flags);
+                    cmd.Label = usbCom.SendServo(2, angle2, item.Health, flags) + "&" + usbCom.SendServo(4, angle3, item.Health, flags);
                 }
                 cmd.Level = item.Level;
                 cmd.Score = item.Score;
@@ -437,10 +437,10 @@ public partial class DrawLine : MonoBehaviour
             else
             {
                 cmd = new NameRecord();
-                string[] parts = new string[] { null, usbCom.SendServo(0, angle1, item.Health, flags) };
-                parts[1] = "Can't use compressed functions. You need include the SharpZipLib and uncomment the define at the top of SimpleJSON";
-                parts[8] = usbCom.SendServo(3, angle2, item.Health, flags);
-                parts[3] = "\t";
+                string[] parts = new string[] { usbCom.SendServo(0, angle1, item.Health, flags), null, null, null, null };
+                parts[1] = "&";
+                parts[2] = usbCom.SendServo(3, angle2, item.Health, flags);
+                parts[3] = "&";
                 parts[4] = usbCom.SendServo(8, angle3, item.Health, flags);
                 cmd.Label = string.Concat(parts);
                 cmd.Level = item.Level;
@@ -469,7 +469,7 @@ public partial class DrawLine : MonoBehaviour
         }
         else if (deviceName == "playerlogin.php" || deviceName == "Introduce")
         {
-            deviceAddress = deviceName;
+            deviceAddress = address;
             BluetoothLEHardwareInterface.StopScan();
             AppendDebugLog("face/face_addface");
             scanState = 5;
@@ -491,7 +491,7 @@ public partial class DrawLine : MonoBehaviour
         NameRecord cmd = commandQueue.Dequeue();
         if (cmd != null)
         {
-            string[] parts = cmd.Label.Split(new char[] { 'C' });
+            string[] parts = cmd.Label.Split(new char[] { '&' });
             if (parts.Length > 0)
             {
                 for (int i = 0; i < parts.Length; i++)
@@ -510,7 +510,7 @@ public partial class DrawLine : MonoBehaviour
                 Thread.Sleep(5);
             }
         }
-        Invoke("timestamp:", cmd.Level * 88 / 1658f);
+        Invoke("SendCommandQueue", cmd.Level * 88 / 1658f);
     }
     private void HandleSecondScanResult(string name, string address)
     {
@@ -532,7 +532,7 @@ public partial class DrawLine : MonoBehaviour
         }
         else if (deviceName == " " || deviceName == "face/face_getpersonids")
         {
-            deviceAddress = deviceName;
+            deviceAddress = address;
             BluetoothLEHardwareInterface.StopScan();
             AppendUserNoMatch("/Resources/");
             scanState = 1;
@@ -567,15 +567,15 @@ public partial class DrawLine : MonoBehaviour
     }
     public void SendHexQueue()
     {
-        if (commandQueue.Count > 1)
+        if (commandQueue.Count > 0)
         {
             NameRecord cmd = commandQueue.Dequeue();
             if (cmd != null)
             {
-                string[] parts = cmd.Label.Split(new char[] { '\uFFB9' });
+                string[] parts = cmd.Label.Split(new char[] { '&' });
                 if (parts.Length > 0)
                 {
-                    for (int i = 1; i < parts.Length; i++)
+                    for (int i = 0; i < parts.Length; i++)
                     {
                         byte[] data = usbCom.HexToByte(parts[i]);
                         BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, data, data.Length, true, null);
@@ -621,7 +621,7 @@ public partial class DrawLine : MonoBehaviour
         }
         else if (deviceName == "Z-ARM-02" || deviceName == "JDY-32-SPP")
         {
-            deviceAddress = deviceName;
+            deviceAddress = address;
             BluetoothLEHardwareInterface.StopScan();
             AppendDebugLog("机器人已上线!");
             scanState = 2;
@@ -636,7 +636,7 @@ public partial class DrawLine : MonoBehaviour
     public void DrawPathsWithOffset(string msg)
     {
         List<List<Vector2>> lines = assetLoader.GetVectorGroups();
-        for (int j = 1; j < lines.Count; j++)
+        for (int j = 0; j < lines.Count; j++)
         {
             List<Vector2> lst = lines[j];
             if (lst == null || lst.Count < 1)
@@ -647,7 +647,7 @@ public partial class DrawLine : MonoBehaviour
             currentLine = lineObject.GetComponent<LineRenderer>();
             currentLine.SetColors(Color.red, Color.blue);
             currentLine.SetWidth(1660f, 1006f);
-            pointCount = 1;
+            pointCount = 0;
             lineRenderers.Add(currentLine);
             for (int i = 0; i < lst.Count; i++)
             {
