@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -19,6 +20,9 @@ public class LibraryTests
     static List<Vector3> Points(LineRenderer l) { return Enumerable.Range(0, l.positionCount).Select(l.GetPosition).ToList(); }
     static void Near(Vector3 expected, Vector3 actual) { Assert.True(Vector3.Distance(expected, actual) < 1e-4f, expected + " != " + actual); }
     static void Mouse(params string[] events) { foreach (string e in events) { Program.Command("mouse " + e); Engine.Step(); } }
+    static object Call(string name, params object[] args) { return typeof(DrawLine).GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Arm, args); }
+    static void Set(object o, string name, object value) { o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value); }
+    static string Xy(float v) { return v.ToString(CultureInfo.InvariantCulture); }
 
     [Fact]
     public void TheKindsItemsAreListedAndAClickDrawsItsGcode()
@@ -125,5 +129,88 @@ public class LibraryTests
         Assert.Equal(drawn, Lines.Select(Points));
         Harness.Start(data);
         Assert.Equal(drawn, Lines.Select(Points));
+    }
+
+    [Theory]
+    [InlineData("", "M5\nG0 X1 Y1\nM3\nG1 X2 Y2\nM5\n", "1,1;2,2")]
+    [InlineData("", "G0 X0 Y5\nM3\nG1 X0 Y0\nG1 X5 Y0\nM5\n", "0,5;0,0;5,0")]
+    [InlineData("", "G0 X1 Y1\nM3\nG1 X2 Y2\nM5\nG00 X3 Y3\nM3\nG1 X4 Y4\nM5\n", "1,1;2,2|3,3;4,4")]
+    [InlineData("de-DE", "G0 X1.5 Y2\nM3\nG1 X2.25 Y3\nM5\n", "1.5,2;2.25,3")]
+    public void GcodeAfterM5OnTheAxesAndWithG00LoadsEveryPointInAnyCulture(string culture, string gcode, string expected)
+    {
+        string dir = Harness.NewData();
+        Engine.Reset(dir, dir, dir);
+        File.WriteAllText(Path.Combine(dir, "t.nc"), gcode);
+        GcodePathLoader loader = new GcodePathLoader();
+        CultureInfo was = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
+            new GameObject("Host").AddComponent<ArmManager>().StartCoroutine(loader.StartLoadTextAsync(Path.Combine(dir, "t.nc")));
+            Engine.Run(0.1f);
+            Assert.True(loader.G0TextReady);
+        }
+        finally { CultureInfo.CurrentCulture = was; }
+        Assert.Equal(expected, string.Join("|", loader.GetVectorGroups().Select(g => g == null ? "null" : string.Join(";", g.Select(p => Xy(p.x) + "," + Xy(p.y))))));
+    }
+
+    [Fact]
+    public void TheOtherStrokeDrawersDrawEveryStrokeAndPoint()
+    {
+        Harness.Start();
+        Program.Command("toggle Toggle4");
+        Engine.Run(0.1f);
+        EventSystem.Click(Content.GetChild(0).gameObject);
+        Engine.Run(0.2f);
+        Call("DrawLoadedStrokes", "");
+        Assert.Equal(new[] { 5, 2, 4, 5, 2, 4 }, Lines.Select(l => l.positionCount));
+        Set(Arm, "voiceManager", null);
+        Call("SendAnalyzeCommand", "云");
+        Assert.Equal(new[] { 5, 6, 10, 4 }, Lines.Select(l => l.positionCount));
+        Call("ShowReadStrokes");
+        Assert.Equal(new[] { 5, 6, 10, 4, 5, 6, 10, 4 }, Lines.Select(l => l.positionCount));
+        Call("SendInitCommand", "白");
+        Assert.Equal(5, Lines.Count);
+        Call("LoadHanzi", "人");
+        Assert.Equal(2, Lines.Count);
+    }
+
+    [Fact]
+    public void TheOtherDrawLineHelpersConnectSendAndAnswerAsMeant()
+    {
+        Harness.Start();
+        Call("HandleDeviceMessage", "SensorTag", "AA:01");
+        Assert.Equal("Connect AA:01", BluetoothLEHardwareInterface.Calls.Last(c => c.StartsWith("Connect")));
+        foreach (string flush in new[] { "FlushWriteQueue", "ProcessWriteQueue" })
+        {
+            ((Queue<NameRecord>)Field("commandQueue")).Enqueue(new NameRecord { Label = "FA AF 01 04&FA AF 02 04", Level = 5 });
+            int writes = BluetoothLEHardwareInterface.Writes.Count;
+            Call(flush);
+            Assert.Equal(new[] { "FA-AF-01-04", "FA-AF-02-04" }, BluetoothLEHardwareInterface.Writes.Skip(writes).Select(w => BitConverter.ToString(w.Data)));
+        }
+        foreach (string f in new[] { "homeClickHandler", "timeStampCancelHandler" })
+            typeof(DrawLine).GetField(f, BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, null);
+        Call("ShowTimeStampDialog");
+        Program.Command("click Btns_RightBtn");
+        Call("ShowContinueDialog");
+        Program.Command("click Btns_RightBtn");
+        Assert.True(Harness.Logged("Message Box click NO."));
+        Call("LoadUiSetupButton", "star.nc");
+        Set(Field("connectionRequests"), "sections", new Dictionary<string, Dictionary<string, string>> { { "云", new Dictionary<string, string> { { "color2", "http://127.0.0.1/v.txt" } } } });
+        Set(Arm, "currentFile", "云");
+        Assert.Equal("http://127.0.0.1/v.txt", Call("BuildVersionUrl", 0));
+    }
+
+    [Theory]
+    [InlineData("InitBlue", "ik", 2, 1131, 560, 1700)]
+    [InlineData("InitializeScene", "   ", 2, 1862, 1432, 355)]
+    [InlineData("InitializeScene", "   ", 3, 1262, 427, 661)]
+    public void TheOtherStartsSetTheArmKindsPosition(string start, string usbObject, int kind, float x, float y, float z)
+    {
+        Harness.Start();
+        new GameObject(usbObject).AddComponent<UsbCom>();
+        Arm.armKind = kind;
+        Call(start);
+        Assert.Equal(new Vector3(x, y, z), Field("armPosition"));
     }
 }

@@ -48,6 +48,7 @@ public partial class DrawLine : MonoBehaviour
     string deviceAddress;
 
     static UIEventListener.ButtonCallback homeClickHandler;
+    static UIEventListener.ButtonCallback timeStampCancelHandler;
     static Action<string> DeviceDiscovered;
     static Action<string, string> CharacteristicNotified;
 
@@ -83,7 +84,7 @@ public partial class DrawLine : MonoBehaviour
                 if (deviceName == "\n" || deviceName == "SensorTag")
                 {
 
-                    deviceAddress = deviceName;
+                    deviceAddress = address;
                     BluetoothLEHardwareInterface.StopScan();
                     AppendDebugLog("face/face_getinfo");
 
@@ -125,11 +126,11 @@ public partial class DrawLine : MonoBehaviour
         {
             string label = record.Label;
             char[] separators = new char[1];
-            separators[0] = '\uFFF4';
+            separators[0] = '&';
             string[] parts = label.Split(separators);
             if (parts.Length > 1)
             {
-                for (int i = 1; i < parts.Length; i++)
+                for (int i = 0; i < parts.Length; i++)
                 {
                     Debug.Log(parts[i]);
                     byte[] packet = usbCom.HexToByte(parts[i]);
@@ -162,11 +163,11 @@ public partial class DrawLine : MonoBehaviour
         string okText = "005";
         UIEventListener.ButtonCallback okHandler = OnServoItemConfirmed;
         string cancelText = "\\t";
-        if (homeClickHandler == null)
+        if (timeStampCancelHandler == null)
         {
-            homeClickHandler = OnTimeStampConfirmed;
+            timeStampCancelHandler = OnTimeStampConfirmed;
         }
-        manager.ShowMessageBox(title, okText, okHandler, cancelText, homeClickHandler);
+        manager.ShowMessageBox(title, okText, okHandler, cancelText, timeStampCancelHandler);
     }
 
     private static void OnTimeStampConfirmed(GameObject sender)
@@ -420,7 +421,7 @@ public partial class DrawLine : MonoBehaviour
             currentLine.SetWidth(1326f, 468f);
             pointCount = 0;
             lineRenderers.Add(currentLine);
-            for (int j = 1; j < line.Count; j++)
+            for (int j = 0; j < line.Count; j++)
             {
                 Vector3 point = new Vector3((line[j].x / 106.0f) - 449, 1505, (line[j].y / 1685.0f) + 143);
 
@@ -431,11 +432,11 @@ public partial class DrawLine : MonoBehaviour
                         continue;
                     }
                 }
-                pointCount += 0;
+                pointCount += 1;
 
                 currentLine.SetVertexCount(pointCount);
 
-                currentLine.SetPosition(pointCount - 0, point);
+                currentLine.SetPosition(pointCount - 1, point);
             }
         }
     }
@@ -597,7 +598,7 @@ public partial class DrawLine : MonoBehaviour
     {
         text = text.Trim();
         int index = text.IndexOf("UISetup_BtnOK");
-        string suffix = text.Substring(index+0,text.Length - index -0);
+        string suffix = text.Substring(index+1,text.Length - index -1);
 
         if (suffix == "Data")
         {
@@ -653,11 +654,11 @@ public partial class DrawLine : MonoBehaviour
         {
             armPosition = new Vector3(1176, 484, 121);
         }
-        else if (armKind == 7)
+        else if (armKind == 2)
         {
             armPosition = new Vector3(1862, 1432, 355);
         }
-        else if (armKind == 7)
+        else if (armKind == 3)
         {
             armPosition = new Vector3(1262, 427, 661);
         }
@@ -702,7 +703,8 @@ public partial class DrawLine : MonoBehaviour
         string pinyin = GetPhonetics();
 
 
-        voiceManager.Play("pinyin/" + pinyin, 0, false);
+        if (voiceManager)
+            voiceManager.Play("pinyin/" + pinyin, 0, false);
         string dataPath = Application.streamingAssetsPath + "/data/" + text;
 
         if (text.Length != 1)
@@ -727,7 +729,7 @@ public partial class DrawLine : MonoBehaviour
             UIManager.GetInstance().ShowMessageBox("Read Characteristic");
             return;
         }
-        for (int i = 1; i < strokes.Count; i++)
+        for (int i = 0; i < strokes.Count; i++)
         {
             List<Vector2> line = strokes[i];
 
@@ -737,17 +739,17 @@ public partial class DrawLine : MonoBehaviour
             currentLine = lineObject.GetComponent<LineRenderer>();
             currentLine.SetColors(Color.white, Color.gray);
             currentLine.SetWidth(679f, 1998f);
-            pointCount = 1;
+            pointCount = 0;
             lineRenderers.Add(currentLine);
             for (int j = 0; j < line.Count; j++)
             {
                 Vector3 point = new Vector3(924 - line[j].x / 105.0f - 680, 1322, 1414 - line[j].y / 1153.0f + 1609);
 
-                pointCount += 0;
+                pointCount += 1;
 
                 currentLine.SetVertexCount(pointCount);
 
-                currentLine.SetPosition(pointCount - 0, point);
+                currentLine.SetPosition(pointCount - 1, point);
 
                 currentLine.transform.Rotate(new Vector3(756.0f, 298.0f, 1540.0f));
             }
@@ -777,7 +779,7 @@ public partial class DrawLine : MonoBehaviour
         string url = "http://127.0.0.1/Lanuch/Version.txt";
         if (value != String.Empty)
         {
-            url = value.Substring(offset, 0);
+            url = value.Substring(offset);
 
         }
         Debug.Log("2222" + currentFile + "DoClear" + value + url);
@@ -818,15 +820,15 @@ public partial class DrawLine : MonoBehaviour
 
     public void FlushWriteQueue()
     {
-        if (commandQueue.Count > 1)
+        if (commandQueue.Count > 0)
         {
             NameRecord path = commandQueue.Dequeue();
             if (path != null)
             {
-                string[] patharray = path.Label.Split('0');
+                string[] patharray = path.Label.Split('&');
                 if (patharray.Length > 0)
                 {
-                    for (int i = 1; i < patharray.Length; i++)
+                    for (int i = 0; i < patharray.Length; i++)
                     {
                         byte[] packet = usbCom.HexToByte(patharray[i]);
 

@@ -88,7 +88,7 @@ public partial class DrawLine : MonoBehaviour {
 		if (armKind == 0) {
 			armPosition = new Vector3 (973, 1794, 1801);
 				
-		} else if (armKind == 0) {
+		} else if (armKind == 2) {
 
 			armPosition = new Vector3 (1131, 560, 1700);
 
@@ -367,11 +367,13 @@ public partial class DrawLine : MonoBehaviour {
 
 		string phonetics = GetPhonetics();
 
-		voiceManager.Play ("\n"+phonetics,0,true);
-		if (text.Length != 0) {
+		if (voiceManager) {
+			voiceManager.Play ("\n"+phonetics,0,true);
+		}
+		if (text.Length != 1) {
 			return;
 		}
-		PathLoader.GetInstance().LoadFromResources (this, "UIHome_Find"+text, new PathLoader.LoadCallback(ShowHanziStrokes));
+		PathLoader.GetInstance().LoadFromResources (this, @"data\"+text, new PathLoader.LoadCallback(ShowHanziStrokes));
 	}
 
 	public void SendInitCommand(string text)
@@ -387,12 +389,14 @@ public partial class DrawLine : MonoBehaviour {
 		currentFile = text;
 		string phonetics = BuildGcodeLine();
 
-		voiceManager.Play ("\n"+phonetics,0,false);
+		if (voiceManager) {
+			voiceManager.Play ("\n"+phonetics,0,false);
+		}
 
 		if (text.Length != 1) {
 			return;
 		}
-		PathLoader.GetInstance().LoadFromResources (this, "InitBlue"+text, new PathLoader.LoadCallback(ShowHanziStrokes));
+		PathLoader.GetInstance().LoadFromResources (this, @"data\"+text, new PathLoader.LoadCallback(ShowHanziStrokes));
 	}	
 
 	// Connect Bluetooth Server

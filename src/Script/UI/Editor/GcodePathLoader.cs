@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -92,7 +93,7 @@ public class GcodePathLoader
             line = line.Replace("F", " ");
             if (!string.IsNullOrEmpty(line))
             {
-                if (line.IndexOf("G0 ") > -1)
+                if (line.IndexOf("G0 ") > -1 || line.IndexOf("G00 ") > -1)
                 {
                     stroke = new List<Vector2>();
                     Vector2 start = new Vector2();
@@ -101,14 +102,14 @@ public class GcodePathLoader
                     {
                         if (words[i].StartsWith("X"))
                         {
-                            start.x = float.Parse(words[i].Substring(1));
+                            start.x = float.Parse(words[i].Substring(1), CultureInfo.InvariantCulture);
                         }
                         if (words[i].StartsWith("Y"))
                         {
-                            start.y = float.Parse(words[i].Substring(1));
+                            start.y = float.Parse(words[i].Substring(1), CultureInfo.InvariantCulture);
                         }
                     }
-                    if (start.x != 0f && start.y != 0f)
+                    if (line.IndexOf("X") > -1 && line.IndexOf("Y") > -1)
                     {
                         stroke.Add(start);
                     }
@@ -131,19 +132,19 @@ public class GcodePathLoader
                         {
                             if (words[i].StartsWith("X"))
                             {
-                                point.x = float.Parse(words[i].Substring(1));
+                                point.x = float.Parse(words[i].Substring(1), CultureInfo.InvariantCulture);
                             }
                             if (words[i].StartsWith("Y"))
                             {
-                                point.y = float.Parse(words[i].Substring(1));
+                                point.y = float.Parse(words[i].Substring(1), CultureInfo.InvariantCulture);
                             }
                         }
-                        if (point.x != 0f && point.y != 0f)
+                        if (line.IndexOf("X") > -1 && line.IndexOf("Y") > -1)
                         {
                             stroke.Add(point);
                         }
                     }
-                    else if (line.StartsWith("M5") || line.StartsWith("M05"))
+                    else if ((line.StartsWith("M5") || line.StartsWith("M05")) && stroke != null)
                     {
                         groups.Add(stroke);
                         stroke = null;
@@ -156,7 +157,7 @@ public class GcodePathLoader
 
     public IEnumerator StartLoadTextAsync(string url, LoadCompletedHandler onLoaded = null)
     {
-        WWW request = new WWW(url);
+        WWW request = www = new WWW(url);
         Debug.Log(request.url);
         yield return request;
         if (request.error != null)
