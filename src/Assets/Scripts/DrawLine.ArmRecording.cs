@@ -323,172 +323,172 @@ public partial class DrawLine : MonoBehaviour
 		internal byte[] payload;
 		internal DrawLine owner;
 
-		internal void SendZServoFinal(string result)
+		internal void SendServo6AxisZTimeMinus17(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.z, -17, new byte[3]));
 			Thread.Sleep(112);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
 		}
 
-		internal void SendYServoAwaitReply(string result)
+		internal void SendServo6AxisYTimeMinus183(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, -183, new byte[2]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, WriteHexSilentStepAL);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo0AxisZTimeMinus70);
 		}
 
-		internal void SendXServoHexReply(string result)
+		internal void SendServo1AxisXTime99(string result)
 		{
 			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 99, new byte[3]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteHexWriteStepAM);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo1AxisYTimeMinus4);
 		}
 
-		internal void SendXEncodedStep(string result)
+		internal void SendServo1AxisXTimeMinus151(string result)
 		{
 			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, -151, new byte[2]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendHexServoReplyStepV);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo2AxisYTime200);
 		}
 
-		internal void SendXFramedStep(string result)
+		internal void SendServo1AxisXTime35(string result)
 		{
 			Thread.Sleep(24);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 35, new byte[2]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoReplyStepC);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo5AxisYTime31);
 		}
 
-		internal void SendYFramedReply(string result)
+		internal void SendServo6AxisYTimeMinus181(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, -181, new byte[8]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendFlhnServoSilentStepAH);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo1AxisZTimeMinus125);
 		}
 
-		internal void SendYHexReplyStep(string result)
+		internal void SendServo6AxisYTime98(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, 98, new byte[2]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteBytesSilentStepE);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo6AxisZTime96);
 		}
 
-		internal void SendYEncodedReply(string result)
+		internal void SendServo3AxisYTimeMinus40(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(3, (int)owner.armPosition.y, -40, new byte[8]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteFcgaWriteStepAJ);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo8AxisZTime44);
 		}
 
-		internal void SendZDecodedFinal(string result)
+		internal void SendServo5AxisZTimeMinus100(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.z, -100, new byte[2]));
 			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
 		}
 
-		internal void SendYFramedDecodedStep(string result)
+		internal void SendServo5AxisYTimeMinus57(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.y, -57, new byte[2]));
 			Thread.Sleep(112);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendYDecodedFinal);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo5AxisZTimeMinus194);
 		}
 
-		internal void SendXFramedEncodedStep(string result)
+		internal void SendServo1AxisXTimeMinus86(string result)
 		{
 			Thread.Sleep(39);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, -86, new byte[7]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendYEncodedReply);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo3AxisYTimeMinus40);
 		}
 
-		internal void SendYFramedFinalStep(string result)
+		internal void SendServo1AxisYTimeMinus162(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.y, -162, new byte[7]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendZDecodedFinal);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo5AxisZTimeMinus100);
 		}
 
-		internal void SendZHexFinal(string result)
+		internal void SendServo3AxisZTimeMinus17(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(3, (int)owner.armPosition.z, -17, new byte[4]));
 			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, (Action<string>)null);
 		}
 
-		internal void SendXEncodedFramedStep(string result)
+		internal void SendServo1AxisXTime167(string result)
 		{
 			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 167, new byte[7]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendYFramedReply);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo6AxisYTimeMinus181);
 		}
 
-		internal void SendYEncodedAckStep(string result)
+		internal void SendServo4AxisYTime190(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(4, (int)owner.armPosition.y, 190, new byte[2]));
 			Thread.Sleep(42);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, WriteHexSilentStepAL);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo0AxisZTimeMinus70);
 		}
 
-		internal void SendXEncodedAckStep(string result)
+		internal void SendServo0AxisXTime9(string result)
 		{
 			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, 9, new byte[3]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoReplyStepAO);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo2AxisYTime63);
 		}
 
-		internal void SendZEncodedFinal(string result)
+		internal void SendServo8AxisZTimeMinus87(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(8, (int)owner.armPosition.z, -87, new byte[5]));
 			Thread.Sleep(108);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
 		}
 
-		internal void SendYHexAckStep(string result)
+		internal void SendServo0AxisYTimeMinus59(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.y, -59, new byte[3]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendFlhnServoSilentStepAN);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo4AxisZTimeMinus97);
 		}
 
-		internal void SendZFramedFinal(string result)
+		internal void SendServo2AxisZTimeMinus33(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(2, (int)owner.armPosition.z, -33, new byte[3]));
 			Thread.Sleep(10);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
 		}
 
-		internal void SendYFramedAckStep(string result)
+		internal void SendServo2AxisYTime0(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(2, (int)owner.armPosition.y, 0, new byte[5]));
 			Thread.Sleep(36);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteHexSilentStepAL);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo0AxisZTimeMinus70);
 		}
 
-		internal void SendXFramedAckStep(string result)
+		internal void SendServo0AxisXTimeMinus79(string result)
 		{
 			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, -79, new byte[2]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoWriteStepY);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo7AxisYTimeMinus199);
 		}
 
-		internal void SendYEncodedDecodedStep(string result)
+		internal void SendServo8AxisYTime89(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(8, (int)owner.armPosition.y, 89, new byte[2]));
 			Thread.Sleep(13);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteEmcpReplyStepX);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo4AxisZTimeMinus51);
 		}
 
-		internal void SendYDecodedFinal(string result)
+		internal void SendServo5AxisZTimeMinus194(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.z, -194, new byte[2]));
 			Thread.Sleep(54);
 			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, (Action<string>)null);
 		}
 
-		internal void SendXEncodedFramedFinal(string result)
+		internal void SendServo0AxisXTimeMinus157(string result)
 		{
 			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, -157, new byte[3]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendYFramedDecodedStep);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo5AxisYTimeMinus57);
 		}
 	}
 }

@@ -457,7 +457,7 @@ public partial class DrawLine : MonoBehaviour
         isDrawing = true;
         CancelInvoke();
         context.payload = usbCom.HexToByte(usbCom.SetServoLed(0, 0));
-        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, context.payload, context.payload.Length, true, new Action<string>(context.SendXEncodedFramedFinal));
+        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, context.payload, context.payload.Length, true, new Action<string>(context.SendServo0AxisXTimeMinus157));
     }
 
     public void InitializeBleIdle()
