@@ -1,8 +1,8 @@
 public class NameRecord
 {
-	public string Label;
+	public string Frames;
 
-	public int Level;
+	public int Delay;
 
-	public int Score;
+	public int State;
 }

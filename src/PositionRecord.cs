@@ -2,9 +2,9 @@ public class PositionRecord
 {
 	public UnityEngine.Vector3 Position;
 
-	public int Health;
+	public int Time;
 
-	public int Level;
+	public int Delay;
 
-	public int Score;
+	public int State;
 }

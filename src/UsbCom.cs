@@ -53,13 +53,13 @@ public class UsbCom : MonoBehaviour
     }
 
 
-    public string SetServoLed(int num, int usealist)
+    public string SetServoLed(int num, int on)
     {
         byte[] buff = new byte[7];
 
         buff[0] = (byte)num;
         buff[1] = 4;
-        buff[2] = (byte)usealist;
+        buff[2] = (byte)on;
         buff[3] = 0;
         buff[4] = 0;
         buff[5] = 0;
@@ -77,14 +77,14 @@ public class UsbCom : MonoBehaviour
     }
 
 
-    public string SendServo(int num, int id, int degree, byte[] speed)
+    public string SendServo(int num, int angle, int time, byte[] speed)
     {
         byte[] buff = new byte[7];
 
         buff[0] = (byte)num;
         buff[1] = 1;
-        buff[2] = (byte)id;
-        buff[3] = (byte)degree;
+        buff[2] = (byte)angle;
+        buff[3] = (byte)time;
         buff[4] = speed[0];
         buff[5] = speed[1];
 

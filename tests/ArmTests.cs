@@ -146,9 +146,9 @@ public class ArmTests
         DrawLine draw = new GameObject("Arm").AddComponent<DrawLine>();
         draw.armKind = armKind;
         typeof(DrawLine).GetField("usbCom", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(draw, new GameObject("GameManager").AddComponent<UsbCom>());
-        ((Queue<PositionRecord>)Field(draw, "angleQueue")).Enqueue(new PositionRecord { Position = new Vector3(a1, a2, a3), Health = 10, Level = 1, Score = 1 });
+        ((Queue<PositionRecord>)Field(draw, "angleQueue")).Enqueue(new PositionRecord { Position = new Vector3(a1, a2, a3), Time = 10, Delay = 1, State = 1 });
         typeof(DrawLine).GetMethod("ReadActionPos", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(draw, null);
-        string[] frames = ((Queue<NameRecord>)Field(draw, "commandQueue")).Single().Label.Split('&');
+        string[] frames = ((Queue<NameRecord>)Field(draw, "commandQueue")).Single().Frames.Split('&');
         Assert.Equal(new[] { s1, s2, s3 }, frames.Select(f => f.Substring(6, 8).Replace(' ', '-')));
     }
 
@@ -205,7 +205,7 @@ public class ArmTests
         {
             int before = BluetoothLEHardwareInterface.Writes.Count;
             queue.Clear();
-            queue.Enqueue(new NameRecord { Label = string.Join("&", frames), Level = 5 });
+            queue.Enqueue(new NameRecord { Frames = string.Join("&", frames), Delay = 5 });
             Call(Arm, method);
             Assert.Equal(frames.Select(f => f.Trim().Replace(' ', '-')), Frames.Skip(before));
         }
@@ -224,9 +224,9 @@ public class ArmTests
         draw.armKind = armKind;
         UsbCom usb = new GameObject("GameManager").AddComponent<UsbCom>();
         typeof(DrawLine).GetField("usbCom", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(draw, usb);
-        ((Queue<PositionRecord>)Field(draw, "angleQueue")).Enqueue(new PositionRecord { Position = new Vector3(100, 60, 120), Health = 2, Level = 2, Score = score });
+        ((Queue<PositionRecord>)Field(draw, "angleQueue")).Enqueue(new PositionRecord { Position = new Vector3(100, 60, 120), Time = 2, Delay = 2, State = score });
         Call(draw, "SendJointQueue");
-        string[] frames = ((Queue<NameRecord>)Field(draw, "commandQueue")).Single().Label.Split('&');
+        string[] frames = ((Queue<NameRecord>)Field(draw, "commandQueue")).Single().Frames.Split('&');
         Assert.Equal(count, frames.Length);
         Assert.All(frames, f => Assert.Equal(10, usb.HexToByte(f).Length));
     }

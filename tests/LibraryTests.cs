@@ -183,7 +183,7 @@ public class LibraryTests
         Assert.Equal("Connect AA:01", BluetoothLEHardwareInterface.Calls.Last(c => c.StartsWith("Connect")));
         foreach (string flush in new[] { "FlushWriteQueue", "ProcessWriteQueue" })
         {
-            ((Queue<NameRecord>)Field("commandQueue")).Enqueue(new NameRecord { Label = "FA AF 01 04&FA AF 02 04", Level = 5 });
+            ((Queue<NameRecord>)Field("commandQueue")).Enqueue(new NameRecord { Frames = "FA AF 01 04&FA AF 02 04", Delay = 5 });
             int writes = BluetoothLEHardwareInterface.Writes.Count;
             Call(flush);
             Assert.Equal(new[] { "FA-AF-01-04", "FA-AF-02-04" }, BluetoothLEHardwareInterface.Writes.Skip(writes).Select(w => BitConverter.ToString(w.Data)));

@@ -15,8 +15,8 @@ public partial class DrawLine : MonoBehaviour
 		debug.text = string.Empty;
 		EnqueueIfNew(new NameRecord
 		{
-			Label = usbCom.SetServoLed(1, 0),
-			Level = 5
+			Frames = usbCom.SetServoLed(1, 0),
+			Delay = 5
 		});
 		while (angleQueue.Count > 1)
 		{
@@ -84,25 +84,25 @@ public partial class DrawLine : MonoBehaviour
                 }
             }
 			byte[] value = new byte[8];
-			value[1] = (byte)record.Level;
-			if (record.Score == 4)
+			value[1] = (byte)record.Delay;
+			if (record.State == 4)
 			{
 				if (armKind == 3)
 				{
 					EnqueueIfNew(new NameRecord
 					{
-						Label = "LoadGcodeFile" + usbCom.SendServo(1, x, record.Health, value) + "009" + usbCom.SendServo(5, y, record.Health, value) + usbCom.SendServo(4, z, record.Health, value),
-						Level = record.Level,
-						Score = record.Score
+						Frames = "LoadGcodeFile" + usbCom.SendServo(1, x, record.Time, value) + "009" + usbCom.SendServo(5, y, record.Time, value) + usbCom.SendServo(4, z, record.Time, value),
+						Delay = record.Delay,
+						State = record.State
 					});
 				}
 				else
 				{
 					EnqueueIfNew(new NameRecord
 					{
-						Label = usbCom.SendServo(0, y, record.Health, value) + " Length:" + usbCom.SendServo(0, z, record.Health, value),
-						Level = record.Level,
-						Score = record.Score
+						Frames = usbCom.SendServo(0, y, record.Time, value) + " Length:" + usbCom.SendServo(0, z, record.Time, value),
+						Delay = record.Delay,
+						State = record.State
 					});
 				}
 			}
@@ -110,17 +110,17 @@ public partial class DrawLine : MonoBehaviour
 			{
 				EnqueueIfNew(new NameRecord
 				{
-					Label = usbCom.SendServo(0, x, record.Health, value) + "UIHome" + usbCom.SendServo(3, y, record.Health, value) + ";" + usbCom.SendServo(4, z, record.Health, value),
-					Level = record.Level,
-					Score = record.Score
+					Frames = usbCom.SendServo(0, x, record.Time, value) + "UIHome" + usbCom.SendServo(3, y, record.Time, value) + ";" + usbCom.SendServo(4, z, record.Time, value),
+					Delay = record.Delay,
+					State = record.State
 				});
 			}
 			count += 1;
 		}
 		EnqueueIfNew(new NameRecord
 		{
-			Label = usbCom.SetServoLed(0, 0),
-			Level = 2
+			Frames = usbCom.SetServoLed(0, 0),
+			Delay = 2
 		});
 		AppendDebugLog("\\b" + count + "/version.txt" + commandQueue.Count);
 	}
@@ -272,9 +272,9 @@ public partial class DrawLine : MonoBehaviour
 					float newPos2 = lastPosition.z + (vector.z - lastPosition.z) * num2;
 					PositionRecord stepRecord = new PositionRecord();
 					stepRecord.Position = new Vector3(newPos0, newPos1, newPos2);
-					stepRecord.Health = 2;
-					stepRecord.Level = 2;
-					stepRecord.Score = drawState;
+					stepRecord.Time = 2;
+					stepRecord.Delay = 2;
+					stepRecord.State = drawState;
 					angleQueue.Enqueue(stepRecord);
 				}
 			}
@@ -300,9 +300,9 @@ public partial class DrawLine : MonoBehaviour
 			}
 			PositionRecord record = new PositionRecord();
 			record.Position = vector;
-			record.Health = num3;
-			record.Level = num4;
-			record.Score = drawState;
+			record.Time = num3;
+			record.Delay = num4;
+			record.State = drawState;
 			angleQueue.Enqueue(record);
 			lastPosition = vector;
 		}

@@ -147,8 +147,8 @@ public partial class DrawLine : MonoBehaviour
         debug.text = string.Empty;
         bool firstSent = false;
         NameRecord cmd = new NameRecord();
-        cmd.Label = usbCom.SetServoLed(0, 1);
-        cmd.Level = 5;
+        cmd.Frames = usbCom.SetServoLed(0, 1);
+        cmd.Delay = 5;
         EnqueueIfNew(cmd);
         while (angleQueue.Count > 0)
         {
@@ -236,15 +236,15 @@ public partial class DrawLine : MonoBehaviour
                 }
             }
             byte[] flags = new byte[3];
-            flags[1] = (byte)item.Level;
-            if (item.Score == 3)
+            flags[1] = (byte)item.Delay;
+            if (item.State == 3)
             {
                 if (!firstSent)
                 {
                     cmd = new NameRecord();
-                    cmd.Label = usbCom.SendServo(1, angle1, item.Health, flags) + "&" + usbCom.SendServo(2, angle2, item.Health, flags) + "&" + usbCom.SendServo(3, angle3, item.Health, flags);
-                    cmd.Level = item.Level;
-                    cmd.Score = item.Score;
+                    cmd.Frames = usbCom.SendServo(1, angle1, item.Time, flags) + "&" + usbCom.SendServo(2, angle2, item.Time, flags) + "&" + usbCom.SendServo(3, angle3, item.Time, flags);
+                    cmd.Delay = item.Delay;
+                    cmd.State = item.State;
                     EnqueueIfNew(cmd);
                     firstSent = true;
                 }
@@ -253,30 +253,30 @@ public partial class DrawLine : MonoBehaviour
                     cmd = new NameRecord();
                     if (armKind == 3)
                     {
-                        cmd.Label = usbCom.SendServo(1, angle1, item.Health, flags) + "&" + usbCom.SendServo(2, angle2, item.Health, flags) + "&" + usbCom.SendServo(3, angle3, item.Health, flags);
+                        cmd.Frames = usbCom.SendServo(1, angle1, item.Time, flags) + "&" + usbCom.SendServo(2, angle2, item.Time, flags) + "&" + usbCom.SendServo(3, angle3, item.Time, flags);
                     }
                     else
                     {
-                        cmd.Label = usbCom.SendServo(2, angle2, item.Health, flags) + "&" + usbCom.SendServo(3, angle3, item.Health, flags);
+                        cmd.Frames = usbCom.SendServo(2, angle2, item.Time, flags) + "&" + usbCom.SendServo(3, angle3, item.Time, flags);
                     }
-                    cmd.Level = item.Level;
-                    cmd.Score = item.Score;
+                    cmd.Delay = item.Delay;
+                    cmd.State = item.State;
                     EnqueueIfNew(cmd);
                 }
             }
             else
             {
                 cmd = new NameRecord();
-                cmd.Label = usbCom.SendServo(1, angle1, item.Health, flags) + "&" + usbCom.SendServo(2, angle2, item.Health, flags) + "&" + usbCom.SendServo(3, angle3, item.Health, flags);
-                cmd.Level = item.Level;
-                cmd.Score = item.Score;
+                cmd.Frames = usbCom.SendServo(1, angle1, item.Time, flags) + "&" + usbCom.SendServo(2, angle2, item.Time, flags) + "&" + usbCom.SendServo(3, angle3, item.Time, flags);
+                cmd.Delay = item.Delay;
+                cmd.State = item.State;
                 EnqueueIfNew(cmd);
             }
             count++;
         }
         cmd = new NameRecord();
-        cmd.Label = usbCom.SetServoLed(0, 0);
-        cmd.Level = 5;
+        cmd.Frames = usbCom.SetServoLed(0, 0);
+        cmd.Delay = 5;
         EnqueueIfNew(cmd);
         AppendDebugLog("路径优化完成：" + count + " ; " + commandQueue.Count);
     }
@@ -413,38 +413,38 @@ public partial class DrawLine : MonoBehaviour
             }
             NameRecord cmd;
             byte[] flags = new byte[4];
-            flags[1] = (byte)item.Level;
-            if (item.Score == 4)
+            flags[1] = (byte)item.Delay;
+            if (item.State == 4)
             {
                 cmd = new NameRecord();
                 if (armKind == 2)
                 {
-                    string[] parts = new string[] { usbCom.SendServo(1, angle1, item.Health, flags), null, null, null, null };
+                    string[] parts = new string[] { usbCom.SendServo(1, angle1, item.Time, flags), null, null, null, null };
                     parts[1] = "&";
-                    parts[2] = usbCom.SendServo(2, angle2, item.Health, flags);
+                    parts[2] = usbCom.SendServo(2, angle2, item.Time, flags);
                     parts[3] = "&";
-                    parts[4] = usbCom.SendServo(4, angle3, item.Health, flags);
-                    cmd.Label = string.Concat(parts);
+                    parts[4] = usbCom.SendServo(4, angle3, item.Time, flags);
+                    cmd.Frames = string.Concat(parts);
                 }
                 else
                 {
-                    cmd.Label = usbCom.SendServo(2, angle2, item.Health, flags) + "&" + usbCom.SendServo(4, angle3, item.Health, flags);
+                    cmd.Frames = usbCom.SendServo(2, angle2, item.Time, flags) + "&" + usbCom.SendServo(4, angle3, item.Time, flags);
                 }
-                cmd.Level = item.Level;
-                cmd.Score = item.Score;
+                cmd.Delay = item.Delay;
+                cmd.State = item.State;
                 EnqueueIfNew(cmd);
             }
             else
             {
                 cmd = new NameRecord();
-                string[] parts = new string[] { usbCom.SendServo(0, angle1, item.Health, flags), null, null, null, null };
+                string[] parts = new string[] { usbCom.SendServo(0, angle1, item.Time, flags), null, null, null, null };
                 parts[1] = "&";
-                parts[2] = usbCom.SendServo(3, angle2, item.Health, flags);
+                parts[2] = usbCom.SendServo(3, angle2, item.Time, flags);
                 parts[3] = "&";
-                parts[4] = usbCom.SendServo(8, angle3, item.Health, flags);
-                cmd.Label = string.Concat(parts);
-                cmd.Level = item.Level;
-                cmd.Score = item.Score;
+                parts[4] = usbCom.SendServo(8, angle3, item.Time, flags);
+                cmd.Frames = string.Concat(parts);
+                cmd.Delay = item.Delay;
+                cmd.State = item.State;
                 EnqueueIfNew(cmd);
             }
         }
@@ -491,7 +491,7 @@ public partial class DrawLine : MonoBehaviour
         NameRecord cmd = commandQueue.Dequeue();
         if (cmd != null)
         {
-            string[] parts = cmd.Label.Split(new char[] { '&' });
+            string[] parts = cmd.Frames.Split(new char[] { '&' });
             if (parts.Length > 0)
             {
                 for (int i = 0; i < parts.Length; i++)
@@ -505,12 +505,12 @@ public partial class DrawLine : MonoBehaviour
             else
             {
                 Debug.Log(cmd);
-                byte[] data = usbCom.HexToByte(cmd.Label);
+                byte[] data = usbCom.HexToByte(cmd.Frames);
                 BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, data, data.Length, false, null);
                 Thread.Sleep(5);
             }
         }
-        Invoke("SendCommandQueue", cmd.Level * 88 / 1658f);
+        Invoke("SendCommandQueue", cmd.Delay * 88 / 1658f);
     }
     private void HandleSecondScanResult(string name, string address)
     {
@@ -572,7 +572,7 @@ public partial class DrawLine : MonoBehaviour
             NameRecord cmd = commandQueue.Dequeue();
             if (cmd != null)
             {
-                string[] parts = cmd.Label.Split(new char[] { '&' });
+                string[] parts = cmd.Frames.Split(new char[] { '&' });
                 if (parts.Length > 0)
                 {
                     for (int i = 0; i < parts.Length; i++)
@@ -584,7 +584,7 @@ public partial class DrawLine : MonoBehaviour
                 }
                 else
                 {
-                    byte[] data = usbCom.HexToByte(cmd.Label);
+                    byte[] data = usbCom.HexToByte(cmd.Frames);
                     BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, data, data.Length, false, null);
                     Thread.Sleep(5);
                 }

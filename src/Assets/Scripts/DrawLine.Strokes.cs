@@ -124,7 +124,7 @@ public partial class DrawLine : MonoBehaviour
         NameRecord record = commandQueue.Dequeue();
         if (record != null)
         {
-            string label = record.Label;
+            string label = record.Frames;
             char[] separators = new char[1];
             separators[0] = '&';
             string[] parts = label.Split(separators);
@@ -143,14 +143,14 @@ public partial class DrawLine : MonoBehaviour
             else
             {
                 Debug.Log(record);
-                byte[] packet = usbCom.HexToByte(record.Label);
+                byte[] packet = usbCom.HexToByte(record.Frames);
 
                 BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
 
                 Thread.Sleep((int)7);
             }
         }
-        Invoke("没有开始录音！", record.Level * 112 / 1546f);
+        Invoke("没有开始录音！", record.Delay * 112 / 1546f);
     }
 
     void ShowTimeStampDialog()
@@ -624,7 +624,7 @@ public partial class DrawLine : MonoBehaviour
             NameRecord path = commandQueue.Dequeue();
             if (path != null)
             {
-                string[] patharray = path.Label.Split('&');
+                string[] patharray = path.Frames.Split('&');
                 if (patharray.Length > 1)
                 {
                     for (int i = 0; i < patharray.Length; i++)
@@ -638,7 +638,7 @@ public partial class DrawLine : MonoBehaviour
                 }
                 else
                 {
-                    byte[] packet = usbCom.HexToByte(path.Label);
+                    byte[] packet = usbCom.HexToByte(path.Frames);
 
                     BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
 
@@ -683,10 +683,10 @@ public partial class DrawLine : MonoBehaviour
 
     void EnqueueIfNew(NameRecord record)
     {
-        if (record.Label != lastCommand )
+        if (record.Frames != lastCommand )
         {
             commandQueue.Enqueue(record);
-            lastCommand = record.Label;
+            lastCommand = record.Frames;
         }
     }
 
@@ -825,7 +825,7 @@ public partial class DrawLine : MonoBehaviour
             NameRecord path = commandQueue.Dequeue();
             if (path != null)
             {
-                string[] patharray = path.Label.Split('&');
+                string[] patharray = path.Frames.Split('&');
                 if (patharray.Length > 0)
                 {
                     for (int i = 0; i < patharray.Length; i++)
@@ -839,7 +839,7 @@ public partial class DrawLine : MonoBehaviour
                 }
                 else
                 {
-                    byte[] packet = usbCom.HexToByte(path.Label);
+                    byte[] packet = usbCom.HexToByte(path.Frames);
 
                     BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, (Action<string>)null);
 

@@ -200,23 +200,23 @@ public partial class DrawLine : MonoBehaviour {
 
 			NameRecord action = new NameRecord ();
 			byte[] speedMap = new byte[3];
-			speedMap [1] = (byte)coordObj.Level;
-			if (coordObj.Score == 3) {
+			speedMap [1] = (byte)coordObj.Delay;
+			if (coordObj.State == 3) {
 				action = new NameRecord ();
 				if (armKind == 3) {
-					action.Label = usbCom.SendServo (1, coordAngel1, coordObj.Health,speedMap) + "&" +usbCom.SendServo (2, coordAngel2, coordObj.Health,speedMap) + "&" +usbCom.SendServo (3, coordAngel3, coordObj.Health,speedMap);
+					action.Frames = usbCom.SendServo (1, coordAngel1, coordObj.Time,speedMap) + "&" +usbCom.SendServo (2, coordAngel2, coordObj.Time,speedMap) + "&" +usbCom.SendServo (3, coordAngel3, coordObj.Time,speedMap);
 				} else {
-					action.Label = usbCom.SendServo (2, coordAngel2, coordObj.Health,speedMap) + "&" +usbCom.SendServo (3, coordAngel3, coordObj.Health,speedMap);
+					action.Frames = usbCom.SendServo (2, coordAngel2, coordObj.Time,speedMap) + "&" +usbCom.SendServo (3, coordAngel3, coordObj.Time,speedMap);
 				}
-				action.Level = coordObj.Level;
-				action.Score = coordObj.Score;
+				action.Delay = coordObj.Delay;
+				action.State = coordObj.State;
 				SendAction (action);
 			} else {
 				action = new NameRecord ();
-				action.Label = usbCom.SendServo (1, coordAngel1, coordObj.Health,speedMap) + "&" +usbCom.SendServo (2, coordAngel2, coordObj.Health,speedMap) + "&" +usbCom.SendServo (3, coordAngel3, coordObj.Health,speedMap);
+				action.Frames = usbCom.SendServo (1, coordAngel1, coordObj.Time,speedMap) + "&" +usbCom.SendServo (2, coordAngel2, coordObj.Time,speedMap) + "&" +usbCom.SendServo (3, coordAngel3, coordObj.Time,speedMap);
 
-				action.Level = coordObj.Level;
-				action.Score = coordObj.Score;
+				action.Delay = coordObj.Delay;
+				action.State = coordObj.State;
 				SendAction (action);
 			}
 
@@ -325,7 +325,7 @@ public partial class DrawLine : MonoBehaviour {
 
 		NameRecord coord = commandQueue.Dequeue ();
 		if (coord != null) {
-			string[] parms = coord.Label.Split (new char[]{'&'});
+			string[] parms = coord.Frames.Split (new char[]{'&'});
 			if (parms.Length > 1) {
 				for (int k = 0; k < parms.Length; k++) {
 					Debug.Log (parms [k]);
@@ -336,7 +336,7 @@ public partial class DrawLine : MonoBehaviour {
 			} else {
 
 				Debug.Log (coord);
-				byte[] datas = usbCom.HexToByte (coord.Label);
+				byte[] datas = usbCom.HexToByte (coord.Frames);
 
 				BluetoothLEHardwareInterface.WriteCharacteristic (deviceAddress, serviceUuid, characteristicUuid, datas, datas.Length,false, null);
 				System.Threading.Thread.Sleep (5);
@@ -344,14 +344,14 @@ public partial class DrawLine : MonoBehaviour {
 
 		}
 
-		Invoke ("DoAction", coord.Level * 20 / 1000f);
+		Invoke ("DoAction", coord.Delay * 20 / 1000f);
 	}
 
 	private void SendAction(NameRecord action)
 	{
-		if (action.Label != lastCommand) {
+		if (action.Frames != lastCommand) {
 			commandQueue.Enqueue (action);
-			lastCommand = action.Label;
+			lastCommand = action.Frames;
 		}
 	}
 
