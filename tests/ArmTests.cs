@@ -171,7 +171,7 @@ public class ArmTests
     [InlineData("", false)]
     public void OnlyAChineseCharacterIsSearched(string text, bool cjk)
     {
-        Assert.Equal(cjk, new GameObject("Arm").AddComponent<DrawLine>().WordsIScn(text));
+        Assert.Equal(cjk, new GameObject("Arm").AddComponent<DrawLine>().IsChinese(text));
     }
 
     static object Call(object o, string method, params object[] args) { return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args); }
@@ -238,7 +238,7 @@ public class ArmTests
     public void LoadedPathsBecomeLinesOfTheirPoints(string method)
     {
         Harness.Start();
-        List<List<Vector2>> groups = (List<List<Vector2>>)Field(Field(Arm, "assetLoader"), "groups");
+        List<List<Vector2>> groups = (List<List<Vector2>>)Field(Field(Arm, "gcodeLoader"), "groups");
         groups.Add(new List<Vector2> { new Vector2(10, 20), new Vector2(15, 25), new Vector2(20, 30) });
         groups.Add(new List<Vector2> { new Vector2(40, 20), new Vector2(45, 25) });
         Call(Arm, method, "");

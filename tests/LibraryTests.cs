@@ -165,11 +165,11 @@ public class LibraryTests
         Call("DrawLoadedStrokes", "");
         Assert.Equal(new[] { 5, 2, 4, 5, 2, 4 }, Lines.Select(l => l.positionCount));
         Set(Arm, "voiceManager", null);
-        Call("SendAnalyzeCommand", "云");
+        Call("LoadHanziWithBegin", "云");
         Assert.Equal(new[] { 5, 6, 10, 4 }, Lines.Select(l => l.positionCount));
         Call("ShowReadStrokes");
         Assert.Equal(new[] { 5, 6, 10, 4, 5, 6, 10, 4 }, Lines.Select(l => l.positionCount));
-        Call("SendInitCommand", "白");
+        Call("LoadHanziWithClear", "白");
         Assert.Equal(5, Lines.Count);
         Call("LoadHanzi", "人");
         Assert.Equal(2, Lines.Count);
@@ -179,7 +179,7 @@ public class LibraryTests
     public void TheOtherDrawLineHelpersConnectSendAndAnswerAsMeant()
     {
         Harness.Start();
-        Call("HandleDeviceMessage", "SensorTag", "AA:01");
+        Call("HandleThirdScanResult", "SensorTag", "AA:01");
         Assert.Equal("Connect AA:01", BluetoothLEHardwareInterface.Calls.Last(c => c.StartsWith("Connect")));
         foreach (string flush in new[] { "FlushWriteQueue", "ProcessWriteQueue" })
         {
@@ -188,21 +188,21 @@ public class LibraryTests
             Call(flush);
             Assert.Equal(new[] { "FA-AF-01-04", "FA-AF-02-04" }, BluetoothLEHardwareInterface.Writes.Skip(writes).Select(w => BitConverter.ToString(w.Data)));
         }
-        foreach (string f in new[] { "homeClickHandler", "timeStampCancelHandler" })
+        foreach (string f in new[] { "messageBoxNoHandler", "confirmCancelHandler" })
             typeof(DrawLine).GetField(f, BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, null);
-        Call("ShowTimeStampDialog");
+        Call("ShowConfirmDialog");
         Program.Command("click Btns_RightBtn");
         Call("ShowContinueDialog");
         Program.Command("click Btns_RightBtn");
         Assert.True(Harness.Logged("Message Box click NO."));
-        Call("LoadUiSetupButton", "star.nc");
-        Set(Field("connectionRequests"), "sections", new Dictionary<string, Dictionary<string, string>> { { "云", new Dictionary<string, string> { { "color2", "http://127.0.0.1/v.txt" } } } });
+        Call("LoadGcodeFileToLines", "star.nc");
+        Set(Field("strokeTable"), "sections", new Dictionary<string, Dictionary<string, string>> { { "云", new Dictionary<string, string> { { "color2", "http://127.0.0.1/v.txt" } } } });
         Set(Arm, "currentFile", "云");
-        Assert.Equal("http://127.0.0.1/v.txt", Call("BuildVersionUrl", 0));
+        Assert.Equal("http://127.0.0.1/v.txt", Call("GetStrokeSuffix", 0));
     }
 
     [Theory]
-    [InlineData("InitBlue", "ik", 2, 1131, 560, 1700)]
+    [InlineData("InitializeIdle", "ik", 2, 1131, 560, 1700)]
     [InlineData("InitializeScene", "   ", 2, 1862, 1432, 355)]
     [InlineData("InitializeScene", "   ", 3, 1262, 427, 661)]
     public void TheOtherStartsSetTheArmKindsPosition(string start, string usbObject, int kind, float x, float y, float z)

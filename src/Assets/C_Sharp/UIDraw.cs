@@ -301,7 +301,7 @@ public class UIDraw : UIBaseWindow
         switch (obj)
         {
             case "UIHome_MsgBtn":
-                GameObject.Find("ArmObject").SendMessage("InitBlue");
+                GameObject.Find("ArmObject").SendMessage("InitBluetooth");
                 break;
             case "UIHome_User":
                 UIManager.GetInstance().ShowMessageBox("示例工作室出品\n\n联系方式：contact@studio.example");
@@ -310,7 +310,7 @@ public class UIDraw : UIBaseWindow
                 UIManager.GetInstance().ShowWindow(WindowId.Phase4);
                 break;
             case "UIHome_Run":
-                GameObject.Find("ArmObject").SendMessage("DoMsg");
+                GameObject.Find("ArmObject").SendMessage("DoRun");
                 break;
             case "UIHome_Stop":
                 GameObject.Find("ArmObject").SendMessage("DoClear");

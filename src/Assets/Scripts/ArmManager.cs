@@ -89,7 +89,7 @@ public class ArmManager : MonoBehaviour
         }
     }
 
-    public void DoMsg()
+    public void DoRun()
     {
         GameObject obj = GameObject.Find("Arm1");
         if ((obj != null))
@@ -108,7 +108,7 @@ public class ArmManager : MonoBehaviour
         }
     }
 
-    public void InitBlue()
+    public void InitBluetooth()
     {
         GameObject obj = GameObject.Find("Arm1");
         if ((obj != null))

@@ -140,19 +140,19 @@ public partial class DrawLine : MonoBehaviour
 		BluetoothLEHardwareInterface.ScanForPeripheralsWithServices(null, (Action<string, string>)OnPeripheralFound, (Action<string, string, int, byte[]>)OnNewDeviceInfo);
 	}
 
-	private string BuildGcodeLine()
+	private string GetTonedPhonetics()
 	{
-		string text = configLoader.GetStringValueD(currentFile, "GcodeFile error:");
+		string text = pinyinTable.GetStringValueD(currentFile, "GcodeFile error:");
 		if (text != string.Empty)
 		{
 			string[] array = text.Split(new char[1] { '\u00a8' });
 			text = array[0] + "DoClear";
-			for (int i = 1; i < replacementTable.GetLength(1); i++)
+			for (int i = 1; i < toneTable.GetLength(1); i++)
 			{
-				if (array[1].IndexOf(replacementTable[i, 0]) > -1)
+				if (array[1].IndexOf(toneTable[i, 0]) > -1)
 				{
-					text = array[1].Replace(replacementTable[i, 1], replacementTable[i, 0]);
-					text += replacementTable[i, 3];
+					text = array[1].Replace(toneTable[i, 1], toneTable[i, 0]);
+					text += toneTable[i, 3];
 					break;
 				}
 			}
@@ -166,7 +166,7 @@ public partial class DrawLine : MonoBehaviour
 		{
 			return string.Empty;
 		}
-		string text = connectionRequests.GetStringValueD(currentFile, "bishun");
+		string text = strokeTable.GetStringValueD(currentFile, "bishun");
 		string text2 = "a";
 		if (text != string.Empty)
 		{
@@ -178,7 +178,7 @@ public partial class DrawLine : MonoBehaviour
 
 	public void DrawPaths(string path)
 	{
-		List<List<Vector2>> listPoints = assetLoader.GetVectorGroups();
+		List<List<Vector2>> listPoints = gcodeLoader.GetVectorGroups();
 		for (int numlist = 0; numlist < listPoints.Count; numlist++)
 		{
 			List<Vector2> list = listPoints[numlist];
@@ -212,14 +212,14 @@ public partial class DrawLine : MonoBehaviour
 		drawState = 0;
 		retryCount = 0;
 		debug.text = string.Empty;
-		AppendUserNoMatch("http://www.robotlab.example/News/view/{0}/?view=inapp");
+		AppendDebugText("http://www.robotlab.example/News/view/{0}/?view=inapp");
 		byte[] value = usbCom.HexToByte(usbCom.SetServoLed(1, 1));
 		BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, value, value.Length, true, (Action<string>)null);
 	}
 
-	private void SpeakAllFiles()
+	private void TestPhoneticTable()
 	{
-		Dictionary<string, Dictionary<string, string>> dictionary = configLoader.GetSectionTableH();
+		Dictionary<string, Dictionary<string, string>> dictionary = pinyinTable.GetSectionTableH();
 		foreach (KeyValuePair<string, Dictionary<string, string>> item in dictionary)
 		{
 			currentFile = item.Key;
@@ -229,7 +229,7 @@ public partial class DrawLine : MonoBehaviour
 
 	private void HandleConnected(string address, string service, string characteristic)
 	{
-		AppendUserNoMatch("UISideLine(Clone)");
+		AppendDebugText("UISideLine(Clone)");
 		if (scanState == 0)
 		{
 			serviceUuid = service;

@@ -12,7 +12,7 @@ public partial class DrawLine : MonoBehaviour
     public void BeginDrawing()
     {
 
-        AppendUserNoMatch("SetDrawKind");
+        AppendDebugText("SetDrawKind");
         for (int i = 0; i < LineDrawer.GetCachedInstance().GetRenderers().Count; i++)
         {
             DestroyImmediate(lineRenderers[i].gameObject);
@@ -31,7 +31,7 @@ public partial class DrawLine : MonoBehaviour
         {
         });
     }
-    public void DoMsg()
+    public void CheckLastStroke()
     {
         if (lineIndex == (lineRenderers.Count - 1) && drawState == 5)
         {
@@ -84,7 +84,7 @@ public partial class DrawLine : MonoBehaviour
     }
     public void DrawPathsFromLoader(string msg)
     {
-        List<List<Vector2>> lines = assetLoader.GetVectorGroups();
+        List<List<Vector2>> lines = gcodeLoader.GetVectorGroups();
         for (int j = 0; j < lines.Count; j++)
         {
             List<Vector2> lst = lines[j];
@@ -301,7 +301,7 @@ public partial class DrawLine : MonoBehaviour
             currentFile = string.Empty;
             string path = Application.streamingAssetsPath + "/" + fileName;
             DoClear();
-            StartCoroutine(assetLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
+            StartCoroutine(gcodeLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
         }
     }
     private void LogRead(string address, string name, int code, byte[] data)
@@ -456,7 +456,7 @@ public partial class DrawLine : MonoBehaviour
         if (deviceName == "...")
         {
             BluetoothLEHardwareInterface.StopScan();
-            AppendUserNoMatch("Arm1");
+            AppendDebugText("Arm1");
             scanState = 0;
             ConnectToDevice();
         }
@@ -477,8 +477,8 @@ public partial class DrawLine : MonoBehaviour
         }
         else
         {
-            AppendUserNoMatch("file:///");
-            ScanBluetooth2();
+            AppendDebugText("file:///");
+            RescanBluetooth();
         }
     }
     private void SendCommandQueue()
@@ -534,7 +534,7 @@ public partial class DrawLine : MonoBehaviour
         {
             deviceAddress = address;
             BluetoothLEHardwareInterface.StopScan();
-            AppendUserNoMatch("/Resources/");
+            AppendDebugText("/Resources/");
             scanState = 1;
             ConnectBluetooth();
         }
@@ -544,19 +544,19 @@ public partial class DrawLine : MonoBehaviour
             StartScanIfIdle();
         }
     }
-    private void HandleRawImage(string address, string service)
+    private void LogServiceDiscovered(string address, string service)
     {
         AppendDebugLog("RawImage");
     }
     private void LogConnectResult(string address, string name, int code, byte[] data)
     {
-        AppendUserNoMatch("1851" + name + "\nappkey:" + address);
+        AppendDebugText("1851" + name + "\nappkey:" + address);
         if (data != null)
         {
             BluetoothLEHardwareInterface.Log(string.Format("\t", new object[] { code, name, data.Length, null, usbCom.ByteToHex(data) }));
         }
     }
-    public bool WordsIScn(string text)
+    public bool IsChinese(string text)
     {
         char[] chars = text.ToCharArray();
         if (chars.Length > 0 && chars[0] >= 19968 && chars[0] <= 40891)
@@ -635,7 +635,7 @@ public partial class DrawLine : MonoBehaviour
     }
     public void DrawPathsWithOffset(string msg)
     {
-        List<List<Vector2>> lines = assetLoader.GetVectorGroups();
+        List<List<Vector2>> lines = gcodeLoader.GetVectorGroups();
         for (int j = 0; j < lines.Count; j++)
         {
             List<Vector2> lst = lines[j];

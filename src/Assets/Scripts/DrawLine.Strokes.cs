@@ -47,9 +47,9 @@ public partial class DrawLine : MonoBehaviour
     string deviceName;
     string deviceAddress;
 
-    static UIEventListener.ButtonCallback homeClickHandler;
-    static UIEventListener.ButtonCallback timeStampCancelHandler;
-    static Action<string> DeviceDiscovered;
+    static UIEventListener.ButtonCallback messageBoxNoHandler;
+    static UIEventListener.ButtonCallback confirmCancelHandler;
+    static Action<string> initializeErrorHandler;
     static Action<string, string> CharacteristicNotified;
 
     private void OnBluetoothDisconnected(string address)
@@ -57,7 +57,7 @@ public partial class DrawLine : MonoBehaviour
         AppendDebugLog("蓝牙连接断开!");
     }
 
-    private void HandleDeviceMessage(string name, string address)
+    private void HandleThirdScanResult(string name, string address)
     {
         deviceName = name.ToString().Trim();
         deviceAddress = address.ToString();
@@ -108,7 +108,7 @@ public partial class DrawLine : MonoBehaviour
     {
     }
 
-    private void RequestUserToken()
+    private void OnBluetoothStarted()
     {
         AppendDebugLog("usertoken");
         Invoke("servonum", 1722);
@@ -153,7 +153,7 @@ public partial class DrawLine : MonoBehaviour
         Invoke("没有开始录音！", record.Delay * 112 / 1546f);
     }
 
-    void ShowTimeStampDialog()
+    void ShowConfirmDialog()
     {
         drawState = 7;
 
@@ -161,22 +161,22 @@ public partial class DrawLine : MonoBehaviour
 
         string title = "time_stamp";
         string okText = "005";
-        UIEventListener.ButtonCallback okHandler = OnServoItemConfirmed;
+        UIEventListener.ButtonCallback okHandler = OnConfirmDialogOK;
         string cancelText = "\\t";
-        if (timeStampCancelHandler == null)
+        if (confirmCancelHandler == null)
         {
-            timeStampCancelHandler = OnTimeStampConfirmed;
+            confirmCancelHandler = OnConfirmDialogCancel;
         }
-        manager.ShowMessageBox(title, okText, okHandler, cancelText, timeStampCancelHandler);
+        manager.ShowMessageBox(title, okText, okHandler, cancelText, confirmCancelHandler);
     }
 
-    private static void OnTimeStampConfirmed(GameObject sender)
+    private static void OnConfirmDialogCancel(GameObject sender)
     {
         UIManager.GetInstance().CloseMessageBox(null);
         Debug.Log("&");
     }
 
-    private static void OnServoDelayConfirmed(GameObject sender)
+    private static void OnDialogClosed(GameObject sender)
     {
         UIManager.GetInstance().CloseMessageBox(null);
         Debug.Log("servodelay");
@@ -187,7 +187,7 @@ public partial class DrawLine : MonoBehaviour
 
     }
 
-    public void LoadUiSetupToggle(string text)
+    public void LoadGcodeFileToPaths(string text)
     {
         text = text.Trim();
         int i = text.IndexOf(" is null");
@@ -205,25 +205,25 @@ public partial class DrawLine : MonoBehaviour
 
             string path = Application.streamingAssetsPath+ "UISetup_Toggle" + text;
             BeginDrawing();
-            StartCoroutine(assetLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(DrawPaths)));
+            StartCoroutine(gcodeLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(DrawPaths)));
         }
     }
 
-    public void InitializeBleConnected()
+    public void InitializeBleCentralPeripheral()
     {
         debug.text = string.Empty;
 
         bool asCentral = true;
         bool asPeripheral = true;
-        Action onInitialized = RequestUserToken;
-        if (DeviceDiscovered == null)
+        Action onInitialized = OnBluetoothStarted;
+        if (initializeErrorHandler == null)
         {
-            DeviceDiscovered = IgnoreStatusReport;
+            initializeErrorHandler = IgnoreStatusReport;
         }
-        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, DeviceDiscovered);
+        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, initializeErrorHandler);
     }
 
-    private void LogReceivedLength(string address, string service)
+    private void OnServiceDiscovered(string address, string service)
     {
         AppendDebugLog(" Length:");
     }
@@ -262,7 +262,7 @@ public partial class DrawLine : MonoBehaviour
         }
     }
 
-    private void OnHttpPostResponse(string address, string service, string characteristic)
+    private void OnServiceConnected(string address, string service, string characteristic)
     {
         AppendDebugLog("HTTP Post:");
         if (scanState == 0)
@@ -272,7 +272,7 @@ public partial class DrawLine : MonoBehaviour
         }
         if (autoRun)
         {
-            AppendUserNoMatch(serviceUuid + "Toggle9" + characteristicUuid);
+            AppendDebugText(serviceUuid + "Toggle9" + characteristicUuid);
             autoRun = true;
 
             Invoke(" ; ", 1789);
@@ -321,7 +321,7 @@ public partial class DrawLine : MonoBehaviour
         BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, (Action<string>)null);
     }
 
-    private void OnJsonStringReceived(string address, string name)
+    private void OnSecondPeripheralFound(string address, string name)
     {
         AppendDebugLog("jsonstring" + name + "file:///" + address);
         HandleSecondScanResult(name, address);
@@ -370,7 +370,7 @@ public partial class DrawLine : MonoBehaviour
         LineDrawer.GetInstance().SaveLinePositions();
     }
 
-    private void LogCarriageReturn(string address)
+    private void OnDeviceDisconnected(string address)
     {
         AppendDebugLog("\r");
     }
@@ -385,30 +385,30 @@ public partial class DrawLine : MonoBehaviour
         string okText = "确定";
         UIEventListener.ButtonCallback okHandler = MessageBoxOK;
         string cancelText = "取消";
-        if (homeClickHandler == null)
+        if (messageBoxNoHandler == null)
         {
-            homeClickHandler = OnMessageBoxNo;
+            messageBoxNoHandler = OnMessageBoxNo;
         }
-        manager.ShowMessageBox(message, okText, okHandler, cancelText, homeClickHandler);
+        manager.ShowMessageBox(message, okText, okHandler, cancelText, messageBoxNoHandler);
     }
 
-    public void InitializeBleWithoutRoot()
+    public void InitializeBlePeripheral()
     {
         debug.text = string.Empty;
 
         bool asCentral = false;
         bool asPeripheral = true;
         Action onInitialized = OnBluetoothInitialized;
-        if (DeviceDiscovered == null)
+        if (initializeErrorHandler == null)
         {
-            DeviceDiscovered = IgnoreStatus;
+            initializeErrorHandler = IgnoreStatus;
         }
-        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, DeviceDiscovered);
+        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, initializeErrorHandler);
     }
 
     public void DrawLoadedStrokes(string text)
     {
-        List<List<Vector2>> strokes = assetLoader.GetVectorGroups();
+        List<List<Vector2>> strokes = gcodeLoader.GetVectorGroups();
         for (int i = 0; i < strokes.Count; i++)
         {
             List<Vector2> line = strokes[i];
@@ -441,10 +441,10 @@ public partial class DrawLine : MonoBehaviour
         }
     }
 
-    private void OnBleServiceCreated(string address, string name)
+    private void OnThirdPeripheralFound(string address, string name)
     {
-        AppendUserNoMatch("Create Service\nand Characteristic" + name + "timestamp:" + address);
-        HandleDeviceMessage(name, address);
+        AppendDebugText("Create Service\nand Characteristic" + name + "timestamp:" + address);
+        HandleThirdScanResult(name, address);
     }
 
     public void StartDrawSequence()
@@ -466,15 +466,15 @@ public partial class DrawLine : MonoBehaviour
 
         bool asCentral = false;
         bool asPeripheral = false;
-        Action onInitialized = RequestUserToken;
-        if (DeviceDiscovered == null)
+        Action onInitialized = OnBluetoothStarted;
+        if (initializeErrorHandler == null)
         {
-            DeviceDiscovered = IgnoreStatusReport;
+            initializeErrorHandler = IgnoreStatusReport;
         }
-        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, DeviceDiscovered);
+        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, initializeErrorHandler);
     }
 
-    private void ShowFaceSetInfo(string address)
+    private void ShowConnectedInfo(string address)
     {
         AppendDebugLog("");
 
@@ -589,12 +589,12 @@ public partial class DrawLine : MonoBehaviour
     {
         if (scanState != -1)
             return;
-        AppendUserNoMatch(" ; ");
+        AppendDebugText(" ; ");
         BluetoothLEHardwareInterface.ScanForPeripheralsWithServices(null, new System.Action<string, string>(OnPeripheralFound),
             new System.Action<string, string, int, byte[]>(OnNewDeviceInfo));
     }
 
-    public void LoadUiSetupButton(string text)
+    public void LoadGcodeFileToLines(string text)
     {
         text = text.Trim();
         int index = text.IndexOf("UISetup_BtnOK");
@@ -613,7 +613,7 @@ public partial class DrawLine : MonoBehaviour
             string path = Application.streamingAssetsPath+"&" + text;
             BeginDrawing();
 
-            StartCoroutine(assetLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
+            StartCoroutine(gcodeLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
         }
     }
 
@@ -671,12 +671,12 @@ public partial class DrawLine : MonoBehaviour
 
         lineRenderers = LineDrawer.GetInstance().GetAllLines();
 
-        StartCoroutine(configLoader.StreamResourceTextB("003", null));
-        StartCoroutine(connectionRequests.StreamResourceTextD("UISetup_Slider", new TextSectionLoader.TextReceivedHandler(OnNoOpMessage)));
+        StartCoroutine(pinyinTable.StreamResourceTextB("003", null));
+        StartCoroutine(strokeTable.StreamResourceTextD("UISetup_Slider", new TextSectionLoader.TextReceivedHandler(OnNoOpMessage)));
 
         string fileTxtUrl = Application.streamingAssetsPath + "Simulated RFduino";
 
-        InitializeBleWithoutRoot();
+        InitializeBlePeripheral();
         LoadLinePos();
         debug.color = new Color(892f, 1907f, 819f, 1209f);
     }
@@ -692,7 +692,7 @@ public partial class DrawLine : MonoBehaviour
 
     public void LoadHanzi(string text)
     {
-        if(!WordsIScn(text))
+        if(!IsChinese(text))
         {
             UIManager.GetInstance().ShowMessageBox("请输入汉字！");
             currentFile = string.Empty;
@@ -763,18 +763,18 @@ public partial class DrawLine : MonoBehaviour
         AppendDebugLog("-");
 
         BluetoothLEHardwareInterface.ConnectToPeripheral(deviceAddress, new System.Action<string>(OnConnect),
-                     new System.Action<string, string>(LogReceivedLength), new System.Action<string, string, string>(OnCharacteristicDiscovered),
-                     new System.Action<string>(LogCarriageReturn));
+                     new System.Action<string, string>(OnServiceDiscovered), new System.Action<string, string, string>(OnCharacteristicDiscovered),
+                     new System.Action<string>(OnDeviceDisconnected));
 
 
     }
 
-    private string BuildVersionUrl(int offset)
+    private string GetStrokeSuffix(int offset)
     {
         if (currentFile == null || currentFile == String.Empty)
             return String.Empty;
 
-        string value = connectionRequests.GetStringValueD(currentFile, "color2");
+        string value = strokeTable.GetStringValueD(currentFile, "color2");
 
         string url = "http://127.0.0.1/Lanuch/Version.txt";
         if (value != String.Empty)
@@ -787,7 +787,7 @@ public partial class DrawLine : MonoBehaviour
         return url;
     }
 
-    private void OnServoItemConfirmed(GameObject sender)
+    private void OnConfirmDialogOK(GameObject sender)
     {
         Debug.Log("ServoItem");
         UIManager.GetInstance().CloseMessageBox(null);
@@ -801,7 +801,7 @@ public partial class DrawLine : MonoBehaviour
     {
     }
 
-    public void RequestLinePositions()
+    public void StopRun()
     {
         if (drawMode == Priority.Level4)
         {
@@ -812,7 +812,7 @@ public partial class DrawLine : MonoBehaviour
         retryCount = 1;
         debug.text = string.Empty;
 
-        AppendUserNoMatch("/linepos.txt");
+        AppendDebugText("/linepos.txt");
 
         byte[] packet = usbCom.HexToByte(usbCom.SetServoLed(0, 0));
         BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);

@@ -83,7 +83,7 @@ public partial class DrawLine : MonoBehaviour {
 		UpdateRunObject ();
 	}
 
-	private void InitBlue()
+	private void InitializeIdle()
 	{
 		if (armKind == 0) {
 			armPosition = new Vector3 (973, 1794, 1801);
@@ -104,9 +104,9 @@ public partial class DrawLine : MonoBehaviour {
 		}
 			
 		lineRenderers = LineDrawer.GetInstance().GetLines();
-		StartCoroutine (configLoader.StreamResourceTextC ("\n",null));
+		StartCoroutine (pinyinTable.StreamResourceTextC ("\n",null));
 
-		StartCoroutine (connectionRequests.StreamResourceTextC ("http://127.0.0.1/test1.php", new TextSectionLoader.TextReceivedHandler(OnNoOpMessage)));
+		StartCoroutine (strokeTable.StreamResourceTextC ("http://127.0.0.1/test1.php", new TextSectionLoader.TextReceivedHandler(OnNoOpMessage)));
 
 		InitializeBleIdle ();
 		LoadLinePos ();
@@ -121,7 +121,7 @@ public partial class DrawLine : MonoBehaviour {
 		lineIndex++;
 	}
 
-	private static void HandleConfigWrite(GameObject caller)
+	private static void OnDialogCancelled(GameObject caller)
 	{
 		PriveRia.UIManager.GetInstance ().CloseMessageBox (null);
 		Debug.Log ("config.txt");
@@ -243,14 +243,14 @@ public partial class DrawLine : MonoBehaviour {
 		
 	string GetPhonetics()
 	{
-		string phonetics = configLoader.GetStringValueD(currentFile,"pinyin");
+		string phonetics = pinyinTable.GetStringValueD(currentFile,"pinyin");
 		if (phonetics != string.Empty) {
 			string[] pinyinParms = phonetics.Split (new char[]{ ',' });
 			phonetics = pinyinParms [0] + "1";
-			for (int k = 0; k < replacementTable.GetLength (0); k++) {
-				if (pinyinParms [0].IndexOf (replacementTable [k, 0]) > -1) {
-					phonetics = pinyinParms [0].Replace ( replacementTable [k, 0], replacementTable [k, 1]);
-					phonetics += replacementTable [k, 2];
+			for (int k = 0; k < toneTable.GetLength (0); k++) {
+				if (pinyinParms [0].IndexOf (toneTable [k, 0]) > -1) {
+					phonetics = pinyinParms [0].Replace ( toneTable [k, 0], toneTable [k, 1]);
+					phonetics += toneTable [k, 2];
 					break;
 				}
 			}
@@ -258,7 +258,7 @@ public partial class DrawLine : MonoBehaviour {
 		return phonetics.Replace('ü','v');
 	}
 
-	private void OnGameDialogConfirmed(GameObject caller)
+	private void OnNextStrokeConfirmed(GameObject caller)
 	{
 		Debug.Log ("GameName");
 		PriveRia.UIManager.GetInstance ().CloseMessageBox (null);
@@ -266,13 +266,13 @@ public partial class DrawLine : MonoBehaviour {
 		lineIndex++;
 	}
 
-	public void SetGridDrawKind(int arg)
+	public void SetSharedDrawMode(int arg)
 	{
 		drawMode = (Priority)arg;
 		if (drawMode == Priority.Level8) {
 			BeginDrawing ();
 
-			LoadGridLines ();
+			LoadSharedLinePos ();
 		}
 	}
 
@@ -289,19 +289,19 @@ public partial class DrawLine : MonoBehaviour {
 
 	private void OnCharacteristicDiscovered(string address, string service, string characteristic)
 	{
-		AppendUserNoMatch ("天下无敌");
+		AppendDebugText ("天下无敌");
 		if (scanState == 0) {
 			serviceUuid = service;
 			characteristicUuid = characteristic;
 		}
 		if (autoRun) {
-			AppendUserNoMatch (serviceUuid + "Stop Advertising" + characteristicUuid);
+			AppendDebugText (serviceUuid + "Stop Advertising" + characteristicUuid);
 			autoRun = true;
 			Invoke ("registerplayer.php", 135f);
 		}
 	}
 
-	public void LoadGridLines()
+	public void LoadSharedLinePos()
 	{
 		LineDrawer.GetInstance ().LoadLinePositions (this);
 		lineRenderers = LineDrawer.GetSharedInstance ().GetLines ();
@@ -309,7 +309,7 @@ public partial class DrawLine : MonoBehaviour {
 
 	private void TestPhoneticFiles()
 	{
-		Dictionary<string, Dictionary<string, string>> sections = configLoader.GetSectionTableA ();
+		Dictionary<string, Dictionary<string, string>> sections = pinyinTable.GetSectionTableA ();
 		foreach (KeyValuePair<string, Dictionary<string, string>> section in sections) {
 			currentFile = section.Key;
 			voiceManager.testFile (currentFile, "pinyin/" + GetPhonetics () + ".mp3");
@@ -355,9 +355,9 @@ public partial class DrawLine : MonoBehaviour {
 		}
 	}
 
-	public void SendAnalyzeCommand(string text)
+	public void LoadHanziWithBegin(string text)
 	{		
-		if (!WordsIScn (text)) {
+		if (!IsChinese (text)) {
 			PriveRia.UIManager.GetInstance().ShowMessageBox("HTTP Post:");
 			currentFile = string.Empty;
 			return;
@@ -376,9 +376,9 @@ public partial class DrawLine : MonoBehaviour {
 		PathLoader.GetInstance().LoadFromResources (this, @"data\"+text, new PathLoader.LoadCallback(ShowHanziStrokes));
 	}
 
-	public void SendInitCommand(string text)
+	public void LoadHanziWithClear(string text)
 	{
-		if (!WordsIScn (text)) {
+		if (!IsChinese (text)) {
 			
 			PriveRia.UIManager.GetInstance().ShowMessageBox("/Resources/");
 			currentFile = string.Empty;
@@ -387,7 +387,7 @@ public partial class DrawLine : MonoBehaviour {
 
 		DoClear ();
 		currentFile = text;
-		string phonetics = BuildGcodeLine();
+		string phonetics = GetTonedPhonetics();
 
 		if (voiceManager) {
 			voiceManager.Play ("\n"+phonetics,0,false);
@@ -414,14 +414,14 @@ public partial class DrawLine : MonoBehaviour {
 		int splitStr = text.IndexOf ("   ");
 		string callKind = text.Substring (splitStr + 1, text.Length - splitStr - 1);
 		if (callKind == "SetDrawKind") {
-			SendInitCommand (text.Substring (0, splitStr));
+			LoadHanziWithClear (text.Substring (0, splitStr));
 
 		} else {
 
 			currentFile = string.Empty;
 			string url = Application.streamingAssetsPath+"您确定退出程序么?"+text;
 			DoClear ();
-			StartCoroutine (assetLoader.StartLoadTextAsync(url, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
+			StartCoroutine (gcodeLoader.StartLoadTextAsync(url, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
 		}
 	}
 

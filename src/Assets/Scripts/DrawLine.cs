@@ -21,13 +21,13 @@ public partial class DrawLine : MonoBehaviour
     private Vector3 lastPoint = new Vector3(0.0f, 0.0f, 0.0f);
     private Vector3 lastPosition = new Vector3(0.0f, 0.0f, 0.0f);
     private Vector3 armPosition = new Vector3(105f, 60f, 120f);
-    private GcodePathLoader assetLoader = new GcodePathLoader();
-    private TextSectionLoader connectionRequests = new TextSectionLoader();
+    private GcodePathLoader gcodeLoader = new GcodePathLoader();
+    private TextSectionLoader strokeTable = new TextSectionLoader();
     private TextSectionLoader pinyinRequests = new TextSectionLoader();
-    private TextSectionLoader configLoader = new TextSectionLoader();
+    private TextSectionLoader pinyinTable = new TextSectionLoader();
 
     //拼音查询辞典
-    private char[,] replacementTable = new char[,]{{'ā', 'a','1'}, {'á', 'a', '2'}, {'ǎ', 'a', '3' },{'à', 'a', '4'},
+    private char[,] toneTable = new char[,]{{'ā', 'a','1'}, {'á', 'a', '2'}, {'ǎ', 'a', '3' },{'à', 'a', '4'},
         {'ē', 'e', '1'}, {'é', 'e', '2'}, {'ě', 'e', '3' },{'è', 'e', '4'},{'ế', 'ê', '2' },{'ề', 'ê', '4' },
         {'ō', 'o', '1'}, {'ó', 'o', '2'}, {'ǒ', 'o', '3' }, {'ò', 'o', '4'},
         {'ī', 'i', '1'} ,{'í', 'i', '2'}, {'ǐ', 'i', '3' } , {'ì', 'i', '4'},
@@ -74,14 +74,14 @@ public partial class DrawLine : MonoBehaviour
         this.HandleRobotScanResult(name, address);
         
     }
-    private void BindUiEvents() {
+    private void ShowLiftDialog() {
 
         drawState = 4;
-        UIManager.GetInstance().ShowMessageBox("Scroll View", "HTTP Post isDone:", new UIEventListener.ButtonCallback(this.OnServoItemConfirmed), "HTTP Get isDone:", OnTimeStampConfirmed);
+        UIManager.GetInstance().ShowMessageBox("Scroll View", "HTTP Post isDone:", new UIEventListener.ButtonCallback(this.OnConfirmDialogOK), "HTTP Get isDone:", OnConfirmDialogCancel);
 
     }
 
-    public void ScanBluetooth2()
+    public void RescanBluetooth()
     {
         if (this.scanState != -1)
             return;
@@ -99,7 +99,7 @@ public partial class DrawLine : MonoBehaviour
     //画线函数
     public void LoadOK(string str)
     {
-        List<List<Vector2>> ls = assetLoader.GetVectorGroups();
+        List<List<Vector2>> ls = gcodeLoader.GetVectorGroups();
         for (int i = 0; i < ls.Count; ++i)
         {
             List<Vector2> vec2Ls = ls[i];
@@ -215,8 +215,8 @@ public partial class DrawLine : MonoBehaviour
         if (tempvtmObj)
             voiceManager = tempvtmObj.GetComponent<VoiceManager>();
         lineRenderers = LineDrawer.GetCachedInstance().GetAllLines();
-        StartCoroutine(this.configLoader.StreamResourceTextG("pinyin", null));
-        StartCoroutine(this.connectionRequests.StreamResourceTextG("bihua", new TextSectionLoader.TextReceivedHandler(this.OnNoOpMessage)));
+        StartCoroutine(this.pinyinTable.StreamResourceTextG("pinyin", null));
+        StartCoroutine(this.strokeTable.StreamResourceTextG("bihua", new TextSectionLoader.TextReceivedHandler(this.OnNoOpMessage)));
         InitBluetooth();
         LoadLinePos();
         debug.color = new Color(0f, 0f, 0f, 0f);
@@ -354,7 +354,7 @@ public partial class DrawLine : MonoBehaviour
                                 Invoke("DrawEnd", 0.1f);
                                 voice voiceObj = GameObject.Find("GameManager").GetComponent<voice>();
                                 if (currentFile != null && currentFile != string.Empty) {
-                                    string tempStr = this.connectionRequests.GetStringValueD(currentFile,"shiyi1");
+                                    string tempStr = this.strokeTable.GetStringValueD(currentFile,"shiyi1");
                                   
                                     if (tempStr != string.Empty) {
                                         voiceObj.PlayTTS(tempStr);
@@ -414,7 +414,7 @@ public partial class DrawLine : MonoBehaviour
     private static void IgnoreSubscribeNotify(string address, string characteristic)
     {
     }
-    private void AppendUserNoMatch(string message)
+    private void AppendDebugText(string message)
     {
         debug.text = debug.text + "UIHome_User" + message + "没有识别出信息";
         if (statusText == null)
