@@ -9,16 +9,16 @@ public class UsbCom : MonoBehaviour
 
     public byte[] HexToByte(string hexText)
     {
-        string[] array = hexText.Split(new char[]
+        string[] hexParts = hexText.Split(new char[]
         {
             ' '
         }, StringSplitOptions.RemoveEmptyEntries);
-        byte[] array2 = new byte[array.Length];
-        for (int i = 0; i < array.Length; i++)
+        byte[] bytes = new byte[hexParts.Length];
+        for (int i = 0; i < hexParts.Length; i++)
         {
-            array2[i] = System.Convert.ToByte(array[i], 16);
+            bytes[i] = System.Convert.ToByte(hexParts[i], 16);
         }
-        return array2;
+        return bytes;
     }
 
     public byte[] IntToBitConverter(int value)

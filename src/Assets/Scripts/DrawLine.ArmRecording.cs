@@ -137,7 +137,7 @@ public partial class DrawLine : MonoBehaviour
 			return;
 		}
 		AppendDebugLog("开始搜索蓝牙设备...");
-		BluetoothLEHardwareInterface.ScanForPeripheralsWithServices(null, (Action<string, string>)OnPeripheralFound, (Action<string, string, int, byte[]>)OnNewDeviceInfo);
+		BluetoothLEHardwareInterface.ScanForPeripheralsWithServices(null, OnPeripheralFound, OnNewDeviceInfo);
 	}
 
 	private string GetTonedPhonetics()
@@ -214,7 +214,7 @@ public partial class DrawLine : MonoBehaviour
 		debug.text = string.Empty;
 		AppendDebugText("http://www.robotlab.example/News/view/{0}/?view=inapp");
 		byte[] value = usbCom.HexToByte(usbCom.SetServoLed(1, 1));
-		BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, value, value.Length, true, (Action<string>)null);
+		BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, value, value.Length, true, null);
 	}
 
 	private void TestPhoneticTable()
@@ -245,31 +245,30 @@ public partial class DrawLine : MonoBehaviour
 
 	private void RecordArmPosition()
 	{
-		int num = 10;
-		Vector3 vector;
-		vector = new Vector3();
+		int stepCount = 10;
+		Vector3 angles = new Vector3();
 		if (drawState > 0 && drawState < 5)
 		{
 			if (armKind == 1)
 			{
-				vector = new Vector3(arm1.transform.localEulerAngles.x, arm2.transform.localEulerAngles.y, arm3.transform.localEulerAngles.z);
+				angles = new Vector3(arm1.transform.localEulerAngles.x, arm2.transform.localEulerAngles.y, arm3.transform.localEulerAngles.z);
 			}
 			else if (armKind == 2)
 			{
-                vector = new Vector3(arm1.transform.localEulerAngles.x, arm2.transform.localEulerAngles.y, arm3.transform.localEulerAngles.y);
+                angles = new Vector3(arm1.transform.localEulerAngles.x, arm2.transform.localEulerAngles.y, arm3.transform.localEulerAngles.y);
 			}
 			else if (armKind == 3)
 			{
-                vector = new Vector3(arm1.transform.localEulerAngles.y, arm2.transform.localEulerAngles.z, arm3.transform.localEulerAngles.z);
+                angles = new Vector3(arm1.transform.localEulerAngles.y, arm2.transform.localEulerAngles.z, arm3.transform.localEulerAngles.z);
 			}
 			if (angleQueue.Count > 1 && drawState == 3)
 			{
-				for (int i = 1; i < num; i++)
+				for (int i = 1; i < stepCount; i++)
 				{
-					float num2 = 1f / num * i;
-					float newPos0 = lastPosition.x + (vector.x - lastPosition.x) * num2;
-					float newPos1 = lastPosition.y + (vector.y - lastPosition.y) * num2;
-					float newPos2 = lastPosition.z + (vector.z - lastPosition.z) * num2;
+					float fraction = 1f / stepCount * i;
+					float newPos0 = lastPosition.x + (angles.x - lastPosition.x) * fraction;
+					float newPos1 = lastPosition.y + (angles.y - lastPosition.y) * fraction;
+					float newPos2 = lastPosition.z + (angles.z - lastPosition.z) * fraction;
 					PositionRecord stepRecord = new PositionRecord();
 					stepRecord.Position = new Vector3(newPos0, newPos1, newPos2);
 					stepRecord.Time = 2;
@@ -278,33 +277,33 @@ public partial class DrawLine : MonoBehaviour
 					angleQueue.Enqueue(stepRecord);
 				}
 			}
-			int num3 = 5;
-			int num4 = 5;
+			int time = 5;
+			int delay = 5;
 			if (drawState != 3)
 			{
 				if (drawState == 1 || drawState == 4)
 				{
-					num3 = 10;
-					num4 = 1;
+					time = 10;
+					delay = 1;
 				}
 				else
 				{
-					num3 = 5;
-					num4 = 1;
+					time = 5;
+					delay = 1;
 				}
 			}
 			else
 			{
-				num3 = 2;
-				num4 = 2;
+				time = 2;
+				delay = 2;
 			}
 			PositionRecord record = new PositionRecord();
-			record.Position = vector;
-			record.Time = num3;
-			record.Delay = num4;
+			record.Position = angles;
+			record.Time = time;
+			record.Delay = delay;
 			record.State = drawState;
 			angleQueue.Enqueue(record);
-			lastPosition = vector;
+			lastPosition = angles;
 		}
 	}
 
@@ -327,7 +326,7 @@ public partial class DrawLine : MonoBehaviour
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.z, -17, new byte[3]));
 			Thread.Sleep(112);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
 
 		internal void SendServo6AxisYTimeMinus183(string result)
@@ -383,7 +382,7 @@ public partial class DrawLine : MonoBehaviour
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.z, -100, new byte[2]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
 
 		internal void SendServo5AxisYTimeMinus57(string result)
@@ -411,7 +410,7 @@ public partial class DrawLine : MonoBehaviour
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(3, (int)owner.armPosition.z, -17, new byte[4]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, (Action<string>)null);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, null);
 		}
 
 		internal void SendServo1AxisXTime167(string result)
@@ -439,7 +438,7 @@ public partial class DrawLine : MonoBehaviour
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(8, (int)owner.armPosition.z, -87, new byte[5]));
 			Thread.Sleep(108);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
 
 		internal void SendServo0AxisYTimeMinus59(string result)
@@ -453,7 +452,7 @@ public partial class DrawLine : MonoBehaviour
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(2, (int)owner.armPosition.z, -33, new byte[3]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
 
 		internal void SendServo2AxisYTime0(string result)
@@ -481,7 +480,7 @@ public partial class DrawLine : MonoBehaviour
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.z, -194, new byte[2]));
 			Thread.Sleep(54);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, (Action<string>)null);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, null);
 		}
 
 		internal void SendServo0AxisXTimeMinus157(string result)

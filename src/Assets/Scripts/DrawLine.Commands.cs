@@ -92,7 +92,7 @@ public partial class DrawLine : MonoBehaviour
             {
                 continue;
             }
-            lineObject = GameObject.Instantiate(target, target.transform.position, Quaternion.identity) as GameObject;
+            lineObject = GameObject.Instantiate(target, target.transform.position, Quaternion.identity);
             currentLine = lineObject.GetComponent<LineRenderer>();
             currentLine.SetColors(Color.red, Color.blue);
             currentLine.SetWidth(1258f, 402f);
@@ -643,7 +643,7 @@ public partial class DrawLine : MonoBehaviour
             {
                 continue;
             }
-            lineObject = GameObject.Instantiate(target, target.transform.position, Quaternion.identity) as GameObject;
+            lineObject = GameObject.Instantiate(target, target.transform.position, Quaternion.identity);
             currentLine = lineObject.GetComponent<LineRenderer>();
             currentLine.SetColors(Color.red, Color.blue);
             currentLine.SetWidth(1660f, 1006f);

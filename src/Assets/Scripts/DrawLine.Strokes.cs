@@ -59,8 +59,8 @@ public partial class DrawLine : MonoBehaviour
 
     private void HandleThirdScanResult(string name, string address)
     {
-        deviceName = name.ToString().Trim();
-        deviceAddress = address.ToString();
+        deviceName = name.Trim();
+        deviceAddress = address;
 
         if (deviceName == "&")
         {
@@ -124,10 +124,7 @@ public partial class DrawLine : MonoBehaviour
         NameRecord record = commandQueue.Dequeue();
         if (record != null)
         {
-            string label = record.Frames;
-            char[] separators = new char[1];
-            separators[0] = '&';
-            string[] parts = label.Split(separators);
+            string[] parts = record.Frames.Split('&');
             if (parts.Length > 1)
             {
                 for (int i = 0; i < parts.Length; i++)
@@ -135,9 +132,9 @@ public partial class DrawLine : MonoBehaviour
                     Debug.Log(parts[i]);
                     byte[] packet = usbCom.HexToByte(parts[i]);
 
-                    BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, (Action<string>)null);
+                    BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, null);
 
-                    Thread.Sleep((int)3);
+                    Thread.Sleep(3);
                 }
             }
             else
@@ -145,9 +142,9 @@ public partial class DrawLine : MonoBehaviour
                 Debug.Log(record);
                 byte[] packet = usbCom.HexToByte(record.Frames);
 
-                BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
+                BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, null);
 
-                Thread.Sleep((int)7);
+                Thread.Sleep(7);
             }
         }
         Invoke("没有开始录音！", record.Delay * 112 / 1546f);
@@ -318,7 +315,7 @@ public partial class DrawLine : MonoBehaviour
         debug.text = string.Empty;
         AppendDebugLog("正在计算动作路径。");
         byte[] packet = usbCom.HexToByte(usbCom.SetServoLed(0, 1));
-        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, (Action<string>)null);
+        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, null);
     }
 
     private void OnSecondPeripheralFound(string address, string name)
@@ -495,7 +492,6 @@ public partial class DrawLine : MonoBehaviour
             if (Physics.Raycast(ray, out hit, 1161f, layerMask))
             {
 
-                GameObject hitObject = hit.collider.gameObject;
 
                 drawPoint = UnityEngine.Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1566));
 
@@ -631,18 +627,18 @@ public partial class DrawLine : MonoBehaviour
                     {
                         byte[] packet = usbCom.HexToByte(patharray[i]);
 
-                        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
+                        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, null);
 
-                        Thread.Sleep((int)5);
+                        Thread.Sleep(5);
                     }
                 }
                 else
                 {
                     byte[] packet = usbCom.HexToByte(path.Frames);
 
-                    BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
+                    BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, null);
 
-                    Thread.Sleep((int)5);
+                    Thread.Sleep(5);
                 }
             }
         }
@@ -674,7 +670,6 @@ public partial class DrawLine : MonoBehaviour
         StartCoroutine(pinyinTable.StreamResourceTextB("003", null));
         StartCoroutine(strokeTable.StreamResourceTextD("UISetup_Slider", new TextSectionLoader.TextReceivedHandler(OnNoOpMessage)));
 
-        string fileTxtUrl = Application.streamingAssetsPath + "Simulated RFduino";
 
         InitializeBlePeripheral();
         LoadLinePos();
@@ -705,7 +700,6 @@ public partial class DrawLine : MonoBehaviour
 
         if (voiceManager)
             voiceManager.Play("pinyin/" + pinyin, 0, false);
-        string dataPath = Application.streamingAssetsPath + "/data/" + text;
 
         if (text.Length != 1)
         {
@@ -815,7 +809,7 @@ public partial class DrawLine : MonoBehaviour
         AppendDebugText("/linepos.txt");
 
         byte[] packet = usbCom.HexToByte(usbCom.SetServoLed(0, 0));
-        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
+        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, null);
     }
 
     public void FlushWriteQueue()
@@ -832,18 +826,18 @@ public partial class DrawLine : MonoBehaviour
                     {
                         byte[] packet = usbCom.HexToByte(patharray[i]);
 
-                        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
+                        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, null);
 
-                        Thread.Sleep((int)4);
+                        Thread.Sleep(4);
                     }
                 }
                 else
                 {
                     byte[] packet = usbCom.HexToByte(path.Frames);
 
-                    BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, (Action<string>)null);
+                    BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, null);
 
-                    Thread.Sleep((int)6);
+                    Thread.Sleep(6);
                 }
             }
         }

@@ -15,7 +15,6 @@ public partial class DrawLine : MonoBehaviour {
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
 			if ((Physics.Raycast(ray, out hit, 100, layerMask))) {
-				GameObject testCoord = hit.collider.gameObject;
 				v3 = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1.5f));
 			}
 		}
@@ -281,10 +280,7 @@ public partial class DrawLine : MonoBehaviour {
 	{
 		debug.text = string.Empty;
 		// Initialize
-		bool asGatt = true;
-		bool asComm = true;
-		Action action1 =new Action(OnBluetoothInitialized);
-		BluetoothLEHardwareInterface.Initialize(asGatt, asComm, action1, IgnoreStatusReport);
+		BluetoothLEHardwareInterface.Initialize(true, true, OnBluetoothInitialized, IgnoreStatusReport);
 	}
 
 	private void OnCharacteristicDiscovered(string address, string service, string characteristic)
@@ -427,13 +423,7 @@ public partial class DrawLine : MonoBehaviour {
 
 	private void SubscribeCharacteristic()
 	{
-		string deviceId = deviceAddress;
-		string service = serviceUuid;
-		string characteristic = characteristicUuid;
-		BluetoothLEHardwareInterface.SubscribeCharacteristicWithDeviceAddress(  deviceId,
-			service,
-			characteristic,
-			IgnoreCharacteristicNotify, OnCharacteristicData);
+		BluetoothLEHardwareInterface.SubscribeCharacteristicWithDeviceAddress(deviceAddress, serviceUuid, characteristicUuid, IgnoreCharacteristicNotify, OnCharacteristicData);
 	}
 
 }
