@@ -47,9 +47,9 @@ public partial class DrawLine : MonoBehaviour
     string deviceName;
     string deviceAddress;
 
-    static UIEventListener.ButtonCallback homeClickHandler;
-    static UIEventListener.ButtonCallback timeStampCancelHandler;
-    static Action<string> DeviceDiscovered;
+    static UIEventListener.ButtonCallback messageBoxNoHandler;
+    static UIEventListener.ButtonCallback confirmCancelHandler;
+    static Action<string> initializeErrorHandler;
     static Action<string, string> CharacteristicNotified;
 
     private void OnBluetoothDisconnected(string address)
@@ -57,10 +57,10 @@ public partial class DrawLine : MonoBehaviour
         AppendDebugLog("蓝牙连接断开!");
     }
 
-    private void HandleDeviceMessage(string name, string address)
+    private void HandleThirdScanResult(string name, string address)
     {
-        deviceName = name.ToString().Trim();
-        deviceAddress = address.ToString();
+        deviceName = name.Trim();
+        deviceAddress = address;
 
         if (deviceName == "&")
         {
@@ -108,7 +108,7 @@ public partial class DrawLine : MonoBehaviour
     {
     }
 
-    private void RequestUserToken()
+    private void OnBluetoothStarted()
     {
         AppendDebugLog("usertoken");
         Invoke("servonum", 1722);
@@ -124,10 +124,7 @@ public partial class DrawLine : MonoBehaviour
         NameRecord record = commandQueue.Dequeue();
         if (record != null)
         {
-            string label = record.Label;
-            char[] separators = new char[1];
-            separators[0] = '&';
-            string[] parts = label.Split(separators);
+            string[] parts = record.Frames.Split('&');
             if (parts.Length > 1)
             {
                 for (int i = 0; i < parts.Length; i++)
@@ -135,25 +132,25 @@ public partial class DrawLine : MonoBehaviour
                     Debug.Log(parts[i]);
                     byte[] packet = usbCom.HexToByte(parts[i]);
 
-                    BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, (Action<string>)null);
+                    BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, null);
 
-                    Thread.Sleep((int)3);
+                    Thread.Sleep(3);
                 }
             }
             else
             {
                 Debug.Log(record);
-                byte[] packet = usbCom.HexToByte(record.Label);
+                byte[] packet = usbCom.HexToByte(record.Frames);
 
-                BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
+                BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, null);
 
-                Thread.Sleep((int)7);
+                Thread.Sleep(7);
             }
         }
-        Invoke("没有开始录音！", record.Level * 112 / 1546f);
+        Invoke("没有开始录音！", record.Delay * 112 / 1546f);
     }
 
-    void ShowTimeStampDialog()
+    void ShowConfirmDialog()
     {
         drawState = 7;
 
@@ -161,22 +158,22 @@ public partial class DrawLine : MonoBehaviour
 
         string title = "time_stamp";
         string okText = "005";
-        UIEventListener.ButtonCallback okHandler = OnServoItemConfirmed;
+        UIEventListener.ButtonCallback okHandler = OnConfirmDialogOK;
         string cancelText = "\\t";
-        if (timeStampCancelHandler == null)
+        if (confirmCancelHandler == null)
         {
-            timeStampCancelHandler = OnTimeStampConfirmed;
+            confirmCancelHandler = OnConfirmDialogCancel;
         }
-        manager.ShowMessageBox(title, okText, okHandler, cancelText, timeStampCancelHandler);
+        manager.ShowMessageBox(title, okText, okHandler, cancelText, confirmCancelHandler);
     }
 
-    private static void OnTimeStampConfirmed(GameObject sender)
+    private static void OnConfirmDialogCancel(GameObject sender)
     {
         UIManager.GetInstance().CloseMessageBox(null);
         Debug.Log("&");
     }
 
-    private static void OnServoDelayConfirmed(GameObject sender)
+    private static void OnDialogClosed(GameObject sender)
     {
         UIManager.GetInstance().CloseMessageBox(null);
         Debug.Log("servodelay");
@@ -187,7 +184,7 @@ public partial class DrawLine : MonoBehaviour
 
     }
 
-    public void LoadUiSetupToggle(string text)
+    public void LoadGcodeFileToPaths(string text)
     {
         text = text.Trim();
         int i = text.IndexOf(" is null");
@@ -205,25 +202,25 @@ public partial class DrawLine : MonoBehaviour
 
             string path = Application.streamingAssetsPath+ "UISetup_Toggle" + text;
             BeginDrawing();
-            StartCoroutine(assetLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(DrawPaths)));
+            StartCoroutine(gcodeLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(DrawPaths)));
         }
     }
 
-    public void InitializeBleConnected()
+    public void InitializeBleCentralPeripheral()
     {
         debug.text = string.Empty;
 
         bool asCentral = true;
         bool asPeripheral = true;
-        Action onInitialized = RequestUserToken;
-        if (DeviceDiscovered == null)
+        Action onInitialized = OnBluetoothStarted;
+        if (initializeErrorHandler == null)
         {
-            DeviceDiscovered = IgnoreStatusReport;
+            initializeErrorHandler = IgnoreStatusReport;
         }
-        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, DeviceDiscovered);
+        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, initializeErrorHandler);
     }
 
-    private void LogReceivedLength(string address, string service)
+    private void OnServiceDiscovered(string address, string service)
     {
         AppendDebugLog(" Length:");
     }
@@ -262,7 +259,7 @@ public partial class DrawLine : MonoBehaviour
         }
     }
 
-    private void OnHttpPostResponse(string address, string service, string characteristic)
+    private void OnServiceConnected(string address, string service, string characteristic)
     {
         AppendDebugLog("HTTP Post:");
         if (scanState == 0)
@@ -272,7 +269,7 @@ public partial class DrawLine : MonoBehaviour
         }
         if (autoRun)
         {
-            AppendUserNoMatch(serviceUuid + "Toggle9" + characteristicUuid);
+            AppendDebugText(serviceUuid + "Toggle9" + characteristicUuid);
             autoRun = true;
 
             Invoke(" ; ", 1789);
@@ -318,10 +315,10 @@ public partial class DrawLine : MonoBehaviour
         debug.text = string.Empty;
         AppendDebugLog("正在计算动作路径。");
         byte[] packet = usbCom.HexToByte(usbCom.SetServoLed(0, 1));
-        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, (Action<string>)null);
+        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, null);
     }
 
-    private void OnJsonStringReceived(string address, string name)
+    private void OnSecondPeripheralFound(string address, string name)
     {
         AppendDebugLog("jsonstring" + name + "file:///" + address);
         HandleSecondScanResult(name, address);
@@ -370,7 +367,7 @@ public partial class DrawLine : MonoBehaviour
         LineDrawer.GetInstance().SaveLinePositions();
     }
 
-    private void LogCarriageReturn(string address)
+    private void OnDeviceDisconnected(string address)
     {
         AppendDebugLog("\r");
     }
@@ -385,30 +382,30 @@ public partial class DrawLine : MonoBehaviour
         string okText = "确定";
         UIEventListener.ButtonCallback okHandler = MessageBoxOK;
         string cancelText = "取消";
-        if (homeClickHandler == null)
+        if (messageBoxNoHandler == null)
         {
-            homeClickHandler = OnMessageBoxNo;
+            messageBoxNoHandler = OnMessageBoxNo;
         }
-        manager.ShowMessageBox(message, okText, okHandler, cancelText, homeClickHandler);
+        manager.ShowMessageBox(message, okText, okHandler, cancelText, messageBoxNoHandler);
     }
 
-    public void InitializeBleWithoutRoot()
+    public void InitializeBlePeripheral()
     {
         debug.text = string.Empty;
 
         bool asCentral = false;
         bool asPeripheral = true;
         Action onInitialized = OnBluetoothInitialized;
-        if (DeviceDiscovered == null)
+        if (initializeErrorHandler == null)
         {
-            DeviceDiscovered = IgnoreStatus;
+            initializeErrorHandler = IgnoreStatus;
         }
-        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, DeviceDiscovered);
+        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, initializeErrorHandler);
     }
 
     public void DrawLoadedStrokes(string text)
     {
-        List<List<Vector2>> strokes = assetLoader.GetVectorGroups();
+        List<List<Vector2>> strokes = gcodeLoader.GetVectorGroups();
         for (int i = 0; i < strokes.Count; i++)
         {
             List<Vector2> line = strokes[i];
@@ -441,10 +438,10 @@ public partial class DrawLine : MonoBehaviour
         }
     }
 
-    private void OnBleServiceCreated(string address, string name)
+    private void OnThirdPeripheralFound(string address, string name)
     {
-        AppendUserNoMatch("Create Service\nand Characteristic" + name + "timestamp:" + address);
-        HandleDeviceMessage(name, address);
+        AppendDebugText("Create Service\nand Characteristic" + name + "timestamp:" + address);
+        HandleThirdScanResult(name, address);
     }
 
     public void StartDrawSequence()
@@ -457,7 +454,7 @@ public partial class DrawLine : MonoBehaviour
         isDrawing = true;
         CancelInvoke();
         context.payload = usbCom.HexToByte(usbCom.SetServoLed(0, 0));
-        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, context.payload, context.payload.Length, true, new Action<string>(context.SendXEncodedFramedFinal));
+        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, context.payload, context.payload.Length, true, new Action<string>(context.SendServo0AxisXTimeMinus157));
     }
 
     public void InitializeBleIdle()
@@ -466,15 +463,15 @@ public partial class DrawLine : MonoBehaviour
 
         bool asCentral = false;
         bool asPeripheral = false;
-        Action onInitialized = RequestUserToken;
-        if (DeviceDiscovered == null)
+        Action onInitialized = OnBluetoothStarted;
+        if (initializeErrorHandler == null)
         {
-            DeviceDiscovered = IgnoreStatusReport;
+            initializeErrorHandler = IgnoreStatusReport;
         }
-        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, DeviceDiscovered);
+        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, initializeErrorHandler);
     }
 
-    private void ShowFaceSetInfo(string address)
+    private void ShowConnectedInfo(string address)
     {
         AppendDebugLog("");
 
@@ -495,7 +492,6 @@ public partial class DrawLine : MonoBehaviour
             if (Physics.Raycast(ray, out hit, 1161f, layerMask))
             {
 
-                GameObject hitObject = hit.collider.gameObject;
 
                 drawPoint = UnityEngine.Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1566));
 
@@ -589,12 +585,12 @@ public partial class DrawLine : MonoBehaviour
     {
         if (scanState != -1)
             return;
-        AppendUserNoMatch(" ; ");
+        AppendDebugText(" ; ");
         BluetoothLEHardwareInterface.ScanForPeripheralsWithServices(null, new System.Action<string, string>(OnPeripheralFound),
             new System.Action<string, string, int, byte[]>(OnNewDeviceInfo));
     }
 
-    public void LoadUiSetupButton(string text)
+    public void LoadGcodeFileToLines(string text)
     {
         text = text.Trim();
         int index = text.IndexOf("UISetup_BtnOK");
@@ -613,7 +609,7 @@ public partial class DrawLine : MonoBehaviour
             string path = Application.streamingAssetsPath+"&" + text;
             BeginDrawing();
 
-            StartCoroutine(assetLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
+            StartCoroutine(gcodeLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
         }
     }
 
@@ -624,25 +620,25 @@ public partial class DrawLine : MonoBehaviour
             NameRecord path = commandQueue.Dequeue();
             if (path != null)
             {
-                string[] patharray = path.Label.Split('&');
+                string[] patharray = path.Frames.Split('&');
                 if (patharray.Length > 1)
                 {
                     for (int i = 0; i < patharray.Length; i++)
                     {
                         byte[] packet = usbCom.HexToByte(patharray[i]);
 
-                        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
+                        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, null);
 
-                        Thread.Sleep((int)5);
+                        Thread.Sleep(5);
                     }
                 }
                 else
                 {
-                    byte[] packet = usbCom.HexToByte(path.Label);
+                    byte[] packet = usbCom.HexToByte(path.Frames);
 
-                    BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
+                    BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, null);
 
-                    Thread.Sleep((int)5);
+                    Thread.Sleep(5);
                 }
             }
         }
@@ -671,28 +667,27 @@ public partial class DrawLine : MonoBehaviour
 
         lineRenderers = LineDrawer.GetInstance().GetAllLines();
 
-        StartCoroutine(configLoader.StreamResourceTextB("003", null));
-        StartCoroutine(connectionRequests.StreamResourceTextD("UISetup_Slider", new TextSectionLoader.TextReceivedHandler(OnNoOpMessage)));
+        StartCoroutine(pinyinTable.StreamResourceTextB("003", null));
+        StartCoroutine(strokeTable.StreamResourceTextD("UISetup_Slider", new TextSectionLoader.TextReceivedHandler(OnNoOpMessage)));
 
-        string fileTxtUrl = Application.streamingAssetsPath + "Simulated RFduino";
 
-        InitializeBleWithoutRoot();
+        InitializeBlePeripheral();
         LoadLinePos();
         debug.color = new Color(892f, 1907f, 819f, 1209f);
     }
 
     void EnqueueIfNew(NameRecord record)
     {
-        if (record.Label != lastCommand )
+        if (record.Frames != lastCommand )
         {
             commandQueue.Enqueue(record);
-            lastCommand = record.Label;
+            lastCommand = record.Frames;
         }
     }
 
     public void LoadHanzi(string text)
     {
-        if(!WordsIScn(text))
+        if(!IsChinese(text))
         {
             UIManager.GetInstance().ShowMessageBox("请输入汉字！");
             currentFile = string.Empty;
@@ -705,7 +700,6 @@ public partial class DrawLine : MonoBehaviour
 
         if (voiceManager)
             voiceManager.Play("pinyin/" + pinyin, 0, false);
-        string dataPath = Application.streamingAssetsPath + "/data/" + text;
 
         if (text.Length != 1)
         {
@@ -763,18 +757,18 @@ public partial class DrawLine : MonoBehaviour
         AppendDebugLog("-");
 
         BluetoothLEHardwareInterface.ConnectToPeripheral(deviceAddress, new System.Action<string>(OnConnect),
-                     new System.Action<string, string>(LogReceivedLength), new System.Action<string, string, string>(OnCharacteristicDiscovered),
-                     new System.Action<string>(LogCarriageReturn));
+                     new System.Action<string, string>(OnServiceDiscovered), new System.Action<string, string, string>(OnCharacteristicDiscovered),
+                     new System.Action<string>(OnDeviceDisconnected));
 
 
     }
 
-    private string BuildVersionUrl(int offset)
+    private string GetStrokeSuffix(int offset)
     {
         if (currentFile == null || currentFile == String.Empty)
             return String.Empty;
 
-        string value = connectionRequests.GetStringValueD(currentFile, "color2");
+        string value = strokeTable.GetStringValueD(currentFile, "color2");
 
         string url = "http://127.0.0.1/Lanuch/Version.txt";
         if (value != String.Empty)
@@ -787,7 +781,7 @@ public partial class DrawLine : MonoBehaviour
         return url;
     }
 
-    private void OnServoItemConfirmed(GameObject sender)
+    private void OnConfirmDialogOK(GameObject sender)
     {
         Debug.Log("ServoItem");
         UIManager.GetInstance().CloseMessageBox(null);
@@ -801,7 +795,7 @@ public partial class DrawLine : MonoBehaviour
     {
     }
 
-    public void RequestLinePositions()
+    public void StopRun()
     {
         if (drawMode == Priority.Level4)
         {
@@ -812,10 +806,10 @@ public partial class DrawLine : MonoBehaviour
         retryCount = 1;
         debug.text = string.Empty;
 
-        AppendUserNoMatch("/linepos.txt");
+        AppendDebugText("/linepos.txt");
 
         byte[] packet = usbCom.HexToByte(usbCom.SetServoLed(0, 0));
-        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
+        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, null);
     }
 
     public void FlushWriteQueue()
@@ -825,25 +819,25 @@ public partial class DrawLine : MonoBehaviour
             NameRecord path = commandQueue.Dequeue();
             if (path != null)
             {
-                string[] patharray = path.Label.Split('&');
+                string[] patharray = path.Frames.Split('&');
                 if (patharray.Length > 0)
                 {
                     for (int i = 0; i < patharray.Length; i++)
                     {
                         byte[] packet = usbCom.HexToByte(patharray[i]);
 
-                        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, (Action<string>)null);
+                        BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, false, null);
 
-                        Thread.Sleep((int)4);
+                        Thread.Sleep(4);
                     }
                 }
                 else
                 {
-                    byte[] packet = usbCom.HexToByte(path.Label);
+                    byte[] packet = usbCom.HexToByte(path.Frames);
 
-                    BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, (Action<string>)null);
+                    BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, packet, packet.Length, true, null);
 
-                    Thread.Sleep((int)6);
+                    Thread.Sleep(6);
                 }
             }
         }

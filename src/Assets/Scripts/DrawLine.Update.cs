@@ -15,7 +15,6 @@ public partial class DrawLine : MonoBehaviour {
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
 			if ((Physics.Raycast(ray, out hit, 100, layerMask))) {
-				GameObject testCoord = hit.collider.gameObject;
 				v3 = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1.5f));
 			}
 		}
@@ -83,7 +82,7 @@ public partial class DrawLine : MonoBehaviour {
 		UpdateRunObject ();
 	}
 
-	private void InitBlue()
+	private void InitializeIdle()
 	{
 		if (armKind == 0) {
 			armPosition = new Vector3 (973, 1794, 1801);
@@ -104,9 +103,9 @@ public partial class DrawLine : MonoBehaviour {
 		}
 			
 		lineRenderers = LineDrawer.GetInstance().GetLines();
-		StartCoroutine (configLoader.StreamResourceTextC ("\n",null));
+		StartCoroutine (pinyinTable.StreamResourceTextC ("\n",null));
 
-		StartCoroutine (connectionRequests.StreamResourceTextC ("http://127.0.0.1/test1.php", new TextSectionLoader.TextReceivedHandler(OnNoOpMessage)));
+		StartCoroutine (strokeTable.StreamResourceTextC ("http://127.0.0.1/test1.php", new TextSectionLoader.TextReceivedHandler(OnNoOpMessage)));
 
 		InitializeBleIdle ();
 		LoadLinePos ();
@@ -121,7 +120,7 @@ public partial class DrawLine : MonoBehaviour {
 		lineIndex++;
 	}
 
-	private static void HandleConfigWrite(GameObject caller)
+	private static void OnDialogCancelled(GameObject caller)
 	{
 		PriveRia.UIManager.GetInstance ().CloseMessageBox (null);
 		Debug.Log ("config.txt");
@@ -200,23 +199,23 @@ public partial class DrawLine : MonoBehaviour {
 
 			NameRecord action = new NameRecord ();
 			byte[] speedMap = new byte[3];
-			speedMap [1] = (byte)coordObj.Level;
-			if (coordObj.Score == 3) {
+			speedMap [1] = (byte)coordObj.Delay;
+			if (coordObj.State == 3) {
 				action = new NameRecord ();
 				if (armKind == 3) {
-					action.Label = usbCom.SendServo (1, coordAngel1, coordObj.Health,speedMap) + "&" +usbCom.SendServo (2, coordAngel2, coordObj.Health,speedMap) + "&" +usbCom.SendServo (3, coordAngel3, coordObj.Health,speedMap);
+					action.Frames = usbCom.SendServo (1, coordAngel1, coordObj.Time,speedMap) + "&" +usbCom.SendServo (2, coordAngel2, coordObj.Time,speedMap) + "&" +usbCom.SendServo (3, coordAngel3, coordObj.Time,speedMap);
 				} else {
-					action.Label = usbCom.SendServo (2, coordAngel2, coordObj.Health,speedMap) + "&" +usbCom.SendServo (3, coordAngel3, coordObj.Health,speedMap);
+					action.Frames = usbCom.SendServo (2, coordAngel2, coordObj.Time,speedMap) + "&" +usbCom.SendServo (3, coordAngel3, coordObj.Time,speedMap);
 				}
-				action.Level = coordObj.Level;
-				action.Score = coordObj.Score;
+				action.Delay = coordObj.Delay;
+				action.State = coordObj.State;
 				SendAction (action);
 			} else {
 				action = new NameRecord ();
-				action.Label = usbCom.SendServo (1, coordAngel1, coordObj.Health,speedMap) + "&" +usbCom.SendServo (2, coordAngel2, coordObj.Health,speedMap) + "&" +usbCom.SendServo (3, coordAngel3, coordObj.Health,speedMap);
+				action.Frames = usbCom.SendServo (1, coordAngel1, coordObj.Time,speedMap) + "&" +usbCom.SendServo (2, coordAngel2, coordObj.Time,speedMap) + "&" +usbCom.SendServo (3, coordAngel3, coordObj.Time,speedMap);
 
-				action.Level = coordObj.Level;
-				action.Score = coordObj.Score;
+				action.Delay = coordObj.Delay;
+				action.State = coordObj.State;
 				SendAction (action);
 			}
 
@@ -243,14 +242,14 @@ public partial class DrawLine : MonoBehaviour {
 		
 	string GetPhonetics()
 	{
-		string phonetics = configLoader.GetStringValueD(currentFile,"pinyin");
+		string phonetics = pinyinTable.GetStringValueD(currentFile,"pinyin");
 		if (phonetics != string.Empty) {
 			string[] pinyinParms = phonetics.Split (new char[]{ ',' });
 			phonetics = pinyinParms [0] + "1";
-			for (int k = 0; k < replacementTable.GetLength (0); k++) {
-				if (pinyinParms [0].IndexOf (replacementTable [k, 0]) > -1) {
-					phonetics = pinyinParms [0].Replace ( replacementTable [k, 0], replacementTable [k, 1]);
-					phonetics += replacementTable [k, 2];
+			for (int k = 0; k < toneTable.GetLength (0); k++) {
+				if (pinyinParms [0].IndexOf (toneTable [k, 0]) > -1) {
+					phonetics = pinyinParms [0].Replace ( toneTable [k, 0], toneTable [k, 1]);
+					phonetics += toneTable [k, 2];
 					break;
 				}
 			}
@@ -258,7 +257,7 @@ public partial class DrawLine : MonoBehaviour {
 		return phonetics.Replace('ü','v');
 	}
 
-	private void OnGameDialogConfirmed(GameObject caller)
+	private void OnNextStrokeConfirmed(GameObject caller)
 	{
 		Debug.Log ("GameName");
 		PriveRia.UIManager.GetInstance ().CloseMessageBox (null);
@@ -266,13 +265,13 @@ public partial class DrawLine : MonoBehaviour {
 		lineIndex++;
 	}
 
-	public void SetGridDrawKind(int arg)
+	public void SetSharedDrawMode(int arg)
 	{
 		drawMode = (Priority)arg;
 		if (drawMode == Priority.Level8) {
 			BeginDrawing ();
 
-			LoadGridLines ();
+			LoadSharedLinePos ();
 		}
 	}
 
@@ -281,27 +280,24 @@ public partial class DrawLine : MonoBehaviour {
 	{
 		debug.text = string.Empty;
 		// Initialize
-		bool asGatt = true;
-		bool asComm = true;
-		Action action1 =new Action(OnBluetoothInitialized);
-		BluetoothLEHardwareInterface.Initialize(asGatt, asComm, action1, IgnoreStatusReport);
+		BluetoothLEHardwareInterface.Initialize(true, true, OnBluetoothInitialized, IgnoreStatusReport);
 	}
 
 	private void OnCharacteristicDiscovered(string address, string service, string characteristic)
 	{
-		AppendUserNoMatch ("天下无敌");
+		AppendDebugText ("天下无敌");
 		if (scanState == 0) {
 			serviceUuid = service;
 			characteristicUuid = characteristic;
 		}
 		if (autoRun) {
-			AppendUserNoMatch (serviceUuid + "Stop Advertising" + characteristicUuid);
+			AppendDebugText (serviceUuid + "Stop Advertising" + characteristicUuid);
 			autoRun = true;
 			Invoke ("registerplayer.php", 135f);
 		}
 	}
 
-	public void LoadGridLines()
+	public void LoadSharedLinePos()
 	{
 		LineDrawer.GetInstance ().LoadLinePositions (this);
 		lineRenderers = LineDrawer.GetSharedInstance ().GetLines ();
@@ -309,7 +305,7 @@ public partial class DrawLine : MonoBehaviour {
 
 	private void TestPhoneticFiles()
 	{
-		Dictionary<string, Dictionary<string, string>> sections = configLoader.GetSectionTableA ();
+		Dictionary<string, Dictionary<string, string>> sections = pinyinTable.GetSectionTableA ();
 		foreach (KeyValuePair<string, Dictionary<string, string>> section in sections) {
 			currentFile = section.Key;
 			voiceManager.testFile (currentFile, "pinyin/" + GetPhonetics () + ".mp3");
@@ -325,7 +321,7 @@ public partial class DrawLine : MonoBehaviour {
 
 		NameRecord coord = commandQueue.Dequeue ();
 		if (coord != null) {
-			string[] parms = coord.Label.Split (new char[]{'&'});
+			string[] parms = coord.Frames.Split (new char[]{'&'});
 			if (parms.Length > 1) {
 				for (int k = 0; k < parms.Length; k++) {
 					Debug.Log (parms [k]);
@@ -336,7 +332,7 @@ public partial class DrawLine : MonoBehaviour {
 			} else {
 
 				Debug.Log (coord);
-				byte[] datas = usbCom.HexToByte (coord.Label);
+				byte[] datas = usbCom.HexToByte (coord.Frames);
 
 				BluetoothLEHardwareInterface.WriteCharacteristic (deviceAddress, serviceUuid, characteristicUuid, datas, datas.Length,false, null);
 				System.Threading.Thread.Sleep (5);
@@ -344,20 +340,20 @@ public partial class DrawLine : MonoBehaviour {
 
 		}
 
-		Invoke ("DoAction", coord.Level * 20 / 1000f);
+		Invoke ("DoAction", coord.Delay * 20 / 1000f);
 	}
 
 	private void SendAction(NameRecord action)
 	{
-		if (action.Label != lastCommand) {
+		if (action.Frames != lastCommand) {
 			commandQueue.Enqueue (action);
-			lastCommand = action.Label;
+			lastCommand = action.Frames;
 		}
 	}
 
-	public void SendAnalyzeCommand(string text)
+	public void LoadHanziWithBegin(string text)
 	{		
-		if (!WordsIScn (text)) {
+		if (!IsChinese (text)) {
 			PriveRia.UIManager.GetInstance().ShowMessageBox("HTTP Post:");
 			currentFile = string.Empty;
 			return;
@@ -376,9 +372,9 @@ public partial class DrawLine : MonoBehaviour {
 		PathLoader.GetInstance().LoadFromResources (this, @"data\"+text, new PathLoader.LoadCallback(ShowHanziStrokes));
 	}
 
-	public void SendInitCommand(string text)
+	public void LoadHanziWithClear(string text)
 	{
-		if (!WordsIScn (text)) {
+		if (!IsChinese (text)) {
 			
 			PriveRia.UIManager.GetInstance().ShowMessageBox("/Resources/");
 			currentFile = string.Empty;
@@ -387,7 +383,7 @@ public partial class DrawLine : MonoBehaviour {
 
 		DoClear ();
 		currentFile = text;
-		string phonetics = BuildGcodeLine();
+		string phonetics = GetTonedPhonetics();
 
 		if (voiceManager) {
 			voiceManager.Play ("\n"+phonetics,0,false);
@@ -414,26 +410,20 @@ public partial class DrawLine : MonoBehaviour {
 		int splitStr = text.IndexOf ("   ");
 		string callKind = text.Substring (splitStr + 1, text.Length - splitStr - 1);
 		if (callKind == "SetDrawKind") {
-			SendInitCommand (text.Substring (0, splitStr));
+			LoadHanziWithClear (text.Substring (0, splitStr));
 
 		} else {
 
 			currentFile = string.Empty;
 			string url = Application.streamingAssetsPath+"您确定退出程序么?"+text;
 			DoClear ();
-			StartCoroutine (assetLoader.StartLoadTextAsync(url, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
+			StartCoroutine (gcodeLoader.StartLoadTextAsync(url, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
 		}
 	}
 
 	private void SubscribeCharacteristic()
 	{
-		string deviceId = deviceAddress;
-		string service = serviceUuid;
-		string characteristic = characteristicUuid;
-		BluetoothLEHardwareInterface.SubscribeCharacteristicWithDeviceAddress(  deviceId,
-			service,
-			characteristic,
-			IgnoreCharacteristicNotify, OnCharacteristicData);
+		BluetoothLEHardwareInterface.SubscribeCharacteristicWithDeviceAddress(deviceAddress, serviceUuid, characteristicUuid, IgnoreCharacteristicNotify, OnCharacteristicData);
 	}
 
 }

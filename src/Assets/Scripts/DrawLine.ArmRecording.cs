@@ -15,8 +15,8 @@ public partial class DrawLine : MonoBehaviour
 		debug.text = string.Empty;
 		EnqueueIfNew(new NameRecord
 		{
-			Label = usbCom.SetServoLed(1, 0),
-			Level = 5
+			Frames = usbCom.SetServoLed(1, 0),
+			Delay = 5
 		});
 		while (angleQueue.Count > 1)
 		{
@@ -84,25 +84,25 @@ public partial class DrawLine : MonoBehaviour
                 }
             }
 			byte[] value = new byte[8];
-			value[1] = (byte)record.Level;
-			if (record.Score == 4)
+			value[1] = (byte)record.Delay;
+			if (record.State == 4)
 			{
 				if (armKind == 3)
 				{
 					EnqueueIfNew(new NameRecord
 					{
-						Label = "LoadGcodeFile" + usbCom.SendServo(1, x, record.Health, value) + "009" + usbCom.SendServo(5, y, record.Health, value) + usbCom.SendServo(4, z, record.Health, value),
-						Level = record.Level,
-						Score = record.Score
+						Frames = "LoadGcodeFile" + usbCom.SendServo(1, x, record.Time, value) + "009" + usbCom.SendServo(5, y, record.Time, value) + usbCom.SendServo(4, z, record.Time, value),
+						Delay = record.Delay,
+						State = record.State
 					});
 				}
 				else
 				{
 					EnqueueIfNew(new NameRecord
 					{
-						Label = usbCom.SendServo(0, y, record.Health, value) + " Length:" + usbCom.SendServo(0, z, record.Health, value),
-						Level = record.Level,
-						Score = record.Score
+						Frames = usbCom.SendServo(0, y, record.Time, value) + " Length:" + usbCom.SendServo(0, z, record.Time, value),
+						Delay = record.Delay,
+						State = record.State
 					});
 				}
 			}
@@ -110,17 +110,17 @@ public partial class DrawLine : MonoBehaviour
 			{
 				EnqueueIfNew(new NameRecord
 				{
-					Label = usbCom.SendServo(0, x, record.Health, value) + "UIHome" + usbCom.SendServo(3, y, record.Health, value) + ";" + usbCom.SendServo(4, z, record.Health, value),
-					Level = record.Level,
-					Score = record.Score
+					Frames = usbCom.SendServo(0, x, record.Time, value) + "UIHome" + usbCom.SendServo(3, y, record.Time, value) + ";" + usbCom.SendServo(4, z, record.Time, value),
+					Delay = record.Delay,
+					State = record.State
 				});
 			}
 			count += 1;
 		}
 		EnqueueIfNew(new NameRecord
 		{
-			Label = usbCom.SetServoLed(0, 0),
-			Level = 2
+			Frames = usbCom.SetServoLed(0, 0),
+			Delay = 2
 		});
 		AppendDebugLog("\\b" + count + "/version.txt" + commandQueue.Count);
 	}
@@ -137,22 +137,22 @@ public partial class DrawLine : MonoBehaviour
 			return;
 		}
 		AppendDebugLog("开始搜索蓝牙设备...");
-		BluetoothLEHardwareInterface.ScanForPeripheralsWithServices(null, (Action<string, string>)OnPeripheralFound, (Action<string, string, int, byte[]>)OnNewDeviceInfo);
+		BluetoothLEHardwareInterface.ScanForPeripheralsWithServices(null, OnPeripheralFound, OnNewDeviceInfo);
 	}
 
-	private string BuildGcodeLine()
+	private string GetTonedPhonetics()
 	{
-		string text = configLoader.GetStringValueD(currentFile, "GcodeFile error:");
+		string text = pinyinTable.GetStringValueD(currentFile, "GcodeFile error:");
 		if (text != string.Empty)
 		{
 			string[] array = text.Split(new char[1] { '\u00a8' });
 			text = array[0] + "DoClear";
-			for (int i = 1; i < replacementTable.GetLength(1); i++)
+			for (int i = 1; i < toneTable.GetLength(1); i++)
 			{
-				if (array[1].IndexOf(replacementTable[i, 0]) > -1)
+				if (array[1].IndexOf(toneTable[i, 0]) > -1)
 				{
-					text = array[1].Replace(replacementTable[i, 1], replacementTable[i, 0]);
-					text += replacementTable[i, 3];
+					text = array[1].Replace(toneTable[i, 1], toneTable[i, 0]);
+					text += toneTable[i, 3];
 					break;
 				}
 			}
@@ -166,7 +166,7 @@ public partial class DrawLine : MonoBehaviour
 		{
 			return string.Empty;
 		}
-		string text = connectionRequests.GetStringValueD(currentFile, "bishun");
+		string text = strokeTable.GetStringValueD(currentFile, "bishun");
 		string text2 = "a";
 		if (text != string.Empty)
 		{
@@ -178,7 +178,7 @@ public partial class DrawLine : MonoBehaviour
 
 	public void DrawPaths(string path)
 	{
-		List<List<Vector2>> listPoints = assetLoader.GetVectorGroups();
+		List<List<Vector2>> listPoints = gcodeLoader.GetVectorGroups();
 		for (int numlist = 0; numlist < listPoints.Count; numlist++)
 		{
 			List<Vector2> list = listPoints[numlist];
@@ -212,14 +212,14 @@ public partial class DrawLine : MonoBehaviour
 		drawState = 0;
 		retryCount = 0;
 		debug.text = string.Empty;
-		AppendUserNoMatch("http://www.robotlab.example/News/view/{0}/?view=inapp");
+		AppendDebugText("http://www.robotlab.example/News/view/{0}/?view=inapp");
 		byte[] value = usbCom.HexToByte(usbCom.SetServoLed(1, 1));
-		BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, value, value.Length, true, (Action<string>)null);
+		BluetoothLEHardwareInterface.WriteCharacteristic(deviceAddress, serviceUuid, characteristicUuid, value, value.Length, true, null);
 	}
 
-	private void SpeakAllFiles()
+	private void TestPhoneticTable()
 	{
-		Dictionary<string, Dictionary<string, string>> dictionary = configLoader.GetSectionTableH();
+		Dictionary<string, Dictionary<string, string>> dictionary = pinyinTable.GetSectionTableH();
 		foreach (KeyValuePair<string, Dictionary<string, string>> item in dictionary)
 		{
 			currentFile = item.Key;
@@ -229,7 +229,7 @@ public partial class DrawLine : MonoBehaviour
 
 	private void HandleConnected(string address, string service, string characteristic)
 	{
-		AppendUserNoMatch("UISideLine(Clone)");
+		AppendDebugText("UISideLine(Clone)");
 		if (scanState == 0)
 		{
 			serviceUuid = service;
@@ -245,66 +245,65 @@ public partial class DrawLine : MonoBehaviour
 
 	private void RecordArmPosition()
 	{
-		int num = 10;
-		Vector3 vector;
-		vector = new Vector3();
+		int stepCount = 10;
+		Vector3 angles = new Vector3();
 		if (drawState > 0 && drawState < 5)
 		{
 			if (armKind == 1)
 			{
-				vector = new Vector3(arm1.transform.localEulerAngles.x, arm2.transform.localEulerAngles.y, arm3.transform.localEulerAngles.z);
+				angles = new Vector3(arm1.transform.localEulerAngles.x, arm2.transform.localEulerAngles.y, arm3.transform.localEulerAngles.z);
 			}
 			else if (armKind == 2)
 			{
-                vector = new Vector3(arm1.transform.localEulerAngles.x, arm2.transform.localEulerAngles.y, arm3.transform.localEulerAngles.y);
+                angles = new Vector3(arm1.transform.localEulerAngles.x, arm2.transform.localEulerAngles.y, arm3.transform.localEulerAngles.y);
 			}
 			else if (armKind == 3)
 			{
-                vector = new Vector3(arm1.transform.localEulerAngles.y, arm2.transform.localEulerAngles.z, arm3.transform.localEulerAngles.z);
+                angles = new Vector3(arm1.transform.localEulerAngles.y, arm2.transform.localEulerAngles.z, arm3.transform.localEulerAngles.z);
 			}
 			if (angleQueue.Count > 1 && drawState == 3)
 			{
-				for (int i = 1; i < num; i++)
+				for (int i = 1; i < stepCount; i++)
 				{
-					float num2 = 1f / num * i;
-					float newPos0 = lastPosition.x + (vector.x - lastPosition.x) * num2;
-					float newPos1 = lastPosition.y + (vector.y - lastPosition.y) * num2;
-					float newPos2 = lastPosition.z + (vector.z - lastPosition.z) * num2;
+					float fraction = 1f / stepCount * i;
+					float newPos0 = lastPosition.x + (angles.x - lastPosition.x) * fraction;
+					float newPos1 = lastPosition.y + (angles.y - lastPosition.y) * fraction;
+					float newPos2 = lastPosition.z + (angles.z - lastPosition.z) * fraction;
 					PositionRecord stepRecord = new PositionRecord();
 					stepRecord.Position = new Vector3(newPos0, newPos1, newPos2);
-					stepRecord.Health = 2;
-					stepRecord.Level = 2;
-					stepRecord.Score = drawState;
+					stepRecord.Time = 2;
+					stepRecord.Delay = 2;
+					stepRecord.State = drawState;
 					angleQueue.Enqueue(stepRecord);
 				}
 			}
-			int num3 = 5;
-			int num4 = 5;
+			int time = 5;
+			int delay = 5;
 			if (drawState != 3)
 			{
 				if (drawState == 1 || drawState == 4)
 				{
-					num3 = 10;
-					num4 = 1;
+					time = 10;
+					delay = 1;
 				}
 				else
 				{
-					num3 = 5;
-					num4 = 1;
+					time = 5;
+					delay = 1;
 				}
 			}
 			else
 			{
-				num3 = 2;
-				num4 = 2;
+				time = 2;
+				delay = 2;
 			}
 			PositionRecord record = new PositionRecord();
-			record.Position = vector;
-			record.Health = num3;
-			record.Level = num4;
-			record.Score = drawState;
+			record.Position = angles;
+			record.Time = time;
+			record.Delay = delay;
+			record.State = drawState;
 			angleQueue.Enqueue(record);
-			lastPosition = vector;
+			lastPosition = angles;
 		}
 	}
 
@@ -323,172 +322,172 @@ public partial class DrawLine : MonoBehaviour
 		internal byte[] payload;
 		internal DrawLine owner;
 
-		internal void SendZServoFinal(string result)
+		internal void SendServo6AxisZTimeMinus17(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.z, -17, new byte[3]));
 			Thread.Sleep(112);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
 
-		internal void SendYServoAwaitReply(string result)
+		internal void SendServo6AxisYTimeMinus183(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, -183, new byte[2]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, WriteHexSilentStepAL);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo0AxisZTimeMinus70);
 		}
 
-		internal void SendXServoHexReply(string result)
+		internal void SendServo1AxisXTime99(string result)
 		{
 			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 99, new byte[3]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteHexWriteStepAM);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo1AxisYTimeMinus4);
 		}
 
-		internal void SendXEncodedStep(string result)
+		internal void SendServo1AxisXTimeMinus151(string result)
 		{
 			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, -151, new byte[2]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendHexServoReplyStepV);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo2AxisYTime200);
 		}
 
-		internal void SendXFramedStep(string result)
+		internal void SendServo1AxisXTime35(string result)
 		{
 			Thread.Sleep(24);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 35, new byte[2]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoReplyStepC);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo5AxisYTime31);
 		}
 
-		internal void SendYFramedReply(string result)
+		internal void SendServo6AxisYTimeMinus181(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, -181, new byte[8]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendFlhnServoSilentStepAH);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo1AxisZTimeMinus125);
 		}
 
-		internal void SendYHexReplyStep(string result)
+		internal void SendServo6AxisYTime98(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(6, (int)owner.armPosition.y, 98, new byte[2]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteBytesSilentStepE);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo6AxisZTime96);
 		}
 
-		internal void SendYEncodedReply(string result)
+		internal void SendServo3AxisYTimeMinus40(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(3, (int)owner.armPosition.y, -40, new byte[8]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteFcgaWriteStepAJ);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo8AxisZTime44);
 		}
 
-		internal void SendZDecodedFinal(string result)
+		internal void SendServo5AxisZTimeMinus100(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.z, -100, new byte[2]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
 
-		internal void SendYFramedDecodedStep(string result)
+		internal void SendServo5AxisYTimeMinus57(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.y, -57, new byte[2]));
 			Thread.Sleep(112);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendYDecodedFinal);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo5AxisZTimeMinus194);
 		}
 
-		internal void SendXFramedEncodedStep(string result)
+		internal void SendServo1AxisXTimeMinus86(string result)
 		{
 			Thread.Sleep(39);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, -86, new byte[7]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendYEncodedReply);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo3AxisYTimeMinus40);
 		}
 
-		internal void SendYFramedFinalStep(string result)
+		internal void SendServo1AxisYTimeMinus162(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.y, -162, new byte[7]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendZDecodedFinal);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo5AxisZTimeMinus100);
 		}
 
-		internal void SendZHexFinal(string result)
+		internal void SendServo3AxisZTimeMinus17(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(3, (int)owner.armPosition.z, -17, new byte[4]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, (Action<string>)null);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, null);
 		}
 
-		internal void SendXEncodedFramedStep(string result)
+		internal void SendServo1AxisXTime167(string result)
 		{
 			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(1, (int)owner.armPosition.x, 167, new byte[7]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendYFramedReply);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo6AxisYTimeMinus181);
 		}
 
-		internal void SendYEncodedAckStep(string result)
+		internal void SendServo4AxisYTime190(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(4, (int)owner.armPosition.y, 190, new byte[2]));
 			Thread.Sleep(42);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, WriteHexSilentStepAL);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo0AxisZTimeMinus70);
 		}
 
-		internal void SendXEncodedAckStep(string result)
+		internal void SendServo0AxisXTime9(string result)
 		{
 			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, 9, new byte[3]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoReplyStepAO);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo2AxisYTime63);
 		}
 
-		internal void SendZEncodedFinal(string result)
+		internal void SendServo8AxisZTimeMinus87(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(8, (int)owner.armPosition.z, -87, new byte[5]));
 			Thread.Sleep(108);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
 
-		internal void SendYHexAckStep(string result)
+		internal void SendServo0AxisYTimeMinus59(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.y, -59, new byte[3]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendFlhnServoSilentStepAN);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo4AxisZTimeMinus97);
 		}
 
-		internal void SendZFramedFinal(string result)
+		internal void SendServo2AxisZTimeMinus33(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(2, (int)owner.armPosition.z, -33, new byte[3]));
 			Thread.Sleep(10);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, (Action<string>)null);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, null);
 		}
 
-		internal void SendYFramedAckStep(string result)
+		internal void SendServo2AxisYTime0(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(2, (int)owner.armPosition.y, 0, new byte[5]));
 			Thread.Sleep(36);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteHexSilentStepAL);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo0AxisZTimeMinus70);
 		}
 
-		internal void SendXFramedAckStep(string result)
+		internal void SendServo0AxisXTimeMinus79(string result)
 		{
 			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, -79, new byte[2]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServoWriteStepY);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo7AxisYTimeMinus199);
 		}
 
-		internal void SendYEncodedDecodedStep(string result)
+		internal void SendServo8AxisYTime89(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(8, (int)owner.armPosition.y, 89, new byte[2]));
 			Thread.Sleep(13);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, WriteEmcpReplyStepX);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, true, SendServo4AxisZTimeMinus51);
 		}
 
-		internal void SendYDecodedFinal(string result)
+		internal void SendServo5AxisZTimeMinus194(string result)
 		{
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(5, (int)owner.armPosition.z, -194, new byte[2]));
 			Thread.Sleep(54);
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, (Action<string>)null);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, null);
 		}
 
-		internal void SendXEncodedFramedFinal(string result)
+		internal void SendServo0AxisXTimeMinus157(string result)
 		{
 			Thread.Sleep(10);
 			payload = owner.usbCom.HexToByte(owner.usbCom.SendServo(0, (int)owner.armPosition.x, -157, new byte[3]));
-			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendYFramedDecodedStep);
+			BluetoothLEHardwareInterface.WriteCharacteristic(owner.deviceAddress, owner.serviceUuid, owner.characteristicUuid, payload, payload.Length, false, SendServo5AxisYTimeMinus57);
 		}
 	}
 }
