@@ -8,7 +8,7 @@ public class RecordFileParser
 
     private byte[] fileBytes;
 
-    public IEnumerator LoadFileCoroutine06(string url, DataLoadedHandler onLoaded = null)
+    public IEnumerator LoadFile(string url, DataLoadedHandler onLoaded = null)
     {
         WWW www = new WWW(url);
         UnityEngine.Debug.Log(www.url);
@@ -31,20 +31,20 @@ public class RecordFileParser
         }
     }
 
-    public IEnumerator LoadFileCoroutine01(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine02(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine03(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine04(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine05(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine07(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine08(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine09(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine10(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine11(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine12(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine13(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine14(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
-    public IEnumerator LoadFileCoroutine15(string url, DataLoadedHandler onLoaded = null) { return LoadFileCoroutine06(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine01(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine02(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine03(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine04(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine05(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine07(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine08(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine09(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine10(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine11(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine12(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine13(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine14(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
+    public IEnumerator LoadFileCoroutine15(string url, DataLoadedHandler onLoaded = null) { return LoadFile(url, onLoaded); }
 
     public Dictionary<int, int[]> GetRecords()
     {

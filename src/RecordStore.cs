@@ -33,31 +33,31 @@ public class RecordStore {
     }
 
     public void LoadDataFile(string hts) {
-        httpC.ApplyNewlineTableB(hts, ImportSignRecords);
+        table.ApplyNewlineTableB(hts, ImportSignRecords);
     }
 
     private Dictionary<int, TextRecord> studyCMDDic = new Dictionary<int, TextRecord>();
     private Dictionary<int, TextRecord> workCMDDic = new Dictionary<int, TextRecord>();
-    private TextSectionLoader httpC = new TextSectionLoader();
+    private TextSectionLoader table = new TextSectionLoader();
     public RecordStore() {
-        actionGMR = this;
+        instance = this;
 
         InitPhase();
     }
 
     public void ImportSecondaryRecords(string hts) {
-        Dictionary<string,Dictionary <string, string>> list = httpC.GetSectionTableG();
+        Dictionary<string,Dictionary <string, string>> list = table.GetSectionTableG();
         bool isFirst = false;
-        int prefab = 0;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 0;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord  actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -80,7 +80,7 @@ public class RecordStore {
                     }
                 }
             }
-            RegisterSecondaryRecord(prefab, actionObj);
+            RegisterSecondaryRecord(key, actionObj);
         }
     }
 
@@ -99,22 +99,22 @@ public class RecordStore {
         }
         return null;
     }
-    private static RecordStore actionGMR = null;
+    private static RecordStore instance = null;
     public void ReadSecondaryRecords(string hts)
     {
-        Dictionary<string, Dictionary<string, string>> list = httpC.GetSectionTableH();
+        Dictionary<string, Dictionary<string, string>> list = table.GetSectionTableH();
         bool isFirst = false;
-        int prefab = 1;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 1;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord actionObj = new TextRecord();
             isFirst = true;
 
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -137,17 +137,17 @@ public class RecordStore {
                     }
                 }
             }
-            SetSecondaryRecord(prefab, actionObj);
+            SetSecondaryRecord(key, actionObj);
         }
     }
     public static RecordStore GetInstance() {
-      if(actionGMR == null) {
-        actionGMR = new RecordStore();
+      if(instance == null) {
+        instance = new RecordStore();
       }
-      return actionGMR;
+      return instance;
      }
     public void SaveAllRecords() {
-        httpC.ClearTextC();
+        table.ClearTextC();
         foreach (KeyValuePair<int, TextRecord> acts in studyCMDDic)
         {
             PropertyInfo[] ps = acts.Value.GetType().GetProperties();
@@ -160,12 +160,12 @@ public class RecordStore {
                     string value = p.GetValue(acts.Value, null).ToString();
                     value = value.Replace("\r", string.Empty);
                     value = value.Replace("\n", string.Empty);
-                    httpC.SetSectionValue(acts.Value.Title, p.Name, value);
+                    table.SetSectionValue(acts.Value.Title, p.Name, value);
                 }
             }
         }
         string actionFileName = Application.streamingAssetsPath + "/version.txt";
-        httpC.ExportTabSeparated(actionFileName);
+        table.ExportTabSeparated(actionFileName);
     }
 
     public void AddPrimaryRecord(int IndexID, TextRecord cmdAction) {
@@ -177,18 +177,18 @@ public class RecordStore {
     }
 
     public void ImportTertiaryRecords(string hts) {
-        Dictionary<string,Dictionary <string, string>> list = httpC.GetSectionTableF();
+        Dictionary<string,Dictionary <string, string>> list = table.GetSectionTableF();
         bool isFirst = false;
-        int prefab = 1;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 1;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -211,7 +211,7 @@ public class RecordStore {
                     }
                 }
             }
-            StoreSecondaryRecord(prefab, actionObj);
+            StoreSecondaryRecord(key, actionObj);
         }
     }
 
@@ -241,10 +241,10 @@ public class RecordStore {
     }
 
     public static RecordStore GetSharedInstance() {
-        if (actionGMR == null) {
-            actionGMR = new RecordStore();
+        if (instance == null) {
+            instance = new RecordStore();
         }
-        return actionGMR;
+        return instance;
     }
 
     public Dictionary<int, TextRecord> GetPrimaryMap() {
@@ -253,7 +253,7 @@ public class RecordStore {
 
     public void StartVersionCheck(MonoBehaviour script) {
         string xmlFileName = "file:///" + Application.streamingAssetsPath + "/version.txt";
-        script.StartCoroutine(httpC.StreamWwwTextB(xmlFileName, ReceiveVersionInfo));
+        script.StartCoroutine(table.StreamWwwTextB(xmlFileName, ReceiveVersionInfo));
     }
 
     public TextRecord LookupPrimaryRecord(int IndexID) {
@@ -273,25 +273,25 @@ public class RecordStore {
         return null;
     }
     public static RecordStore GetDefaultInstance() {
-      if(actionGMR == null) {
-        actionGMR = new RecordStore();
+      if(instance == null) {
+        instance = new RecordStore();
       }
-      return actionGMR;
+      return instance;
      }
     public void ImportIndexedRecords(string hts)
     {
-        Dictionary<string, Dictionary <string, string>> list = httpC.GetSectionTableB();
+        Dictionary<string, Dictionary <string, string>> list = table.GetSectionTableB();
         bool isFirst = true;
-        int prefab = 0;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 0;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord  actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -314,7 +314,7 @@ public class RecordStore {
                     }
                 }
             }
-            AddSecondaryEntry(prefab, actionObj);
+            AddSecondaryEntry(key, actionObj);
         }
     }
     public void ClearCaches() {
@@ -353,18 +353,18 @@ public class RecordStore {
     }
     public void ImportPrimaryBatch(string hts)
     {
-        Dictionary<string, Dictionary<string, string>> list = httpC.GetSectionTableG();
+        Dictionary<string, Dictionary<string, string>> list = table.GetSectionTableG();
         bool isFirst = true;
-        int prefab = 1;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 1;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -387,7 +387,7 @@ public class RecordStore {
                     }
                 }
             }
-            AppendSecondaryRecord(prefab, actionObj);
+            AppendSecondaryRecord(key, actionObj);
         }
     }
 
@@ -401,18 +401,18 @@ public class RecordStore {
 
     public void ImportSecondaryBatch(string hts)
     {
-        Dictionary<string, Dictionary<string, string>> list = httpC.GetSectionTableD();
+        Dictionary<string, Dictionary<string, string>> list = table.GetSectionTableD();
         bool isFirst = true;
-        int prefab = 1;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 1;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -435,7 +435,7 @@ public class RecordStore {
                     }
                 }
             }
-            AssignSecondaryRecord(prefab, actionObj);
+            AssignSecondaryRecord(key, actionObj);
         }
     }
     public void SaveSecondaryRecord(int IndexID, TextRecord cmdAction) {
@@ -479,18 +479,18 @@ public class RecordStore {
 
     public void ReceiveVersionInfo(string hts)
     {
-        Dictionary<string, Dictionary<string, string>> list = httpC.GetSectionTableA();
+        Dictionary<string, Dictionary<string, string>> list = table.GetSectionTableA();
         bool isFirst = true;
-        int prefab = 0;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 0;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -514,7 +514,7 @@ public class RecordStore {
                     }
                 }
             }
-            RegisterPrimaryRecord(prefab, actionObj);
+            RegisterPrimaryRecord(key, actionObj);
         }
     }
 
@@ -526,22 +526,22 @@ public class RecordStore {
         return null;
     }
     public static RecordStore AcquireInstance() {
-      if(actionGMR == null) {
-        actionGMR = new RecordStore();
+      if(instance == null) {
+        instance = new RecordStore();
       }
-      return actionGMR;
+      return instance;
      }
     public static RecordStore ResolveInstance() {
-      if(actionGMR == null) {
-        actionGMR = new RecordStore();
+      if(instance == null) {
+        instance = new RecordStore();
       }
-      return actionGMR;
+      return instance;
      }
     public static RecordStore ProvideInstance() {
-      if(actionGMR == null) {
-        actionGMR = new RecordStore();
+      if(instance == null) {
+        instance = new RecordStore();
       }
-      return actionGMR;
+      return instance;
      }
     public void ResetRecords() {
         studyCMDDic.Clear();
@@ -573,18 +573,18 @@ public class RecordStore {
         }
     }
     public void ImportSecondaryIndex(string hts) {
-        Dictionary<string,Dictionary <string, string>> list = httpC.GetSectionTableG();
+        Dictionary<string,Dictionary <string, string>> list = table.GetSectionTableG();
         bool isFirst = true;
-        int prefab = 0;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 0;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord  actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -607,15 +607,15 @@ public class RecordStore {
                     }
                 }
             }
-            SaveSecondaryRecord(prefab, actionObj);
+            SaveSecondaryRecord(key, actionObj);
         }
     }
 
     public static RecordStore FetchInstance() {
-        if (actionGMR == null) {
-            actionGMR = new RecordStore();
+        if (instance == null) {
+            instance = new RecordStore();
         }
-        return actionGMR;
+        return instance;
     }
     public void DropStores() {
         studyCMDDic.Clear();
@@ -653,14 +653,14 @@ public class RecordStore {
 
     public void LoadIndexFile(string hts)
     {
-        httpC.ApplyNewlineTableB(hts, ImportSecondaryIndex);
+        table.ApplyNewlineTableB(hts, ImportSecondaryIndex);
     }
 
     public static RecordStore ObtainInstance() {
-        if (actionGMR == null) {
-            actionGMR = new RecordStore();
+        if (instance == null) {
+            instance = new RecordStore();
         }
-        return actionGMR;
+        return instance;
     }
 
     public void RegisterPrimaryRecord(int IndexID, TextRecord cmdAction) {
@@ -693,10 +693,10 @@ public class RecordStore {
     }
 
     public static RecordStore RetrieveInstance() {
-        if (actionGMR == null) {
-            actionGMR = new RecordStore();
+        if (instance == null) {
+            instance = new RecordStore();
         }
-        return actionGMR;
+        return instance;
     }
     public void RegisterSecondaryEntry(int IndexID, TextRecord cmdAction) {
         if (!workCMDDic.ContainsKey(IndexID)) {
@@ -715,26 +715,26 @@ public class RecordStore {
     }
 
     public static RecordStore FetchDefaultInstance() {
-        if (actionGMR == null) {
-            actionGMR = new RecordStore();
+        if (instance == null) {
+            instance = new RecordStore();
         }
-        return actionGMR;
+        return instance;
     }
 
     public void ImportSecondaryConfig(string hts)
     {
-        Dictionary<string,Dictionary <string, string>> list = httpC.GetSectionTableD();
+        Dictionary<string,Dictionary <string, string>> list = table.GetSectionTableD();
         bool isFirst = false;
-        int prefab = 0;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 0;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord  actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -757,7 +757,7 @@ public class RecordStore {
                     }
                 }
             }
-            RegisterSecondaryRecord(prefab, actionObj);
+            RegisterSecondaryRecord(key, actionObj);
         }
     }
 
@@ -770,24 +770,24 @@ public class RecordStore {
     }
 
     public static RecordStore LoadInstance() {
-        if (actionGMR == null) {
-            actionGMR = new RecordStore();
+        if (instance == null) {
+            instance = new RecordStore();
         }
-        return actionGMR;
+        return instance;
     }
     public void ReadConfigRecords(string hts) {
-        Dictionary<string, Dictionary<string, string>> list = httpC.GetSectionTableG();
+        Dictionary<string, Dictionary<string, string>> list = table.GetSectionTableG();
         bool isFirst = false;
-        int prefab = 0;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 0;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord  actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -810,13 +810,13 @@ public class RecordStore {
                     }
                 }
             }
-            RegisterSecondaryRecord(prefab, actionObj);
+            RegisterSecondaryRecord(key, actionObj);
         }
     }
 
     public void LoadGcodeIndex(string hts)
     {
-        httpC.ApplyNewlineTableB(hts, ReadConfigRecords);
+        table.ApplyNewlineTableB(hts, ReadConfigRecords);
     }
 
     public TextRecord LookupPrimaryEntry(int IndexID) {
@@ -839,18 +839,18 @@ public class RecordStore {
     }
 
     public void ImportBatchRecords(string hts) {
-        Dictionary<string, Dictionary<string, string>> list = httpC.GetSectionTableA();
+        Dictionary<string, Dictionary<string, string>> list = table.GetSectionTableA();
         bool isFirst = true;
-        int prefab = 0;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 0;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord  actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -873,7 +873,7 @@ public class RecordStore {
                     }
                 }
             }
-            RegisterSecondaryRecord(prefab, actionObj);
+            RegisterSecondaryRecord(key, actionObj);
         }
     }
     public Dictionary<int, TextRecord> GetPrimaryBook() {
@@ -881,7 +881,7 @@ public class RecordStore {
     }
 
     public void LoadPostFile(string hts) {
-        httpC.ApplyNewlineTableB(hts, ImportServoRecords);
+        table.ApplyNewlineTableB(hts, ImportServoRecords);
     }
 
     public void ResetPhaseTwo() {
@@ -889,18 +889,18 @@ public class RecordStore {
     }
 
     public void ImportServoRecords(string hts) {
-        Dictionary<string, Dictionary<string, string>> list = httpC.GetSectionTableD();
+        Dictionary<string, Dictionary<string, string>> list = table.GetSectionTableD();
         bool isFirst = false;
-        int prefab = 1;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 1;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord  actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -923,22 +923,22 @@ public class RecordStore {
                     }
                 }
             }
-            PutSecondaryRecord(prefab, actionObj);
+            PutSecondaryRecord(key, actionObj);
         }
     }
     public void ImportSecondaryKeyed(string hts) {
-        Dictionary<string, Dictionary<string, string>> list = httpC.GetSectionTableE();
+        Dictionary<string, Dictionary<string, string>> list = table.GetSectionTableE();
         bool isFirst = false;
-        int prefab = 0;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 0;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord  actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -961,11 +961,11 @@ public class RecordStore {
                     }
                 }
             }
-            StoreSecondaryBatch(prefab, actionObj);
+            StoreSecondaryBatch(key, actionObj);
         }
     }
     public void LoadProfileFile(string hts) {
-        httpC.ApplyNewlineTableB(hts, ImportSecondaryConfig);
+        table.ApplyNewlineTableB(hts, ImportSecondaryConfig);
     }
     public Dictionary<int, TextRecord> GetPrimaryCatalog() {
         return studyCMDDic;
@@ -980,18 +980,18 @@ public class RecordStore {
     }
 
     public void ImportIndexBatch(string hts) {
-        Dictionary<string, Dictionary<string, string>> list = httpC.GetSectionTableF();
+        Dictionary<string, Dictionary<string, string>> list = table.GetSectionTableF();
         bool isFirst = false;
-        int prefab = 0;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 0;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord  actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -1014,7 +1014,7 @@ public class RecordStore {
                     }
                 }
             }
-            AddSecondaryEntry(prefab, actionObj);
+            AddSecondaryEntry(key, actionObj);
         }
     }
     public Dictionary<int, TextRecord> GetPrimaryHolder() {
@@ -1022,18 +1022,18 @@ public class RecordStore {
     }
 
     public void ImportStatusRecords(string hts) {
-        Dictionary<string, Dictionary<string, string>> list = httpC.GetSectionTableH();
+        Dictionary<string, Dictionary<string, string>> list = table.GetSectionTableH();
         bool isFirst = false;
-        int prefab = 1;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 1;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord  actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -1056,12 +1056,12 @@ public class RecordStore {
                     }
                 }
             }
-            AssignSecondaryRecord(prefab, actionObj);
+            AssignSecondaryRecord(key, actionObj);
         }
     }
 
     public void LoadStatusFile(string hts) {
-        httpC.ApplyNewlineTableB(hts, ImportSignRecords);
+        table.ApplyNewlineTableB(hts, ImportSignRecords);
     }
 
     public void StoreSecondaryBatch(int IndexID, TextRecord cmdAction) {
@@ -1104,25 +1104,25 @@ public class RecordStore {
     }
 
     public void LoadSpeedFile(string hts) {
-        httpC.ApplyNewlineTableA(hts, ImportSecondaryBatch);
+        table.ApplyNewlineTableA(hts, ImportSecondaryBatch);
     }
     public Dictionary<int, TextRecord> GetPrimaryStore() {
         return studyCMDDic;
     }
 
     public void ImportSignRecords(string hts) {
-        Dictionary<string, Dictionary<string, string>> list = httpC.GetSectionTableD();
+        Dictionary<string, Dictionary<string, string>> list = table.GetSectionTableD();
         bool isFirst = false;
-        int prefab = 0;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 0;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord  actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -1145,7 +1145,7 @@ public class RecordStore {
                     }
                 }
             }
-            RegisterSecondaryEntry(prefab, actionObj);
+            RegisterSecondaryEntry(key, actionObj);
         }
     }
     public TextRecord FindPrimaryEntry(int IndexID) {
@@ -1199,18 +1199,18 @@ public class RecordStore {
     }
 
     public void ImportTimedRecords(string hts) {
-        Dictionary<string, Dictionary<string, string>> list = httpC.GetSectionTableH();
+        Dictionary<string, Dictionary<string, string>> list = table.GetSectionTableH();
         bool isFirst = true;
-        int prefab = 0;
-        foreach (KeyValuePair<string, Dictionary<string, string>> dates in list)
+        int key = 0;
+        foreach (KeyValuePair<string, Dictionary<string, string>> row in list)
         {
             TextRecord  actionObj = new TextRecord();
             isFirst = true;
-            foreach (KeyValuePair<string, string> item in dates.Value)
+            foreach (KeyValuePair<string, string> item in row.Value)
             {
                 if (isFirst)
                 {
-                    prefab = int.Parse(item.Value);
+                    key = int.Parse(item.Value);
                     isFirst = false;
                 }
                 PropertyInfo property = actionObj.GetType().GetProperty(item.Key);
@@ -1233,7 +1233,7 @@ public class RecordStore {
                     }
                 }
             }
-            PutSecondaryRecord(prefab, actionObj);
+            PutSecondaryRecord(key, actionObj);
         }
     }
 
@@ -1244,7 +1244,7 @@ public class RecordStore {
 
     public void LoadBatchFile(string hts)
     {
-        httpC.ApplyNewlineTableB(hts, ImportBatchRecords);
+        table.ApplyNewlineTableB(hts, ImportBatchRecords);
     }
 
     public void AssignSecondaryEntry(int IndexID, TextRecord cmdAction) {

@@ -145,7 +145,7 @@ public class ActionTests
     {
         RecordFileParser parser = new RecordFileParser();
         bool called = false;
-        GameObject.Find("GameManager").GetComponent<UsbCom>().StartCoroutine(parser.LoadFileCoroutine08("file:///" + path, data => called = true));
+        GameObject.Find("GameManager").GetComponent<UsbCom>().StartCoroutine(parser.LoadFile("file:///" + path, data => called = true));
         Engine.Run(0.1f);
         loaded = called;
         return parser;

@@ -76,7 +76,7 @@ public class ApiTests : IDisposable
         string reply = Engine.Logs.Last(l => l.StartsWith("Disable"));
         Assert.Contains("\"name\":\"arm\"", reply);
         Assert.DoesNotContain(api.SigningKey, reply);
-        Assert.InRange(long.Parse((string)NameResolverFacade.ResolveFromString(reply.Substring(7))["Data"]["DoClear"]) / 1000 - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -5, 1);
+        Assert.InRange(long.Parse((string)JSON.Parse(reply.Substring(7))["Data"]["DoClear"]) / 1000 - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -5, 1);
     }
 
     [Theory]

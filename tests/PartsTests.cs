@@ -300,7 +300,7 @@ public class PartsTests
     public void EveryImportKeysEachRecordByItsFirstColumnAndKeepsItsTextFields()
     {
         RecordStore store = new RecordStore();
-        TextSectionLoader tables = (TextSectionLoader)typeof(RecordStore).GetField("httpC", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(store);
+        TextSectionLoader tables = (TextSectionLoader)typeof(RecordStore).GetField("table", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(store);
         tables.ApplyNewlineTableB("id\tTitle\tAuthor\n7\t永\t王羲之\n8\t云\t\n");
         foreach (Action<string> import in new Action<string>[] { store.ImportSecondaryRecords, store.ImportTertiaryRecords, store.ImportIndexedRecords, store.ImportPrimaryBatch, store.ImportIndexBatch, store.ImportSecondaryKeyed, store.ImportTimedRecords })
         {
@@ -319,7 +319,7 @@ public class PartsTests
         bytes[0] = 0xFB; bytes[29] = 0x01; bytes[30] = 0x2C; bytes[31] = 0x09;
         File.WriteAllBytes(Path.Combine(data, "s.hts"), bytes);
         RecordFileParser parser = new RecordFileParser();
-        Runner.StartCoroutine(parser.LoadFileCoroutine08("file:///" + Path.Combine(data, "s.hts")));
+        Runner.StartCoroutine(parser.LoadFile("file:///" + Path.Combine(data, "s.hts")));
         Engine.Run(0.1f);
         Assert.Equal(new byte[] { 0x01, 0x2C, 0x09 }, parser.GetStatusBytesAt29(0));
     }

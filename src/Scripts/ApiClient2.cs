@@ -81,7 +81,7 @@ public partial class ApiClient2
             {
                 MSG = request.text;
             }
-            JsonNode Node = NameResolverFacade.ResolveFromString(MSG);
+            JsonNode Node = JSON.Parse(MSG);
             if (Node != null)
             {
                 string CMD = (string)Node["/course"];

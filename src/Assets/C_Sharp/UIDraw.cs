@@ -266,7 +266,7 @@ public class UIDraw : UIBaseWindow
             if (ext == "hts")
             {
                 FileName = ofn.FileName;
-                StartCoroutine(func.LoadFileCoroutine08("file:///" + FileName, LoadOK));
+                StartCoroutine(func.LoadFile("file:///" + FileName, LoadOK));
                 Debug.Log("动作文件：" + FileName);
                 string mp3File = FileName.Replace("hts", "mp3");
                 Debug.Log("音乐文件：" + mp3File);
@@ -328,7 +328,7 @@ public class UIDraw : UIBaseWindow
             case "UIHome_Refresh":
                 FileName = "file:///" + Application.streamingAssetsPath + "/action/初始化.hts";
                 message.text = FileName;
-                StartCoroutine(func.LoadFileCoroutine08(FileName, LoadOK));
+                StartCoroutine(func.LoadFile(FileName, LoadOK));
                 break;
             case "Toggle1":
                 SelectKind(1);

@@ -57,10 +57,6 @@ public class ConfigManager
 		return result;
 	}
 
-	public void CPNMDIHPMAJ_Placeholder_Removed()
-	{
-	}
-
 	public void SaveGuidConfig()
 	{
 		string value = JsonUtility.ToJson(this.Config);

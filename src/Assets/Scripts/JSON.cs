@@ -1,6 +1,6 @@
-public static class NameResolverFacade
+public static class JSON
 {
-	public static JsonNode ResolveFromString(string text)
+	public static JsonNode Parse(string text)
 	{
 		return JsonNode.Parse(text);
 	}

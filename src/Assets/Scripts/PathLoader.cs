@@ -41,7 +41,7 @@ public class PathLoader
 
         List<Vector2> line = null;
 
-        JsonNode root = NameResolverFacade.ResolveFromString(json);
+        JsonNode root = JSON.Parse(json);
         int count = root["medians"].Count;
         for (int i = 0; i < count; i++)
         {

@@ -240,7 +240,7 @@ public class UDPServer : MonoBehaviour
             return;
         }
         Debug.Log("开始处理的 " + msg);
-        JsonNode node = NameResolverFacade.ResolveFromString(msg);
+        JsonNode node = JSON.Parse(msg);
         switch ((Token)node["MsgID"].AsInt)
         {
             case Token.Token6:

@@ -239,7 +239,7 @@ public class voice : MonoBehaviour
 			return;
 		}
 		ISP=false;
-		JsonNode jsoninfo = NameResolverFacade.ResolveFromString(content);
+		JsonNode jsoninfo = JSON.Parse(content);
         if (jsoninfo["ret"].AsInt == 0)
 		{
 			string ret = (string)jsoninfo["data"]["text"];

@@ -121,7 +121,7 @@ public class UIHome : UIBaseWindow
             if (extension == "hts")
             {
                 filePath = ofn.FileName;
-                StartCoroutine(recordParser.LoadFileCoroutine08("file:///" + filePath, LoadOK));
+                StartCoroutine(recordParser.LoadFile("file:///" + filePath, LoadOK));
                 Debug.Log("动作文件：" + filePath);
                 string musicPath = filePath.Replace("hts", "mp3");
                 Debug.Log("音乐文件：" + musicPath);
@@ -236,7 +236,7 @@ public class UIHome : UIBaseWindow
             case "UIHome_Refresh":
                 filePath = "file:///" + Application.streamingAssetsPath + "/action/初始化.hts";
                 resText.text = filePath;
-                StartCoroutine(recordParser.LoadFileCoroutine08(filePath, LoadOK));
+                StartCoroutine(recordParser.LoadFile(filePath, LoadOK));
                 break;
             case "Toggle1":
                 SetUiControl(1);

@@ -96,7 +96,7 @@ public partial class ApiClient2
                             responseText = Request.text;
                         }
 
-                        JsonNode result = NameResolverFacade.ResolveFromString(responseText);
+                        JsonNode result = JSON.Parse(responseText);
                         if (result != null)
                         {
                             string source = result["Message"];

@@ -13,13 +13,13 @@ public class TabFileTest : MonoBehaviour
 	public void RunBegin()
 	{
 		string uri = "file:///"+Application.streamingAssetsPath + "/action/初始化.hts";
-        StartCoroutine(recordParser.LoadFileCoroutine08(uri, LoadOK));
+        StartCoroutine(recordParser.LoadFile(uri, LoadOK));
 	}
 	
 	public void RunAction()
 	{
 		string uri = "file:///"+Application.streamingAssetsPath + "/action/前进.hts";
-        StartCoroutine(recordParser.LoadFileCoroutine08(uri, LoadOK));
+        StartCoroutine(recordParser.LoadFile(uri, LoadOK));
 	}
 	
 	public void RunRot()

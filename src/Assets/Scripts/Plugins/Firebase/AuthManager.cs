@@ -83,7 +83,7 @@ public partial class ApiClient2 {
 				value = www.text;
 			}
 
-			JsonNode msg = NameResolverFacade.ResolveFromString (value);
+			JsonNode msg = JSON.Parse (value);
 
 			if (msg != null) {
 

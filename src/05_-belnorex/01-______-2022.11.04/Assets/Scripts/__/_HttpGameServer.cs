@@ -59,7 +59,7 @@ public partial class ApiClient2
 
             }
             back = back.Trim(new char[] { '\r', '\n', ' ' ,'\0'});
-            JsonNode backmodel = NameResolverFacade.ResolveFromString(back);
+            JsonNode backmodel = JSON.Parse(back);
             if (backmodel != null)
             {
                 string Message = backmodel["Message"];
