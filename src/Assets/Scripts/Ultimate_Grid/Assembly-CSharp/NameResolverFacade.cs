@@ -1,7 +1,0 @@
-public static class NameResolverFacade
-{
-	public static JsonNode ResolveFromString(string text)
-	{
-		return JsonNode.Parse(text);
-	}
-}
