@@ -92,7 +92,7 @@ public partial class ApiClient2
 			}
 		}
 	}
-	///<summary>Fields, state and interface list of the hand-written state machine whose MoveNext is in Assets/Script/net/NetTools.cs.</summary>
+	///<summary>Fields, state and interface list of the hand-written state machine whose MoveNext is in ApiClient2.SignedBackendPost.cs.</summary>
 	private sealed partial class PostRequestEnumerator : IEnumerator, IDisposable, IEnumerator<object>
 	{
 		internal Code EndpointIndex;
