@@ -56,7 +56,7 @@ public class ApiTests : IDisposable
     public void SignedBackendPostSendsTimestampAndSignatureNotTheKey()
     {
         JsonNode got = null;
-        Run(api.ReadWithRetry(Code.Code2, new Question(), n => got = n));
+        Run(api.PostToBackend(Code.Code2, new Question(), n => got = n));
         JsonNode sent = got["Data"];
         Assert.Null((string)sent["appkey"]);
         string signed = sent["timeStamp"] + "getdevice.php" + api.SigningKey + sent["usertoken"];
@@ -69,7 +69,7 @@ public class ApiTests : IDisposable
     public void BackendPostsSkipUnsetFilesAndSendNoKey()
     {
         JsonNode got = null;
-        Run(api.ReadWithRetry(Code.Code2, new Upload { photo = null }, n => got = n));
+        Run(api.PostToBackend(Code.Code2, new Upload { photo = null }, n => got = n));
         Assert.Equal("arm", (string)got["Data"]["name"]);
         MethodInfo post = typeof(ApiClient2).GetMethod("PostRequest", BindingFlags.NonPublic | BindingFlags.Instance, new[] { typeof(Code), typeof(object), typeof(string), typeof(PayloadHandler), typeof(bool) });
         Run((IEnumerator)post.Invoke(api, new object[] { Code.Code2, new Upload { photo = null }, "", null, false }));
@@ -91,7 +91,7 @@ public class ApiTests : IDisposable
         if (reply != null) File.WriteAllText(Path.Combine(data, "getdevice.php"), reply);
         api.HostUrl = data + "/";
         string got = null;
-        Run(api.ReadWithRetry(Code.Code2, null, n => got = n["Message"] == null ? (string)n : (string)n["Message"]));
+        Run(api.PostToBackend(Code.Code2, null, n => got = n["Message"] == null ? (string)n : (string)n["Message"]));
         Assert.Equal(handed, got);
     }
 
@@ -154,7 +154,7 @@ public class ApiTests : IDisposable
     public void JsonFormPostSendsTheJsonString()
     {
         JsonNode got = null;
-        Run(api.StreamRequest("savejson.php", "{\"a\":\"字\"}", n => got = n));
+        Run(api.PostJsonString("savejson.php", "{\"a\":\"字\"}", n => got = n));
         Assert.Equal("{\"a\":\"字\"}", (string)got["Data"]["jsonstring"]);
     }
 
@@ -163,8 +163,8 @@ public class ApiTests : IDisposable
     {
         byte[] raw = null;
         JsonNode got = null;
-        Run(api.FetchWithToken(backendUrl + "getdeviceuser.php", b => raw = b));
-        Run(api.OpenStream(Code.Code4, n => got = n));
+        Run(api.FetchBytes(backendUrl + "getdeviceuser.php", b => raw = b));
+        Run(api.GetEndpointJson(Code.Code4, n => got = n));
         Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF, (byte)'{' }, raw[0..4]);
         Assert.Equal("ok", (string)got["Message"]);
         Directory.CreateDirectory(Path.Combine(data, "nlp"));
@@ -179,8 +179,8 @@ public class ApiTests : IDisposable
     public void TextureLoadGivesATextureOrNullOnError()
     {
         Texture2D got = null, failed = new Texture2D(1, 1);
-        Run(api.FetchText(backendUrl + "face.png", t => got = t));
-        Run(api.LoadText(Harness.Nowhere + "face.png", t => failed = t));
+        Run(api.FetchTexture(backendUrl + "face.png", t => got = t));
+        Run(api.DownloadTexture(Harness.Nowhere + "face.png", t => failed = t));
         Assert.NotNull(got);
         Assert.Null(failed);
     }
@@ -189,8 +189,8 @@ public class ApiTests : IDisposable
     public void BytesLoadGivesTheBytesOrNullOnError()
     {
         byte[] got = null, failed = new byte[1];
-        Run(api.FetchWithCookie(backendUrl + "file.bin?part=2", b => got = b));
-        Run(api.FetchWithToken(Harness.Nowhere + "file.bin", b => failed = b, "file"));
+        Run(api.LoadBytes(backendUrl + "file.bin?part=2", b => got = b));
+        Run(api.FetchBytes(Harness.Nowhere + "file.bin", b => failed = b, "file"));
         Assert.Contains("\"part\":\"2\"", Encoding.UTF8.GetString(got));
         Assert.Null(failed);
         Assert.True(Harness.Logged("HTTP Get Error:file"));
@@ -199,8 +199,8 @@ public class ApiTests : IDisposable
     [Fact]
     public void TestPagesAndJsonRoundTripsAreLogged()
     {
-        Run(api.CreateBatch());
-        Run(api.WaitForFrame());
+        Run(api.FetchTestPage());
+        Run(api.SendTestJson());
         api.TestJsonRoundTrip();
         api.TestJsonWithUnicode();
         Assert.True(Harness.Logged("PostTest:\uFEFF{\"ReturnCode\":1"));

@@ -69,7 +69,7 @@ public static class Backend
         // every other page (the *.php endpoints, test.php/test1.php, JSON posts) echoes the fields it was sent
         string reply = "{\"ReturnCode\":1,\"Message\":\"ok\",\"Data\":" + System.Text.Json.JsonSerializer.Serialize(form,
             new System.Text.Json.JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }) + "}";
-        // a request without fields (a download: OpenStream, test.php) comes with a UTF-8 BOM, as PHP sends one; the app strips it
+        // a request without fields (a download: GetEndpointJson, test.php) comes with a UTF-8 BOM, as PHP sends one; the app strips it
         return form.Count == 0 ? "\uFEFF" + reply : reply;
     }
 }

@@ -111,7 +111,7 @@ public partial class ApiClient2
 		internal bool Disposed;
 		object IEnumerator.Current { get { return CurrentResponse(); } }
 		object IEnumerator<object>.Current { get { return CurrentResponse(); } }
-		void IEnumerator.Reset() { Reset5(); }
-		void IDisposable.Dispose() { EnablePolling(); }
+		void IEnumerator.Reset() { Reset(); }
+		void IDisposable.Dispose() { Dispose(); }
 	}
 }

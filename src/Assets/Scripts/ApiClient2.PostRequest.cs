@@ -22,7 +22,7 @@ public partial class ApiClient2
         {
             form.AddField("deviceid", DeviceId);
             Debug.Log("nlp/nlp_wordpos" + DeviceId);
-            this.Signature = ComputeSha1Hash(TimeStamp + escapedPath.ToString() + SigningKey + DeviceId);
+            this.Signature = ComputeSha1Hash(TimeStamp + escapedPath + SigningKey + DeviceId);
         }
         else
         {
@@ -34,21 +34,21 @@ public partial class ApiClient2
         form.AddField(" ", Signature);
         if (payload != null)
         {
-            System.Type t = payload.GetType();
+            System.Type payloadType = payload.GetType();
 
-            FieldInfo[] fi = t.GetFields();
-            foreach (FieldInfo f in fi)
+            FieldInfo[] fields = payloadType.GetFields();
+            foreach (FieldInfo field in fields)
             {
-                if (f.FieldType == typeof(byte[]) && f.GetValue(payload) != null)
+                if (field.FieldType == typeof(byte[]) && field.GetValue(payload) != null)
                 {
-                    byte[] bytes = (byte[])f.GetValue(payload);
-                    Debug.Log(f.Name + " " + bytes.Length);
-                    form.AddBinaryData(f.Name, bytes, fileName, "servonum");//二进制数据
+                    byte[] bytes = (byte[])field.GetValue(payload);
+                    Debug.Log(field.Name + " " + bytes.Length);
+                    form.AddBinaryData(field.Name, bytes, fileName, "servonum");//二进制数据
                 }
-                else if (f.GetValue(payload) != null)
+                else if (field.GetValue(payload) != null)
                 {
-                    Debug.Log(f.Name + "动作文件：" + f.GetValue(payload).ToString());
-                    form.AddField(f.Name, f.GetValue(payload).ToString());
+                    Debug.Log(field.Name + "动作文件：" + field.GetValue(payload).ToString());
+                    form.AddField(field.Name, field.GetValue(payload).ToString());
                 }
             }
         }
@@ -71,59 +71,59 @@ public partial class ApiClient2
         {
             Debug.Log("Disable" + request.text);
 
-            string MSG = null;
+            string text;
 
             if (CheckFormatThree(request.bytes))
             {
-                MSG = Encoding.UTF8.GetString(request.bytes, 0, request.bytes.Length - 5);
+                text = Encoding.UTF8.GetString(request.bytes, 0, request.bytes.Length - 5);
             }
             else
             {
-                MSG = request.text;
+                text = request.text;
             }
-            JsonNode Node = JSON.Parse(MSG);
-            if (Node != null)
+            JsonNode reply = JSON.Parse(text);
+            if (reply != null)
             {
-                string CMD = (string)Node["/course"];
+                string course = reply["/course"];
 
-                if (CMD != null)
+                if (course != null)
                 {
-                    if (CMD.IndexOf("GameManager") > -1)
+                    if (course.IndexOf("GameManager") > -1)
                         yield break;
-                    if (CMD.IndexOf("YOUR_APP_SECRET") > -1)
+                    if (course.IndexOf("YOUR_APP_SECRET") > -1)
                         yield break;
-                    if (CMD.IndexOf("...") > -1)
+                    if (course.IndexOf("...") > -1)
                         yield break;
-                    if (CMD.IndexOf("Arm2") > -1)
+                    if (course.IndexOf("Arm2") > -1)
                         yield break;
-                    if (CMD.IndexOf("Arm3") > -1)
+                    if (course.IndexOf("Arm3") > -1)
                         yield break;
-                    if (CMD.IndexOf("\n") > -1)
+                    if (course.IndexOf("\n") > -1)
                         yield break;
-                    if (CMD.IndexOf("Toggle2") > -1)
+                    if (course.IndexOf("Toggle2") > -1)
                         yield break;
-                    if (CMD.IndexOf("\nSHA1: ") > -1)
+                    if (course.IndexOf("\nSHA1: ") > -1)
                         yield break;
 
-                    if (CMD.IndexOf("Message") > -1)
+                    if (course.IndexOf("Message") > -1)
                     {
                         if (onResult != null)
                         {
-                            onResult((JsonNode)"ResText");
+                            onResult("ResText");
                         }
                     }
                     else
                     {
-                        if (CMD.IndexOf("json") > -1)
+                        if (course.IndexOf("json") > -1)
                             yield break;
-                        if (CMD.IndexOf("...") > -1)
+                        if (course.IndexOf("...") > -1)
                             yield break;
-                        if (CMD.IndexOf("移除客户端") > -1)
+                        if (course.IndexOf("移除客户端") > -1)
                             yield break;
 
                         if (onResult != null)
                         {
-                            onResult(Node);
+                            onResult(reply);
                         }
                     }
                 }

@@ -18,8 +18,7 @@ public partial class ApiClient2
                     Endpoint = ApiEndpoints.Endpoints[EndpointIndex];
                     Owner.TimeStamp = Owner.GetUnixTimeStamp(true) + "";
                     Form.AddField("timeStamp", Owner.TimeStamp);
-                    string escapedPathValue = Uri.EscapeDataString(Endpoint);
-                    EscapedPath = escapedPathValue;
+                    EscapedPath = Uri.EscapeDataString(Endpoint);
 
                     if (HasExtraField)
                     {
@@ -80,7 +79,7 @@ public partial class ApiClient2
                         Debug.Log("HTTP Post Error:" + Request.url + " ; " + Request.error);
                         if (OnResult != null)
                         {
-                            OnResult((JsonNode)"error");
+                            OnResult("error");
                         }
                     }
                     else if (Request.isDone)
@@ -89,7 +88,7 @@ public partial class ApiClient2
                         string responseText;
                         if (Owner.HasUtf8Bom(Request.bytes))
                         {
-                            responseText = Encoding.UTF8.GetString(Request.bytes, 3, (Request.bytes.Length - 3));
+                            responseText = Encoding.UTF8.GetString(Request.bytes, 3, Request.bytes.Length - 3);
                         }
                         else
                         {
@@ -104,54 +103,54 @@ public partial class ApiClient2
                             {
                                 if (source.IndexOf("001") > -1)
                                 {
-                                    if (OnResult != null) OnResult((JsonNode)"error");
+                                    if (OnResult != null) OnResult("error");
                                 }
                                 else if (source.IndexOf("002") > -1)
                                 {
-                                    if (OnResult != null) OnResult((JsonNode)"error");
+                                    if (OnResult != null) OnResult("error");
                                 }
                                 else if (source.IndexOf("003") > -1)
                                 {
-                                    if (OnResult != null) OnResult((JsonNode)"error");
+                                    if (OnResult != null) OnResult("error");
                                 }
                                 else if (source.IndexOf("004") > -1)
                                 {
-                                    if (OnResult != null) OnResult((JsonNode)"error");
+                                    if (OnResult != null) OnResult("error");
                                 }
                                 else if (source.IndexOf("005") > -1)
                                 {
-                                    if (OnResult != null) OnResult((JsonNode)"error");
+                                    if (OnResult != null) OnResult("error");
                                 }
                                 else if (source.IndexOf("006") > -1)
                                 {
-                                    if (OnResult != null) OnResult((JsonNode)"error");
+                                    if (OnResult != null) OnResult("error");
                                 }
                                 else if (source.IndexOf("007") > -1)
                                 {
-                                    if (OnResult != null) OnResult((JsonNode)"error");
+                                    if (OnResult != null) OnResult("error");
                                 }
                                 else if (source.IndexOf("008") > -1)
                                 {
-                                    if (OnResult != null) OnResult((JsonNode)"error");
+                                    if (OnResult != null) OnResult("error");
                                 }
                                 else if (source.IndexOf("009") > -1)
                                 {
                                     if (OnResult != null)
                                     {
-                                        OnResult((JsonNode)"error");
+                                        OnResult("error");
                                     }
                                 }
                                 else if (source.IndexOf("010") > -1)
                                 {
-                                    if (OnResult != null) OnResult((JsonNode)"error");
+                                    if (OnResult != null) OnResult("error");
                                 }
                                 else if (source.IndexOf("011") > -1)
                                 {
-                                    if (OnResult != null) OnResult((JsonNode)"error");
+                                    if (OnResult != null) OnResult("error");
                                 }
                                 else if (source.IndexOf("012") > -1)
                                 {
-                                    if (OnResult != null) OnResult((JsonNode)"error");
+                                    if (OnResult != null) OnResult("error");
                                 }
                                 else
                                 {
@@ -170,7 +169,7 @@ public partial class ApiClient2
             return false;
         }
 
-        public void Reset5()
+        public void Reset()
         {
             throw new NotSupportedException();
         }
@@ -180,7 +179,7 @@ public partial class ApiClient2
             return Current;
         }
 
-        public void EnablePolling()
+        public void Dispose()
         {
             Disposed = true;
             State = -1;

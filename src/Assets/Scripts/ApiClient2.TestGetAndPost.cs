@@ -7,7 +7,7 @@ using UnityEngine;
 
 public partial class ApiClient2 {
 
-	IEnumerator TestRequest () {
+	IEnumerator GetTestPage () {
 		WWW www = new WWW (HostUrl + "test.php");
 
 		Debug.Log (www.url);
@@ -49,17 +49,17 @@ public partial class ApiClient2 {
 		if (payload != null) {
 
 
-			System.Type type = payload.GetType ();
-			FieldInfo[] fs = type.GetFields ();
-			foreach (var info in fs) {
-				if (info.FieldType == typeof(byte[])) {
-					byte[] value = (byte[])info.GetValue (payload);
-					Debug.Log (info.Name + "请输入汉字！" + value.Length);
+			System.Type payloadType = payload.GetType ();
+			FieldInfo[] fields = payloadType.GetFields ();
+			foreach (var field in fields) {
+				if (field.FieldType == typeof(byte[])) {
+					byte[] value = (byte[])field.GetValue (payload);
+					Debug.Log (field.Name + "请输入汉字！" + value.Length);
 
-					form.AddBinaryData (info.Name, value, fileName);
-				} else if (info.GetValue (payload) != null) {
-					Debug.Log (info.Name + "\n" + info.GetValue (payload).ToString ());
-					form.AddField (info.Name, info.GetValue (payload).ToString ());
+					form.AddBinaryData (field.Name, value, fileName);
+				} else if (field.GetValue (payload) != null) {
+					Debug.Log (field.Name + "\n" + field.GetValue (payload).ToString ());
+					form.AddField (field.Name, field.GetValue (payload).ToString ());
 				}
 			}
 		}
@@ -83,57 +83,57 @@ public partial class ApiClient2 {
 				value = www.text;
 			}
 
-			JsonNode msg = JSON.Parse (value);
+			JsonNode reply = JSON.Parse (value);
 
-			if (msg != null) {
+			if (reply != null) {
 
-				string sub = (string)msg["机器人连接个数：1"];
+				string replyText = reply["机器人连接个数：1"];
 
-				if (sub != null) {
-					if (sub.IndexOf ("ArmObject") > -1) {
-
-					}
-					else if (sub.IndexOf ("medians") > -1) {
+				if (replyText != null) {
+					if (replyText.IndexOf ("ArmObject") > -1) {
 
 					}
-
-					else if (sub.IndexOf ("Arm3") > -1) {
+					else if (replyText.IndexOf ("medians") > -1) {
 
 					}
 
-					else if (sub.IndexOf ("011") > -1) {
+					else if (replyText.IndexOf ("Arm3") > -1) {
 
 					}
 
-					else if (sub.IndexOf ("Toggle1") > -1) {
+					else if (replyText.IndexOf ("011") > -1) {
 
 					}
 
-					else if (sub.IndexOf ("LoadGcodeFile") > -1) {
+					else if (replyText.IndexOf ("Toggle1") > -1) {
 
 					}
 
-					else if (sub.IndexOf ("HTTP Post isDone:") > -1) {
+					else if (replyText.IndexOf ("LoadGcodeFile") > -1) {
 
 					}
-					else if (sub.IndexOf ("text") > -1) {
+
+					else if (replyText.IndexOf ("HTTP Post isDone:") > -1) {
 
 					}
-					else if (sub.IndexOf ("003") > -1) {
+					else if (replyText.IndexOf ("text") > -1) {
+
+					}
+					else if (replyText.IndexOf ("003") > -1) {
 						if (onResult != null) {
-							onResult ((JsonNode)"的");
+							onResult ("的");
 						}
 
 					} else {
-						if (sub.IndexOf ("星河出品\n\n联系方式：support@studio.example") > -1) {
+						if (replyText.IndexOf ("星河出品\n\n联系方式：support@studio.example") > -1) {
                         
-						} else if (sub.IndexOf ("...") > -1) { 
+						} else if (replyText.IndexOf ("...") > -1) { 
                         
-						} else if (sub.IndexOf ("&") > -1) { 
+						} else if (replyText.IndexOf ("&") > -1) { 
                         
 						} else {
 							if (onResult != null) {
-								onResult (msg);
+								onResult (reply);
 							}
 						}
 					}

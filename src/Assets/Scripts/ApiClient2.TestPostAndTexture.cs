@@ -13,7 +13,7 @@ using System.Runtime.CompilerServices;
 
 public partial class ApiClient2
 {
-    IEnumerator GetTest()
+    IEnumerator PostTestJson()
     {
         var obj = new MyObject();
         obj.username = "天下无敌";
@@ -21,32 +21,32 @@ public partial class ApiClient2
         WWWForm form = new WWWForm();
 
         form.AddField("jsonstring", json);  //要传递给后台格式为键值对的数据，键值对可以自定义
-        WWW w = new WWW(HostUrl + "test1.php", form);
-        Debug.Log(w.url);
-        yield return w;
-        if (w.isDone)
+        WWW request = new WWW(HostUrl + "test1.php", form);
+        Debug.Log(request.url);
+        yield return request;
+        if (request.isDone)
         {
-            Debug.Log("GetTest:" + w.text);
+            Debug.Log("GetTest:" + request.text);
         }
     }
 
     public static IEnumerator LoadTexture(string url, TextureCallback onLoaded)
     {
-        WWW w = new WWW(url);
-        yield return w;
-        if (w.error != null)
+        WWW request = new WWW(url);
+        yield return request;
+        if (request.error != null)
         {
             if (onLoaded != null)
             {
                 onLoaded(null);
             }
         }
-        else if (w.isDone)
+        else if (request.isDone)
         {
-            Texture2D t = w.texture;
+            Texture2D texture = request.texture;
             if (onLoaded != null)
             {
-                onLoaded(t);
+                onLoaded(texture);
             }
         }
     }

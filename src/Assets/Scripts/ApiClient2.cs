@@ -24,11 +24,11 @@ public partial class ApiClient2
         string json = JsonUtility.ToJson(myObject);
         Debug.Log(json);
 
-        MyObject json1 = JsonUtility.FromJson<MyObject>(json);
+        MyObject fromJson = JsonUtility.FromJson<MyObject>(json);
 
 
-        Debug.Log(json1.username + "/" + json1.newOjbect.level);
-        JsonUtility.FromJsonOverwrite(json, json1);
+        Debug.Log(fromJson.username + "/" + fromJson.newOjbect.level);
+        JsonUtility.FromJsonOverwrite(json, fromJson);
 
     }
 
@@ -52,12 +52,12 @@ public partial class ApiClient2
 		return StringRequest(payload, endpoint, callback);
 	}
 
-	public IEnumerator WaitForFrame()
+	public IEnumerator SendTestJson()
 	{
-		return GetTest();
+		return PostTestJson();
 	}
 
-	public IEnumerator FetchText(string url, TextureCallback callback)
+	public IEnumerator FetchTexture(string url, TextureCallback callback)
 	{
 		return LoadTexture(url, callback);
 	}
@@ -75,40 +75,40 @@ public partial class ApiClient2
 			{
 				if (value.Length > 32766)
 				{
-					string text = string.Empty;
-					int num = ((value.Length % 32766 > 0) ? 1 : 0);
-					int num2 = value.Length;
-					for (int i = 0; i < value.Length / 32766 + num; i++)
+					string escapedValue = string.Empty;
+					int extraChunk = ((value.Length % 32766 > 0) ? 1 : 0);
+					int remaining = value.Length;
+					for (int i = 0; i < value.Length / 32766 + extraChunk; i++)
 					{
-						int length = ((num2 < 32766) ? num2 : 32766);
+						int length = ((remaining < 32766) ? remaining : 32766);
 						string stringToEscape = value.Substring(i * 32766, length);
-						num2 -= 32766;
-						text += Uri.EscapeDataString(stringToEscape);
+						remaining -= 32766;
+						escapedValue += Uri.EscapeDataString(stringToEscape);
 					}
-					stringBuilder.Append(key).Append("=").Append(text)
+					stringBuilder.Append(key).Append("=").Append(escapedValue)
 						.Append("&");
 					continue;
 				}
-				string text2 = Uri.EscapeDataString(value);
-				text2 = text2.Replace("%20", "+");
-				stringBuilder.Append(key).Append("=").Append(text2)
+				string escaped = Uri.EscapeDataString(value);
+				escaped = escaped.Replace("%20", "+");
+				stringBuilder.Append(key).Append("=").Append(escaped)
 					.Append("&");
 			}
 		}
 		stringBuilder.Append("app_key=").Append(secret);
-		MD5 mD = MD5.Create();
-		byte[] array = mD.ComputeHash(Encoding.UTF8.GetBytes(stringBuilder.ToString()));
-		StringBuilder stringBuilder2 = new StringBuilder();
-		for (int j = 0; j < array.Length; j++)
+		MD5 md5 = MD5.Create();
+		byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(stringBuilder.ToString()));
+		StringBuilder digest = new StringBuilder();
+		for (int j = 0; j < hash.Length; j++)
 		{
-			string text3 = array[j].ToString("X");
-			if (text3.Length == 1)
+			string hex = hash[j].ToString("X");
+			if (hex.Length == 1)
 			{
-				stringBuilder2.Append("0");
+				digest.Append("0");
 			}
-			stringBuilder2.Append(text3);
+			digest.Append(hex);
 		}
-		return stringBuilder2.ToString();
+		return digest.ToString();
 	}
 
 	public IEnumerator UploadForm(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
@@ -122,8 +122,7 @@ public partial class ApiClient2
 		HashAlgorithm hashAlgorithm = new SHA1CryptoServiceProvider();
 		array = hashAlgorithm.ComputeHash(array);
 		StringBuilder stringBuilder = new StringBuilder();
-		byte[] array2 = array;
-		foreach (byte b in array2)
+		foreach (byte b in array)
 		{
 			stringBuilder.AppendFormat("{0:x2}", b);
 		}
@@ -182,7 +181,7 @@ public partial class ApiClient2
 		return false;
 	}
 
-	public IEnumerator LoadText(string url, TextureCallback callback)
+	public IEnumerator DownloadTexture(string url, TextureCallback callback)
 	{
 		return LoadTexture(url, callback);
 	}
@@ -217,7 +216,7 @@ public partial class ApiClient2
 		return Convert.ToInt64(timeSpan.TotalMilliseconds);
 	}
 
-	public IEnumerator LoadTextAsync(string url, TextureCallback callback)
+	public IEnumerator GetTexture(string url, TextureCallback callback)
 	{
 		return LoadTexture(url, callback);
 	}
@@ -228,12 +227,12 @@ public partial class ApiClient2
 		return HttpPostSigned(payload, endpoint, callback);
 	}
 
-	public IEnumerator FetchWithToken(string url, ByteBufferHandler callback, string tag = null)
+	public IEnumerator FetchBytes(string url, ByteBufferHandler callback, string tag = null)
 	{
 		return ByteLoad(url, callback, tag);
 	}
 
-	public IEnumerator FetchWithCookie(string url, ByteBufferHandler callback, string tag = null)
+	public IEnumerator LoadBytes(string url, ByteBufferHandler callback, string tag = null)
 	{
 		return ByteLoad(url, callback, tag);
 	}
@@ -265,7 +264,7 @@ public partial class ApiClient2
 	}
 
 	[DebuggerHidden]
-	public IEnumerator LoadTextCached(string url, TextureCallback callback)
+	public IEnumerator ReadTexture(string url, TextureCallback callback)
 	{
 		return LoadTexture(url, callback);
 	}
@@ -294,15 +293,15 @@ public partial class ApiClient2
 		return empty;
 	}
 
-	public IEnumerator CreateBatch()
+	public IEnumerator FetchTestPage()
 	{
-		return TestRequest();
+		return GetTestPage();
 	}
 
 	[DebuggerHidden]
-	public IEnumerator WaitForSeconds()
+	public IEnumerator SubmitTestJson()
 	{
-		return GetTest();
+		return PostTestJson();
 	}
 
 	public string Md5Hex(string input)
@@ -325,9 +324,8 @@ public partial class ApiClient2
                 level = 100
             }
         };
-        MyObject json1 = myObject;
 
-        string json = JsonUtility.ToJson(json1);
+        string json = JsonUtility.ToJson(myObject);
         Debug.Log(json);
         MyObject fromJson = JsonUtility.FromJson<MyObject>(json);
         Debug.Log(fromJson.username + " " + fromJson.newOjbect.level);
@@ -364,9 +362,9 @@ public partial class ApiClient2
 		return Instance;
 	}
 
-	public IEnumerator WaitForEndOfFrame()
+	public IEnumerator UploadTestJson()
 	{
-		return GetTest();
+		return PostTestJson();
 	}
 
 	public bool CheckFormatTwo(byte[] data)
@@ -384,10 +382,9 @@ public partial class ApiClient2
 		HashAlgorithm hashAlgorithm = new SHA1CryptoServiceProvider();
 		array = hashAlgorithm.ComputeHash(array);
 		StringBuilder stringBuilder = new StringBuilder();
-		byte[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < array.Length; i++)
 		{
-			byte b = array2[i];
+			byte b = array[i];
 			stringBuilder.AppendFormat("{0:x2}", b);
 		}
 		return stringBuilder.ToString();
@@ -398,7 +395,7 @@ public partial class ApiClient2
 		return HttpPostSigned(payload, endpoint, callback);
 	}
 
-	public IEnumerator ReadWithRetry(Code endpoint, object payload, PayloadHandler callback, bool hasExtraField = true, string fileName = "")
+	public IEnumerator PostToBackend(Code endpoint, object payload, PayloadHandler callback, bool hasExtraField = true, string fileName = "")
 	{
 		return new PostRequestEnumerator
 		{
@@ -439,7 +436,7 @@ public partial class ApiClient2
 		return StringRequest(payload, endpoint, callback);
 	}
 
-	public IEnumerator OpenStream(Code endpoint, PayloadHandler callback)
+	public IEnumerator GetEndpointJson(Code endpoint, PayloadHandler callback)
 	{
 		return new LoadFileEnumerator
 		{
@@ -459,7 +456,7 @@ public partial class ApiClient2
 		return stringBuilder.ToString();
 	}
 
-	public IEnumerator SendWithHeaders(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
+	public IEnumerator UploadTokenForm(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
 		return RobotOK(callback, endpoint, payload, fileName);
 	}
@@ -474,7 +471,7 @@ public partial class ApiClient2
 		return Convert.ToInt64(timeSpan.TotalMilliseconds);
 	}
 
-	public IEnumerator SendWithTimeout(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
+	public IEnumerator PostTokenForm(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
 		return RobotOK(callback, endpoint, payload, fileName);
 	}
@@ -486,9 +483,9 @@ public partial class ApiClient2
 	}
 
 	[DebuggerHidden]
-	public IEnumerator WaitForNextFrame()
+	public IEnumerator RequestTestPage()
 	{
-		return TestRequest();
+		return GetTestPage();
 	}
 
 	public IEnumerator SendWithCallback(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
@@ -506,7 +503,7 @@ public partial class ApiClient2
 		return text.ToLower();
 	}
 
-	public IEnumerator SendWithProgress(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
+	public IEnumerator SendTokenForm(Code endpoint, object payload, PayloadHandler callback, string fileName = "")
 	{
 		return RobotOK(callback, endpoint, payload, fileName);
 	}
@@ -541,7 +538,7 @@ public partial class ApiClient2
 		return texture2D;
 	}
 
-	public IEnumerator OpenFileStream(Code endpoint, PayloadHandler callback)
+	public IEnumerator LoadEndpointJson(Code endpoint, PayloadHandler callback)
 	{
 		return new LoadFileEnumerator
 		{
@@ -551,18 +548,18 @@ public partial class ApiClient2
 		};
 	}
 
-	public IEnumerator CreateBatchAsync()
+	public IEnumerator LoadTestPage()
 	{
-		return TestRequest();
+		return GetTestPage();
 	}
 
 	[DebuggerHidden]
-	public IEnumerator StreamRequest(string path, string fieldValue, PayloadHandler callback)
+	public IEnumerator PostJsonString(string path, string fieldValue, PayloadHandler callback)
 	{
 		return PostJson(fieldValue, path, callback);
 	}
 
-	public IEnumerator OpenFileAsync(Code endpoint, PayloadHandler callback)
+	public IEnumerator FetchEndpointJson(Code endpoint, PayloadHandler callback)
 	{
 		return new LoadFileEnumerator
 		{
@@ -607,10 +604,9 @@ public partial class ApiClient2
 		HashAlgorithm hashAlgorithm = new SHA1CryptoServiceProvider();
 		array = hashAlgorithm.ComputeHash(array);
 		StringBuilder stringBuilder = new StringBuilder();
-		byte[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < array.Length; i++)
 		{
-			byte b = array2[i];
+			byte b = array[i];
 			stringBuilder.AppendFormat("{0:x2}", b);
 		}
 		return stringBuilder.ToString();

@@ -31,9 +31,9 @@ public class HTTPModule : MonoBehaviour {
         {
             int index = text.text.IndexOf("的");
 
-            string res = text.text.Substring(index + 1, 1);
+            string character = text.text.Substring(index + 1, 1);
 
-            print(res);
+            print(character);
         }
     }
 
@@ -42,10 +42,10 @@ public class HTTPModule : MonoBehaviour {
 
     public void DoApi()
     {
-        _playerSig = FromImage9(cameraTexture1.texture); 
+        _playerSig = ToTexture2D(cameraTexture1.texture); 
     }
-    //转化方法1
-    Texture2D FromImage9(Texture image)
+    //转化方法
+    Texture2D ToTexture2D(Texture image)
     {
         if (image == null)
             return null;
@@ -111,9 +111,9 @@ public class HTTPModule : MonoBehaviour {
     public void testchat()
     {
 
-        PersonIdRequest m = new PersonIdRequest();
-        m.PersonId = text.text;
-        StartCoroutine(ApiClient2.GetInstance().ReadRequest(Code.Code21, m, new PayloadHandler(RecvPostMsg), string.Empty));
+        PersonIdRequest request = new PersonIdRequest();
+        request.PersonId = text.text;
+        StartCoroutine(ApiClient2.GetInstance().ReadRequest(Code.Code21, request, RecvPostMsg, string.Empty));
 
     }
 
@@ -123,11 +123,11 @@ public class HTTPModule : MonoBehaviour {
         if (ret["ret"].AsInt == 0)
         {
 
-            string errorMsg = (string)ret["data"]["answer"];
+            string answer = ret["data"]["answer"];
 
-            Debug.Log("RecvPostMsgOK:" + errorMsg);
+            Debug.Log("RecvPostMsgOK:" + answer);
 
-            ResText.text += errorMsg + "\n";
+            ResText.text += answer + "\n";
 
         }
         else
