@@ -90,7 +90,7 @@ public static partial class Scene
         Child(Add<ScrollRect>(draw, "Scroll View").gameObject, "LeftContent");
 
         GameObject home = Prefab<UIHome>("UIHome");
-        home.GetComponent<UIHome>().windowData.Connection = BackMode.Kind1;
+        home.GetComponent<UIHome>().windowData.BackMode = BackMode.HideOther;
         foreach (string btn in new[] { "UIHome_MsgBtn", "UIHome_Refresh", "UIHome_Run", "UIHome_Stop" })
         {
             Add<Button>(home, btn);

@@ -35,15 +35,14 @@ namespace PriveRia
         public override void InitWindowData()
         {
             base.InitWindowData();
-            windowData.ConfigData = WindowLayer.Tier2;
-            windowData.Connection = BackMode.Kind0;
-            windowData.Buffer = RecycleMode.Choice2;
+            windowData.Layer = WindowLayer.PopUp;
+            windowData.BackMode = BackMode.DoNothing;
+            windowData.RecycleMode = RecycleMode.Choice2;
         }
 
         public override void OnUIHide()
         {
-            WindowId windowID = WindowId.Phase1;
-            UIManager.GetInstance().HideWindow(windowID, null);
+            UIManager.GetInstance().HideWindow(WindowId.MessageBox, null);
         }
 
         public override void ShowWindow()
@@ -64,7 +63,7 @@ namespace PriveRia
 
         public override void InitWindowOnAwake()
         {
-            WindowIdValue = WindowId.Phase1;
+            WindowIdValue = WindowId.MessageBox;
             InitWindowData();
             base.InitWindowOnAwake();
             instance = this;

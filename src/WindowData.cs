@@ -3,8 +3,8 @@ using UnityEngine;
 using PriveRia;
 
 public class WindowData {
-    public bool IsConnected;
-    public WindowLayer ConfigData;
-    public BackMode Connection;
-    public RecycleMode Buffer;
+    public bool ClearsBackSequence;
+    public WindowLayer Layer;
+    public BackMode BackMode;
+    public RecycleMode RecycleMode;
 }

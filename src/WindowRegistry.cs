@@ -4,13 +4,13 @@ using System.Collections.Generic;
 public class WindowRegistry {
     public static Dictionary<WindowId, string> WindowPrefabNames =
         new Dictionary<WindowId, string> {
-            {WindowId.Phase1, "UIMessageBox"}
-            ,{WindowId.Phase2, "UIHome"}
-            ,{WindowId.Phase3, "UIDraw"}
-            ,{WindowId.Phase4, "UISetup"}
-            ,{WindowId.Phase5, "UIPolicy"}
+            {WindowId.MessageBox, "UIMessageBox"}
+            ,{WindowId.Home, "UIHome"}
+            ,{WindowId.Draw, "UIDraw"}
+            ,{WindowId.Setup, "UISetup"}
+            ,{WindowId.Policy, "UIPolicy"}
             ,
-            {WindowId.Phase6, "UIBuff"}
+            {WindowId.Buff, "UIBuff"}
 
         };
     // 资源路径

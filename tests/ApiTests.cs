@@ -9,7 +9,7 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-// ApiClient2's request forms against the backend and AI stand-ins (issue 10).
+// ApiClient2's request forms against the backend and AI stand-ins.
 public class ApiTests : IDisposable
 {
     public class Upload { public string name = "arm"; public byte[] photo = { 1, 2, 0, 255, 13 }; }

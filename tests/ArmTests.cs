@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 4: write a character with the arm, through the example's scene.
+// Write a character with the arm, through the example's scene.
 public class ArmTests
 {
     const string LedOn = "FA-AF-00-04-01-00-00-00-05-ED", LedOff = "FA-AF-00-04-00-00-00-00-04-ED";

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 6: finding and connecting the arm, and the SensorTag demo, through the example's scene.
+// Finding and connecting the arm, and the SensorTag demo, through the example's scene.
 public class BluetoothTests
 {
     const string Arm = "00:15:83:00:86:01", Tag = "F0:F0:00:00:00:01", TagData = "F000AA01-0451-4000-B000-000000000000";

@@ -9,7 +9,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5: the drawings library, G-code files, hand drawing and saved lines, through the example's scene.
+// The drawings library, G-code files, hand drawing and saved lines, through the example's scene.
 public class LibraryTests
 {
     static DrawLine Arm { get { return GameObject.Find("Arm1").GetComponent<DrawLine>(); } }

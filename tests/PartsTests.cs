@@ -7,7 +7,7 @@ using PriveRia;
 using UnityEngine;
 using Xunit;
 
-// Settings, records and helpers (issue 11).
+// Settings, records and helpers.
 public class PartsTests
 {
     static GameMonoHelper Runner { get { return GameMonoHelper.GetInstance(); } }

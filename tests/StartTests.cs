@@ -8,7 +8,7 @@ public class StartTests
     public void UIDrawIsShownAfterTheFirstFrames()
     {
         Harness.Start();
-        Assert.True(UIManager.GetInstance().IsWindowsShow(WindowId.Phase3));
+        Assert.True(UIManager.GetInstance().IsWindowsShow(WindowId.Draw));
         Assert.NotNull(GameObject.Find("UIDraw(Clone)"));
     }
 

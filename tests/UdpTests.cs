@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9: the UDP server on the example's network object, with a real UDP client on 127.0.0.1 (server port 7759 as the code has it).
+// The UDP server on the example's network object, with a real UDP client on 127.0.0.1 (server port 7759 as the code has it).
 public class UdpTests
 {
     static readonly IPEndPoint Server = new IPEndPoint(IPAddress.Loopback, 7759);

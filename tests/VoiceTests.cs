@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 8: the spoken command, speech output and the text chat, against the AI stand-in.
+// The spoken command, speech output and the text chat, against the AI stand-in.
 public class VoiceTests
 {
     static voice Voice { get { return GameObject.Find("GameManager").GetComponent<voice>(); } }

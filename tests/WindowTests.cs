@@ -24,16 +24,16 @@ public class WindowTests
     public void WindowsOpenUnderTheirLayerRootAndReopenWithoutASecondInstance()
     {
         SecondStart();
-        UIBaseWindow setup = Manager.ShowWindow(WindowId.Phase4);
+        UIBaseWindow setup = Manager.ShowWindow(WindowId.Setup);
         Assert.Same(Manager.UINormalWindowRoot, setup.transform.parent);
-        Assert.True(Manager.IsWindowsShow(WindowId.Phase4));
+        Assert.True(Manager.IsWindowsShow(WindowId.Setup));
         Assert.Same(setup, Manager.GetCurWindows());
 
-        Manager.HideWindow(WindowId.Phase4);
-        Assert.False(Manager.IsWindowsShow(WindowId.Phase4));
+        Manager.HideWindow(WindowId.Setup);
+        Assert.False(Manager.IsWindowsShow(WindowId.Setup));
         Assert.Null(GameObject.Find("UISetup(Clone)"));
 
-        Assert.Same(setup, Manager.ShowWindow(WindowId.Phase4));
+        Assert.Same(setup, Manager.ShowWindow(WindowId.Setup));
         Assert.Equal(1, Manager.UINormalWindowRoot.childCount - 1);
 
         Manager.ShowMessageBox("x");
@@ -47,14 +47,14 @@ public class WindowTests
     {
         SecondStart();
         UIBaseWindow draw = Manager.GetCurWindows();
-        Resources.Load<GameObject>("UIPrefab/UISetup").GetComponent<UIBaseWindow>().windowData.Connection = BackMode.Kind1;
+        Resources.Load<GameObject>("UIPrefab/UISetup").GetComponent<UIBaseWindow>().windowData.BackMode = BackMode.HideOther;
 
-        Manager.ShowWindow(WindowId.Phase4);
-        Assert.False(Manager.IsWindowsShow(WindowId.Phase3));
+        Manager.ShowWindow(WindowId.Setup);
+        Assert.False(Manager.IsWindowsShow(WindowId.Draw));
 
         Assert.True(Manager.ReturnWindow());
-        Assert.False(Manager.IsWindowsShow(WindowId.Phase4));
-        Assert.True(Manager.IsWindowsShow(WindowId.Phase3));
+        Assert.False(Manager.IsWindowsShow(WindowId.Setup));
+        Assert.True(Manager.IsWindowsShow(WindowId.Draw));
         Assert.Same(draw, Manager.GetCurWindows());
         Assert.False(Manager.ReturnWindow());
     }
@@ -65,7 +65,7 @@ public class WindowTests
         SecondStart();
         Manager.ShowMessageBox("one");
         Program.Command("click Btns_CenterBtn");
-        Assert.False(Manager.IsWindowsShow(WindowId.Phase1));
+        Assert.False(Manager.IsWindowsShow(WindowId.MessageBox));
 
         string clicked = null;
         Manager.ShowMessageBox("named", "好", go => clicked = go.name);
@@ -81,7 +81,7 @@ public class WindowTests
         Program.Command("click Btns_RightBtn");
         Assert.Equal("Btns_RightBtn", clicked);
         Program.Command("click Btns_Close");
-        Assert.False(Manager.IsWindowsShow(WindowId.Phase1));
+        Assert.False(Manager.IsWindowsShow(WindowId.MessageBox));
     }
 
     [Fact]
@@ -94,20 +94,20 @@ public class WindowTests
         Program.Command("click UIHome_Save");
         Assert.Equal("保存成功！请在自定义库中查看。", Text("Message"));
         Program.Command("click UIHome_Setup");
-        Assert.True(Manager.IsWindowsShow(WindowId.Phase4));
+        Assert.True(Manager.IsWindowsShow(WindowId.Setup));
     }
 
     [Fact]
     public void FirstRunOpensThePolicyOnce()
     {
         string data = Harness.Start();
-        Assert.True(Manager.IsWindowsShow(WindowId.Phase5));
+        Assert.True(Manager.IsWindowsShow(WindowId.Policy));
         Assert.Equal(1, PlayerPrefs.GetInt("firstrun"));
         Assert.Equal(1f, PlayerPrefs.GetFloat("speed"));
 
         Harness.Start(data);
-        Assert.False(Manager.IsWindowsShow(WindowId.Phase5));
-        Assert.True(Manager.IsWindowsShow(WindowId.Phase3));
+        Assert.False(Manager.IsWindowsShow(WindowId.Policy));
+        Assert.True(Manager.IsWindowsShow(WindowId.Draw));
     }
 
     [Fact]
@@ -137,13 +137,13 @@ public class WindowTests
         Manager.ShowMessageBox("open");
         Program.Command("key Escape");
         Engine.Step();
-        Assert.False(Manager.IsWindowsShow(WindowId.Phase1));
+        Assert.False(Manager.IsWindowsShow(WindowId.MessageBox));
 
         Program.Command("key Escape");
         Engine.Step();
         Assert.Equal("您确定退出程序么?", Text("Message"));
         Program.Command("click Btns_RightBtn");
-        Assert.False(Manager.IsWindowsShow(WindowId.Phase1));
+        Assert.False(Manager.IsWindowsShow(WindowId.MessageBox));
         Assert.False(Engine.QuitRequested);
 
         Program.Command("key Escape");
@@ -157,7 +157,7 @@ public class WindowTests
     {
         SecondStart();
         Manager.ShowMessageBox("x");
-        UIBaseWindow box = Manager.GetGameWindow(WindowId.Phase1);
+        UIBaseWindow box = Manager.GetGameWindow(WindowId.MessageBox);
         bool called = false;
         Manager.CloseMessageBox(() => called = true);
         Assert.True(box.IsHidden);

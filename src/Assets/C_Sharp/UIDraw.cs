@@ -307,7 +307,7 @@ public class UIDraw : UIBaseWindow
                 UIManager.GetInstance().ShowMessageBox("示例工作室出品\n\n联系方式：contact@studio.example");
                 break;
             case "UIHome_Setup":
-                UIManager.GetInstance().ShowWindow(WindowId.Phase4);
+                UIManager.GetInstance().ShowWindow(WindowId.Setup);
                 break;
             case "UIHome_Run":
                 GameObject.Find("ArmObject").SendMessage("DoRun");
@@ -370,7 +370,7 @@ public class UIDraw : UIBaseWindow
 
         if (PlayerPrefs.GetInt("firstrun") == 0)
         {
-            UIManager.GetInstance().ShowWindow(WindowId.Phase5);
+            UIManager.GetInstance().ShowWindow(WindowId.Policy);
             PlayerPrefs.SetInt("firstrun", 1);
             PlayerPrefs.SetFloat("speed", 1.0f);
         }
@@ -409,7 +409,7 @@ public class UIDraw : UIBaseWindow
         if (msg)
         {
             //跳转窗口，被跳转的是根窗口
-            UIManager.GetInstance().HideWindow(WindowId.Phase1);
+            UIManager.GetInstance().HideWindow(WindowId.MessageBox);
         }
         else
         {

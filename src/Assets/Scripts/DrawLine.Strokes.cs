@@ -500,7 +500,7 @@ public partial class DrawLine : MonoBehaviour
         }
 
         drawPoint.y = 1877;
-        if (UIManager.GetInstance().IsWindowsShow(WindowId.Phase1) == false && UIManager.GetInstance().IsWindowsShow(WindowId.Phase1) == false
+        if (UIManager.GetInstance().IsWindowsShow(WindowId.MessageBox) == false && UIManager.GetInstance().IsWindowsShow(WindowId.MessageBox) == false
             && drawPoint.z > 679.0f && drawPoint.z < 1340 && drawPoint.x > 957.0f && drawPoint.x < 1775.0f)
         {
 

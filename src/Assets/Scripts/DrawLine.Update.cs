@@ -21,8 +21,8 @@ public partial class DrawLine : MonoBehaviour {
 
 		v3.y = 0;
 
-		if (PriveRia.UIManager.GetInstance().IsWindowsShow(WindowId.Phase1) == false
-			&& PriveRia.UIManager.GetInstance().IsWindowsShow(WindowId.Phase4) == false
+		if (PriveRia.UIManager.GetInstance().IsWindowsShow(WindowId.MessageBox) == false
+			&& PriveRia.UIManager.GetInstance().IsWindowsShow(WindowId.Setup) == false
 			&& v3.z > 1.8 && v3.z < 3 && v3.x > -1f && v3.x < 1f
 		) {
 			if (Input.GetMouseButtonDown(0)) {    

@@ -40,7 +40,7 @@ public class UIHome : UIBaseWindow
         {
             string name = WindowRegistry.PrefabRootPath + "ServoItem";
             GameObject ui_prefab = Resources.Load<GameObject>(name);
-            var ui_object = Instantiate(ui_prefab, Vector3.zero, Quaternion.identity) as GameObject;
+            var ui_object = Instantiate(ui_prefab, Vector3.zero, Quaternion.identity);
             ServoItem item = ui_object.GetComponent<ServoItem>();
             item.SetID(i + 1);
             item.SetTime(recordParser.GetValueAt28(0), recordParser.GetStatusBytesAt29(0));
@@ -71,7 +71,7 @@ public class UIHome : UIBaseWindow
     {
         if (GameObject.Find("UIMessageBox(Clone)"))
         {
-            UIManager.GetInstance().HideWindow(WindowId.Phase1, null);
+            UIManager.GetInstance().HideWindow(WindowId.MessageBox, null);
         }
         else
         {
@@ -87,9 +87,9 @@ public class UIHome : UIBaseWindow
         }
     }
 
-    private void SetUiControl(int ida)
+    private void SetUiControl(int toggleIndex)
     {
-        if (ida == 1)
+        if (toggleIndex == 1)
         {
             Uicontrol = true;
         }
@@ -151,13 +151,13 @@ public class UIHome : UIBaseWindow
             onPlayAction = false;
             return;
         }
-        UsbCom rfduino = GameObject.Find("GameManager").GetComponent<UsbCom>();
+        UsbCom usbCom = GameObject.Find("GameManager").GetComponent<UsbCom>();
         for (int i = 0; i < servoIds.Length; i++)
         {
             System.Threading.Thread.Sleep(ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servodelay"));
         }
         byte[] buffer = recordParser.GetStatusBytesAt29(loadNum);
-        int delay = (((int)(buffer[1])) | ((int)(buffer[0])) << 8);
+        int delay = (buffer[1] | buffer[0] << 8);
         print("动作： " + loadNum + "/" + (recordParser.GetRecords().Count - 1) + " ; " + delay * 20);
         loadNum++;
         base.Invoke("DoAction", (delay * 20 + 10) / 1000.0f);
@@ -172,7 +172,7 @@ public class UIHome : UIBaseWindow
 
     private void CheckSerial()
     {
-        UsbCom rfduino = GameObject.Find("GameManager").GetComponent<UsbCom>();
+        UsbCom usbCom = GameObject.Find("GameManager").GetComponent<UsbCom>();
     }
 
     private void OnEnable()
@@ -220,9 +220,9 @@ public class UIHome : UIBaseWindow
         }
     }
 
-    private void OnButtonClick(GameObject a)
+    private void OnButtonClick(GameObject button)
     {
-        switch (a.name)
+        switch (button.name)
         {
             case "UIHome_MsgBtn":
                 CheckSerial();

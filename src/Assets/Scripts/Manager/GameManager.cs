@@ -9,7 +9,7 @@ public class GameManager : MonoBehaviour
 
     #region 点击事件
 
-    private static void HideConfirmBox(GameObject go)
+    private static void OnQuitConfirmed(GameObject go)
     {
         Debug.Log("Message Box click YES.");
 
@@ -17,7 +17,7 @@ public class GameManager : MonoBehaviour
         Application.Quit();
     }
 
-    private static void HideConfirmBoxNO(GameObject go)
+    private static void OnQuitCancelled(GameObject go)
     {
         Debug.Log("Message Box click NO.");
 
@@ -28,7 +28,7 @@ public class GameManager : MonoBehaviour
 
     void Start()
     {
-        UIManager.GetInstance().ShowWindow(WindowId.Phase3, null);
+        UIManager.GetInstance().ShowWindow(WindowId.Draw, null);
         NetworkInterface[] allNetworkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
         foreach (NetworkInterface networkInterface in allNetworkInterfaces)
         {
@@ -90,20 +90,20 @@ public class GameManager : MonoBehaviour
             Debug.Log(UIBaseWindow.myLastWindowID);
             if (GameObject.Find("UIMessageBox(Clone)"))
             {
-                UIManager.GetInstance().HideWindow(WindowId.Phase1, null);
+                UIManager.GetInstance().HideWindow(WindowId.MessageBox, null);
                 return;
             }
             if (curWindow.name == "UISideLine(Clone)")
             {
-                var ccc = GameObject.Find("UISideLine(Clone)");
+                var sideLine = GameObject.Find("UISideLine(Clone)");
                 if (GameObject.Find("UIMessageBox(Clone)"))
                 {
-                    UIManager.GetInstance().HideWindow(WindowId.Phase1, null);
+                    UIManager.GetInstance().HideWindow(WindowId.MessageBox, null);
                     return;
                 }
-                if (ccc == null)
+                if (sideLine == null)
                 {
-                    UIManager.GetInstance().ShowMessageBox("您确定退出程序么?", "确定", HideConfirmBox, "取消", HideConfirmBoxNO);
+                    UIManager.GetInstance().ShowMessageBox("您确定退出程序么?", "确定", OnQuitConfirmed, "取消", OnQuitCancelled);
                 }
                 else
                 {

@@ -73,13 +73,13 @@ namespace PriveRia
 
 		protected override void RegisterWindowTypes()
 		{
-			m_managedWindowCount = 0;
-			AddWindowInControl(WindowId.Phase1);
-			AddWindowInControl(WindowId.Phase2);
-			AddWindowInControl(WindowId.Phase3);
-			AddWindowInControl(WindowId.Phase4);
-			AddWindowInControl(WindowId.Phase5);
-			AddWindowInControl(WindowId.Phase6);
+			m_managedWindowMask = 0;
+			AddWindowInControl(WindowId.MessageBox);
+			AddWindowInControl(WindowId.Home);
+			AddWindowInControl(WindowId.Draw);
+			AddWindowInControl(WindowId.Setup);
+			AddWindowInControl(WindowId.Policy);
+			AddWindowInControl(WindowId.Buff);
 		}
 
 		public override void ClearAllWindow()
@@ -93,7 +93,7 @@ namespace PriveRia
 			if(win != null)
 			{
 				OnShowUIWindow(win,euiWindow);
-				if(win.windowData.IsConnected)
+				if(win.windowData.ClearsBackSequence)
 				{
 					ClearBackSequence();
 				}
@@ -109,7 +109,7 @@ namespace PriveRia
 
 		public void ShowUIBuff(string msg)
 		{
-			UIBaseWindow wind = LoadWindowCore(WindowId.Phase6);
+			UIBaseWindow wind = LoadWindowCore(WindowId.Buff);
 			if (wind != null)
 			{
 				Debug.Log("ShowUIBuff+++");
@@ -120,45 +120,45 @@ namespace PriveRia
 
 		public void ShowMessageBox(string msg, string leftBtnName, UIEventListener.ButtonCallback leftBtnFunc, string rightBtnName, UIEventListener.ButtonCallback rightBtnFunc)
 		{
-			UIBaseWindow wind = LoadWindowCore (WindowId.Phase1);
+			UIBaseWindow wind = LoadWindowCore (WindowId.MessageBox);
 			if (wind != null) {
 				UIMessageBox msg_win = (UIMessageBox)wind;
-				((UIMessageBox)wind).ResetWindow ();
+				msg_win.ResetWindow ();
 				msg_win.SetMsg (msg);
 				msg_win.SetRightBtnCallBack(rightBtnName, rightBtnFunc);
 				msg_win.SetLeftBtnCallBack (leftBtnName, leftBtnFunc);
-				OnShowUIWindow (wind,WindowId.Phase1);
+				OnShowUIWindow (wind,WindowId.MessageBox);
 			}
 		}
 
         public void ShowMessageBox(string msg, string btnName, UIEventListener.ButtonCallback btnFunc)
         {
-            UIBaseWindow wind = LoadWindowCore(WindowId.Phase1);
+            UIBaseWindow wind = LoadWindowCore(WindowId.MessageBox);
             if (wind != null)
             {
                 UIMessageBox msg_win = (UIMessageBox)wind;
-                ((UIMessageBox)wind).ResetWindow();
+                msg_win.ResetWindow();
                 msg_win.SetMsg(msg);
                 msg_win.SetCenterBtnCallBack(btnName, btnFunc);
-                OnShowUIWindow(wind,WindowId.Phase1);
+                OnShowUIWindow(wind,WindowId.MessageBox);
             }
         }
 
         public void ShowMessageBox(string msg)
         {
-            UIBaseWindow wind = LoadWindowCore(WindowId.Phase1);
+            UIBaseWindow wind = LoadWindowCore(WindowId.MessageBox);
             if (wind != null)
             {
                 ((UIMessageBox)wind).SetMsg(msg);
                 ((UIMessageBox)wind).ResetWindow();
                 ((UIMessageBox)wind).DefCenterBtn();
-                OnShowUIWindow(wind, WindowId.Phase1);
+                OnShowUIWindow(wind, WindowId.MessageBox);
             }
         }
 
         public void CloseMessageBox(Action callback = null)
         {
-            HideWindow(WindowId.Phase1, callback);
+            HideWindow(WindowId.MessageBox, callback);
         }
 
         public void RefreshBackSequenceData(UIBaseWindow curWindow)
@@ -169,7 +169,7 @@ namespace PriveRia
 				bool needHideCurrentNormalWindow = true;
 				if(m_currentShownNormalWindow != null)
 				{
-					if(m_currentShownNormalWindow.windowData.Connection == BackMode.Kind3)
+					if(m_currentShownNormalWindow.windowData.BackMode == BackMode.NoNeedBack)
 					{
 						needHideCurrentNormalWindow = false;
 						HideWindow(m_currentShownNormalWindow.WindowIdentifier);
@@ -179,14 +179,14 @@ namespace PriveRia
 				if(m_allShownWindows.Count > 0 && needHideCurrentNormalWindow)
 				{
 					List<WindowId> needClearKeyList = null;
-					List<WindowId> wlist = new List<WindowId>();
+					List<WindowId> windowHistory = new List<WindowId>();
 					List<UIBaseWindow> leftNormalWindowList = new List<UIBaseWindow>();
-					BackSequenceEntry wd = new BackSequenceEntry();
+					BackSequenceEntry backData = new BackSequenceEntry();
 					foreach(KeyValuePair<WindowId, UIBaseWindow> kvp in m_allShownWindows)
 					{
 						bool needClear = true;
-						if(winData.Connection == BackMode.Kind2 ||
-						   kvp.Value.windowData.ConfigData == WindowLayer.Tier1) 
+						if(winData.BackMode == BackMode.NeedBack ||
+						   kvp.Value.windowData.Layer == WindowLayer.Fixed) 
 						{
 							needClear = false;
 						}
@@ -215,15 +215,15 @@ namespace PriveRia
 						for(int i = 0; i < leftNormalWindowList.Count; i++) 
 						{
 							WindowId winId = leftNormalWindowList[i].WindowIdentifier;
-							wlist.Add(winId);
+							windowHistory.Add(winId);
 						}
-						wd.CurrentWindow = curWindow;
-						wd.WindowHistory = wlist;
-						m_backSequenceData.Push(wd);
+						backData.CurrentWindow = curWindow;
+						backData.WindowHistory = windowHistory;
+						m_backSequenceData.Push(backData);
 					}
 				}
 			}
-			else if(winData.Connection == BackMode.Kind3)
+			else if(winData.BackMode == BackMode.NoNeedBack)
 			{
 				HideAllShownWindow(true);
 			}
@@ -236,19 +236,19 @@ namespace PriveRia
 			WindowData winData = curWindow.windowData;
 			if(curWindow.IsOpenState && m_backSequenceData.Count > 0)
 			{
-				BackSequenceEntry wd = m_backSequenceData.Peek();
-				if(wd.CurrentWindow != null)
+				BackSequenceEntry backData = m_backSequenceData.Peek();
+				if(backData.CurrentWindow != null)
 				{
-					if(wd.CurrentWindow.WindowIdentifier != curWindow.WindowIdentifier)
+					if(backData.CurrentWindow.WindowIdentifier != curWindow.WindowIdentifier)
 					{
 						m_backSequenceData.Clear();
 					}
-					else if(winData.Connection == BackMode.Kind2 && wd.WindowHistory != null)
+					else if(winData.BackMode == BackMode.NeedBack && backData.WindowHistory != null)
 					{
-						for(int i = 0; i < wd.WindowHistory.Count; i++)
+						for(int i = 0; i < backData.WindowHistory.Count; i++)
 						{
-							WindowId needShowWindow = wd.WindowHistory[i];
-							if (i == wd.WindowHistory.Count - 1) 
+							WindowId needShowWindow = backData.WindowHistory[i];
+							if (i == backData.WindowHistory.Count - 1) 
 							{
 								Debug.Log ("change currentShownNormalWindow : " + needShowWindow);
 								m_lastShownNormalWindow = m_currentShownNormalWindow;
@@ -274,7 +274,7 @@ namespace PriveRia
 
 		void SetBackModule(UIBaseWindow curWindow)
 		{
-			RecycleMode mode = curWindow.windowData.Buffer;
+			RecycleMode mode = curWindow.windowData.RecycleMode;
 			if(mode == default(RecycleMode))
 			{
 				return;
@@ -288,7 +288,7 @@ namespace PriveRia
 				Debug.Log("UIManager has no control power of " + euiWindow.ToString());
 				return null;
 			}
-			if(m_allShownWindows.ContainsKey(euiWindow) && !euiWindow.Equals(WindowId.Phase6))
+			if(m_allShownWindows.ContainsKey(euiWindow) && !euiWindow.Equals(WindowId.Buff))
 			{
 				return null;
 			}
@@ -300,25 +300,25 @@ namespace PriveRia
 				if (WindowRegistry.WindowPrefabNames.ContainsKey(euiWindow))
 				{
 					string windPath = WindowRegistry.PrefabRootPath + WindowRegistry.WindowPrefabNames[euiWindow];
-					GameObject window_prefab = Resources.Load<GameObject>(windPath) as GameObject;
+					GameObject window_prefab = Resources.Load<GameObject>(windPath);
 					if (window_prefab != null)
 					{
-						GameObject window = Instantiate(window_prefab) as GameObject;
+						GameObject window = Instantiate(window_prefab);
 						uiWind = window.GetComponent<UIBaseWindow>();
 						uiWind.WindowIdentifier = euiWindow;
 						if (uiWind != null)
 						{
-							Transform UIRoot = null;
+							Transform parentRoot = null;
 							if (uiWind.name == "UIBuff(Clone)")
                             {
                                 Debug.Log("ReadyToShowBaseWindow");
-                                UIRoot = GetTargetRoot(WindowLayer.Tier1);
+                                parentRoot = GetTargetRoot(WindowLayer.Fixed);
 							}
 							else
 							{
-                                UIRoot = GetTargetRoot(uiWind.windowData.ConfigData);
+                                parentRoot = GetTargetRoot(uiWind.windowData.Layer);
                             }
-							LayoutHelper.AttachChildResetAndSyncLayerRecursive(UIRoot, uiWind.gameObject.transform);
+							LayoutHelper.AttachChildResetAndSyncLayerRecursive(parentRoot, uiWind.gameObject.transform);
 							m_gameWindowList[euiWindow] = uiWind;
 						}
 					}
@@ -356,15 +356,15 @@ namespace PriveRia
 
         public Transform GetTargetRoot(WindowLayer level)
 		{
-			if(level == WindowLayer.Tier1)
+			if(level == WindowLayer.Fixed)
 			{
 				return UIFixedWidowRoot;
 			}
-			else if(level == WindowLayer.Tier0)
+			else if(level == WindowLayer.Normal)
 			{
 				return UINormalWindowRoot;
 			}
-			else if(level == WindowLayer.Tier2)
+			else if(level == WindowLayer.PopUp)
 			{
 				return UIPopUpWindowRoot;
 			}

@@ -9,7 +9,7 @@ namespace PriveRia
 		public static WindowId lastWindowID;
 
 		protected bool m_isInitialized = false;
-		protected int m_managedWindowCount = 0;
+		protected int m_managedWindowMask = 0;
 		protected Dictionary<WindowId, UIBaseWindow> m_gameWindowList;
 		protected Dictionary<WindowId, UIBaseWindow> m_allShownWindows;
 		protected Stack<BackSequenceEntry> m_backSequenceData;
@@ -82,12 +82,12 @@ namespace PriveRia
 
 		protected void AddWindowInControl(WindowId euiWindow)
 		{
-			m_managedWindowCount |= 1 << (int)euiWindow;
+			m_managedWindowMask |= 1 << (int)euiWindow;
 		}
 
 		protected bool IsUIInCharge(WindowId euiWindow)
 		{
-			return (m_managedWindowCount & (1 << (int)euiWindow)) != 0;
+			return (m_managedWindowMask & (1 << (int)euiWindow)) != 0;
 		}
 
 		public void ClearBackSequence()
@@ -141,7 +141,7 @@ namespace PriveRia
 			List<WindowId> removedKey = new List<WindowId>();
 			foreach(KeyValuePair<WindowId, UIBaseWindow> kvp in m_allShownWindows)
 			{
-				if(!includeFixed && kvp.Value.windowData.ConfigData == WindowLayer.Tier1)
+				if(!includeFixed && kvp.Value.windowData.Layer == WindowLayer.Fixed)
 				{
 					continue;
 				}
@@ -170,7 +170,7 @@ namespace PriveRia
 			baseWindow.ShowWindow();
 			m_allShownWindows[euiWindow] = baseWindow;
 			lastWindowID = euiWindow;
-			if(baseWindow.windowData.ConfigData == WindowLayer.Tier0)
+			if(baseWindow.windowData.Layer == WindowLayer.Normal)
 			{
 				m_lastShownNormalWindow = m_currentShownNormalWindow;
 				m_currentShownNormalWindow = baseWindow;

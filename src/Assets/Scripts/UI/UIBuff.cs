@@ -31,9 +31,8 @@ public class UIBuff : UIBaseWindow
 
     private IEnumerator DelayThenFade()
     {
-        UIBuff owner = this;
         yield return new WaitForSeconds(5f);
-        StartCoroutine(owner.FadeOut());
+        StartCoroutine(FadeOut());
     }
 
     private void InitComponents()
@@ -48,8 +47,8 @@ public class UIBuff : UIBaseWindow
         }
         textOriginalColor = powerPer.color;
         frameOriginalColor = frame.color;
-        ((Component)powerPer).gameObject.SetActive(value: false);
-        ((Component)frame).gameObject.SetActive(value: false);
+        powerPer.gameObject.SetActive(value: false);
+        frame.gameObject.SetActive(value: false);
     }
 
     public void SetMsg(string msg)
@@ -59,18 +58,18 @@ public class UIBuff : UIBaseWindow
             StopAllCoroutines();
             textColor.a = 0f;
             frameColor.a = 0f;
-            ((Graphic)powerPer).color = textColor;
-            ((Graphic)frame).color = frameColor;
+            powerPer.color = textColor;
+            frame.color = frameColor;
         }
         isIdle = false;
         textColor = textOriginalColor;
         frameColor = frameOriginalColor;
-        ((Graphic)powerPer).color = textColor;
-        ((Graphic)frame).color = frameColor;
-        Debug.Log((object)("CrossFade_Callbackcolor1" + textColor + "color2" + frameColor));
+        powerPer.color = textColor;
+        frame.color = frameColor;
+        Debug.Log("CrossFade_Callbackcolor1" + textColor + "color2" + frameColor);
         powerPer.text = msg;
-        ((Component)powerPer).gameObject.SetActive(value: true);
-        ((Component)frame).gameObject.SetActive(value: true);
+        powerPer.gameObject.SetActive(value: true);
+        frame.gameObject.SetActive(value: true);
         StartCoroutine(DelayThenFade());
     }
 
@@ -81,14 +80,13 @@ public class UIBuff : UIBaseWindow
 
     private IEnumerator FadeOut()
     {
-        UIBuff owner = this;
-        float remainingTime = owner.totalTime;
+        float remainingTime = totalTime;
         while (true)
         {
-            owner.textColor.a = owner.textOriginalColor.a / owner.totalTime * remainingTime;
-            owner.frameColor.a = owner.frameOriginalColor.a / owner.totalTime * remainingTime;
-            ((Graphic)owner.powerPer).color = owner.textColor;
-            ((Graphic)owner.frame).color = owner.frameColor;
+            textColor.a = textOriginalColor.a / totalTime * remainingTime;
+            frameColor.a = frameOriginalColor.a / totalTime * remainingTime;
+            powerPer.color = textColor;
+            frame.color = frameColor;
             remainingTime -= Time.deltaTime;
             if (!(remainingTime > 0f))
             {
@@ -96,8 +94,8 @@ public class UIBuff : UIBaseWindow
             }
             yield return new WaitForEndOfFrame();
         }
-        ((Component)owner.powerPer).gameObject.SetActive(value: false);
-        ((Component)owner.frame).gameObject.SetActive(value: false);
-        owner.isIdle = true;
+        powerPer.gameObject.SetActive(value: false);
+        frame.gameObject.SetActive(value: false);
+        isIdle = true;
     }
 }

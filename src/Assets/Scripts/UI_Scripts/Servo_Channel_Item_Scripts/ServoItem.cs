@@ -73,15 +73,15 @@ public class ServoItem : MonoBehaviour
     
     }
     //创建文件夹
-    public void CreatDir(string Path)
+    public void CreatDir(string path)
     {
         //Path即文件位置
-        DirectoryInfo dir1 = new DirectoryInfo(Path);
+        DirectoryInfo dir = new DirectoryInfo(path);
         // test dir exist
-        if (!dir1.Exists)
+        if (!dir.Exists)
         {
             //没有文件夹，创建
-            dir1.Create();
+            dir.Create();
         }
     }
 
@@ -92,10 +92,9 @@ public class ServoItem : MonoBehaviour
     {
         angleText.text = ((int)slider.value)+string.Empty;
 
-        PriveRia.UIBaseWindow tempUI = PriveRia.UIManager.GetInstance().GetGameWindow(WindowId.Phase2);
-        UIHome hoenUI = (UIHome)tempUI;
+        UIHome homeUI = (UIHome)PriveRia.UIManager.GetInstance().GetGameWindow(WindowId.Home);
         //是否播放时，拖动滑块了
-        if (!hoenUI.onPlayAction)
+        if (!homeUI.onPlayAction)
         {
             DoAction();
 
@@ -137,10 +136,10 @@ public class ServoItem : MonoBehaviour
     /// <summary>
     /// 直接将值写到label值显示框上
     /// </summary>
-    /// <param name="vau"></param>
-    public void SetAngle(int vau)
+    /// <param name="angle"></param>
+    public void SetAngle(int angle)
     {
-        slider.value = (float)vau;
+        slider.value = angle;
         DoAction();
     }
 
@@ -163,9 +162,9 @@ public class ServoItem : MonoBehaviour
         idText.text = id.ToString();
     }
 
-    public void SetDoAction(bool b)
+    public void SetDoAction(bool autoSlider)
     {
-        isAutoSlider = b;
+        isAutoSlider = autoSlider;
     }
 
     public void SetTime(int actionId, byte[] sendArr)

@@ -374,9 +374,9 @@ namespace PriveRia
 
         #region ClickEvent 点击类事件监听
 
-        public delegate void ButtonHandler2(GameObject go);
+        public delegate void ButtonHandler(GameObject go);
 
-        public Button BindButton(string childName, ButtonHandler2 callback)
+        public Button BindButton(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var button = target.GetComponent<Button>();
@@ -384,7 +384,7 @@ namespace PriveRia
             return button;
         }
 
-        public Button BtnOnClick(string childName, ButtonHandler2 callback)
+        public Button BtnOnClick(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var button = target.GetComponent<Button>();
@@ -392,7 +392,7 @@ namespace PriveRia
             return button;
         }
 
-        public Button BindButtonAction(string childName, ButtonHandler2 callback)
+        public Button BindButtonAction(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var button = target.GetComponent<Button>();
@@ -400,7 +400,7 @@ namespace PriveRia
             return button;
         }
 
-        public Button BindButtonClick(string childName, ButtonHandler2 callback)
+        public Button BindButtonClick(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var button = target.GetComponent<Button>();
@@ -408,7 +408,7 @@ namespace PriveRia
             return button;
         }
 
-        public Button BindButtonHandler(string childName, ButtonHandler2 callback)
+        public Button BindButtonHandler(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var button = target.GetComponent<Button>();
@@ -416,7 +416,7 @@ namespace PriveRia
             return button;
         }
 
-        public InputField BindInputFieldChanged(string childName, ButtonHandler2 callback)
+        public InputField BindInputFieldChanged(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var inputfield = target.GetComponent<InputField>();
@@ -424,7 +424,7 @@ namespace PriveRia
             return inputfield;
         }
 
-        public InputField BindInputFieldMessage(string childName, ButtonHandler2 callback)
+        public InputField BindInputFieldMessage(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var inputfield = target.GetComponent<InputField>();
@@ -434,7 +434,7 @@ namespace PriveRia
             return inputfield;
         }
 
-        public InputField BindInputField(string childName, ButtonHandler2 callback)
+        public InputField BindInputField(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var inputfield = target.GetComponent<InputField>();
@@ -442,7 +442,7 @@ namespace PriveRia
             return inputfield;
         }
 
-        public InputField BindInputFieldHandler(string childName, ButtonHandler2 callback)
+        public InputField BindInputFieldHandler(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var inputfield = target.GetComponent<InputField>();
@@ -450,7 +450,7 @@ namespace PriveRia
             return inputfield;
         }
 
-        public InputField InputOnChanged(string childName, ButtonHandler2 callback)
+        public InputField InputOnChanged(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var inputfield = target.GetComponent<InputField>();
@@ -458,7 +458,7 @@ namespace PriveRia
             return inputfield;
         }
 
-        public Toggle BindToggleGroup(string childName, ButtonHandler2 callback)
+        public Toggle BindToggleGroup(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var toggle = target.GetComponent<Toggle>();
@@ -476,7 +476,7 @@ namespace PriveRia
             return toggle;
         }
 
-        public Toggle BindToggleEvent(string childName, ButtonHandler2 callback)
+        public Toggle BindToggleEvent(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var toggle = target.GetComponent<Toggle>();
@@ -494,7 +494,7 @@ namespace PriveRia
             return toggle;
         }
 
-        public Toggle BindToggle(string childName, ButtonHandler2 callback)
+        public Toggle BindToggle(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var toggle = target.GetComponent<Toggle>();
@@ -512,7 +512,7 @@ namespace PriveRia
             return toggle;
         }
 
-        public Toggle BindToggleNotify(string childName, ButtonHandler2 callback)
+        public Toggle BindToggleNotify(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var toggle = target.GetComponent<Toggle>();
@@ -530,7 +530,7 @@ namespace PriveRia
             return toggle;
         }
 
-        public Toggle ToggleOnClick(string childName, ButtonHandler2 callback)
+        public Toggle ToggleOnClick(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var toggle = target.GetComponent<Toggle>();
@@ -548,7 +548,7 @@ namespace PriveRia
             return toggle;
         }
 
-        public Toggle BindToggleHandler(string childName, ButtonHandler2 callback)
+        public Toggle BindToggleHandler(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var toggle = target.GetComponent<Toggle>();
@@ -566,7 +566,7 @@ namespace PriveRia
             return toggle;
         }
 
-        public Slider BindSlider(string childName, ButtonHandler2 callback)
+        public Slider BindSlider(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var slider = target.GetComponent<Slider>();
@@ -574,7 +574,7 @@ namespace PriveRia
             return slider;
         }
 
-        public Slider SliderOnChanged(string childName, ButtonHandler2 callback)
+        public Slider SliderOnChanged(string childName, ButtonHandler callback)
         {
             GameObject target = LayoutHelper.FindComponentByName(gameObject, childName).gameObject;
             var slider = target.GetComponent<Slider>();
@@ -642,7 +642,7 @@ namespace PriveRia
             {
                 if (WindowIdValue == default(WindowId))
                 {
-                    Debug.LogError("window id is " + WindowId.Phase0);
+                    Debug.LogError("window id is " + WindowId.None);
                 }
 
                 return WindowIdValue;
@@ -659,7 +659,7 @@ namespace PriveRia
         {
             if (WindowIdValue == default(WindowId))
             {
-                Debug.LogError("speed" + WindowId.Phase0);
+                Debug.LogError("speed" + WindowId.None);
             }
 
             return WindowIdValue;
@@ -700,12 +700,12 @@ namespace PriveRia
 
         public bool IsPausedState()
         {
-            if (windowData.Connection == BackMode.Kind1)
+            if (windowData.BackMode == BackMode.HideOther)
             {
                 return true;
             }
 
-            if (windowData.Connection == BackMode.Kind5)
+            if (windowData.BackMode == BackMode.Kind5)
             {
                 return true;
             }
@@ -715,12 +715,12 @@ namespace PriveRia
 
         public bool IsSuspendedState()
         {
-            if (windowData.Connection == BackMode.Kind1)
+            if (windowData.BackMode == BackMode.HideOther)
             {
                 return true;
             }
 
-            if (windowData.Connection == BackMode.Kind3)
+            if (windowData.BackMode == BackMode.NoNeedBack)
             {
                 return true;
             }
@@ -730,17 +730,17 @@ namespace PriveRia
 
         public bool IsDialogState()
         {
-            if (windowData.ConfigData == WindowLayer.Tier4)
+            if (windowData.Layer == WindowLayer.Tier4)
             {
                 return true;
             }
 
-            if (windowData.ConfigData == WindowLayer.Tier0)
+            if (windowData.Layer == WindowLayer.Normal)
             {
                 return false;
             }
 
-            if (windowData.Connection == BackMode.Kind7)
+            if (windowData.BackMode == BackMode.Kind7)
             {
                 return true;
             }
@@ -750,17 +750,17 @@ namespace PriveRia
 
         public bool IsFullscreenMode()
         {
-            if (windowData.ConfigData == WindowLayer.Tier6)
+            if (windowData.Layer == WindowLayer.Tier6)
             {
                 return true;
             }
 
-            if (windowData.ConfigData == WindowLayer.Tier0)
+            if (windowData.Layer == WindowLayer.Normal)
             {
                 return false;
             }
 
-            if (windowData.Connection == BackMode.Kind3)
+            if (windowData.BackMode == BackMode.NoNeedBack)
             {
                 return true;
             }
@@ -770,12 +770,12 @@ namespace PriveRia
 
         public bool IsActiveOrReadyState()
         {
-            if (windowData.Connection == BackMode.Kind1)
+            if (windowData.BackMode == BackMode.HideOther)
             {
                 return true;
             }
 
-            if (windowData.Connection == BackMode.Kind7)
+            if (windowData.BackMode == BackMode.Kind7)
             {
                 return true;
             }
@@ -785,17 +785,17 @@ namespace PriveRia
 
         public bool IsLockedState()
         {
-            if (windowData.ConfigData == WindowLayer.Tier8)
+            if (windowData.Layer == WindowLayer.Tier8)
             {
                 return false;
             }
 
-            if (windowData.ConfigData == WindowLayer.Tier0)
+            if (windowData.Layer == WindowLayer.Normal)
             {
                 return false;
             }
 
-            if (windowData.Connection == BackMode.Kind8)
+            if (windowData.BackMode == BackMode.Kind8)
             {
                 return false;
             }
@@ -805,17 +805,17 @@ namespace PriveRia
 
         public bool IsPassiveState()
         {
-            if (windowData.ConfigData == WindowLayer.Tier6)
+            if (windowData.Layer == WindowLayer.Tier6)
             {
                 return false;
             }
 
-            if (windowData.ConfigData == WindowLayer.Tier0)
+            if (windowData.Layer == WindowLayer.Normal)
             {
                 return true;
             }
 
-            if (windowData.Connection == BackMode.Kind1)
+            if (windowData.BackMode == BackMode.HideOther)
             {
                 return false;
             }
@@ -825,17 +825,17 @@ namespace PriveRia
 
         public bool IsAlwaysVisible()
         {
-            if (windowData.ConfigData == WindowLayer.Tier8)
+            if (windowData.Layer == WindowLayer.Tier8)
             {
                 return true;
             }
 
-            if (windowData.ConfigData == WindowLayer.Tier0)
+            if (windowData.Layer == WindowLayer.Normal)
             {
                 return true;
             }
 
-            if (windowData.Connection == BackMode.Kind4)
+            if (windowData.BackMode == BackMode.Kind4)
             {
                 return true;
             }
@@ -845,17 +845,17 @@ namespace PriveRia
 
         public bool IsTransitionState()
         {
-            if (windowData.ConfigData == WindowLayer.Tier3)
+            if (windowData.Layer == WindowLayer.Tier3)
             {
                 return true;
             }
 
-            if (windowData.ConfigData == WindowLayer.Tier1)
+            if (windowData.Layer == WindowLayer.Fixed)
             {
                 return false;
             }
 
-            if (windowData.Connection == BackMode.Kind1)
+            if (windowData.BackMode == BackMode.HideOther)
             {
                 return true;
             }
@@ -867,17 +867,17 @@ namespace PriveRia
         {
             get
             {
-                if (windowData.ConfigData == WindowLayer.Tier2)
+                if (windowData.Layer == WindowLayer.PopUp)
                 {
                     return false;
                 }
 
-                if (windowData.ConfigData == WindowLayer.Tier1)
+                if (windowData.Layer == WindowLayer.Fixed)
                 {
                     return false;
                 }
 
-                if (windowData.Connection == BackMode.Kind3)
+                if (windowData.BackMode == BackMode.NoNeedBack)
                 {
                     return false;
                 }
@@ -888,12 +888,12 @@ namespace PriveRia
 
         public bool IsEnabledState()
         {
-            if (windowData.Connection == BackMode.Kind1)
+            if (windowData.BackMode == BackMode.HideOther)
             {
                 return false;
             }
 
-            if (windowData.Connection == BackMode.Kind8)
+            if (windowData.BackMode == BackMode.Kind8)
             {
                 return false;
             }
@@ -903,12 +903,12 @@ namespace PriveRia
 
         public bool IsStateAllowed()
         {
-            if (windowData.Connection == BackMode.Kind0)
+            if (windowData.BackMode == BackMode.DoNothing)
             {
                 return false;
             }
 
-            if (windowData.Connection == BackMode.Kind8)
+            if (windowData.BackMode == BackMode.Kind8)
             {
                 return false;
             }
@@ -918,12 +918,12 @@ namespace PriveRia
 
         public bool IsOpenOrClosed()
         {
-            if (windowData.Connection == BackMode.Kind1)
+            if (windowData.BackMode == BackMode.HideOther)
             {
                 return true;
             }
 
-            if (windowData.Connection == BackMode.Kind0)
+            if (windowData.BackMode == BackMode.DoNothing)
             {
                 return true;
             }
@@ -935,8 +935,8 @@ namespace PriveRia
         {
             get
             {
-                if (windowData.Connection == BackMode.Kind1 ||
-                    windowData.Connection == BackMode.Kind2)
+                if (windowData.BackMode == BackMode.HideOther ||
+                    windowData.BackMode == BackMode.NeedBack)
                 {
                     return true;
                 }
@@ -947,17 +947,17 @@ namespace PriveRia
 
         public bool IsModalMode()
         {
-            if (windowData.ConfigData == WindowLayer.Tier4)
+            if (windowData.Layer == WindowLayer.Tier4)
             {
                 return true;
             }
 
-            if (windowData.ConfigData == WindowLayer.Tier1)
+            if (windowData.Layer == WindowLayer.Fixed)
             {
                 return true;
             }
 
-            if (windowData.Connection == BackMode.Kind0)
+            if (windowData.BackMode == BackMode.DoNothing)
             {
                 return false;
             }

@@ -1,21 +1,21 @@
 // 窗口ID
 public enum WindowId
 {
-    Phase0,
-    Phase1,
-    Phase2,
-    Phase3,
-    Phase4,
-    Phase5,
-    Phase6,
+    None,
+    MessageBox,
+    Home,
+    Draw,
+    Setup,
+    Policy,
+    Buff,
 }
 
-// 窗口层级: Tier0 普通, Tier1 固定, Tier2 弹出
+// 窗口层级: Normal 普通, Fixed 固定, PopUp 弹出
 public enum WindowLayer
 {
-    Tier0,
-    Tier1,
-    Tier2,
+    Normal,
+    Fixed,
+    PopUp,
     Tier3,
     Tier4,
     Tier5,
@@ -27,10 +27,10 @@ public enum WindowLayer
 // 窗口显示/返回方式
 public enum BackMode
 {
-    Kind0,
-    Kind1,
-    Kind2,
-    Kind3,
+    DoNothing,
+    HideOther,
+    NeedBack,
+    NoNeedBack,
     Kind4,
     Kind5,
     Kind6,
