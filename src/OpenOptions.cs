@@ -2,7 +2,7 @@ using UnityEngine;
 using PriveRia;
 
 public class OpenOptions {
-    public bool IsBusy;
-    public bool HasError;
+    public bool ForceResetWindow;
+    public bool ForceClearBackSequence;
     public object Payload;
 }

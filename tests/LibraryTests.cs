@@ -32,7 +32,7 @@ public class LibraryTests
         Program.Command("toggle Toggle4");
         Engine.Run(0.1f);
         Assert.Equal(new[] { "小花" }, Items);
-        Assert.Equal(Priority.Level4, Field("drawMode"));
+        Assert.Equal(DrawMode.Level4, Field("drawMode"));
         EventSystem.Click(Content.GetChild(0).gameObject);
         Engine.Run(0.2f);
         Assert.Equal(new[] { 5, 2, 4 }, Lines.Select(l => l.positionCount));
@@ -148,7 +148,7 @@ public class LibraryTests
             CultureInfo.CurrentCulture = new CultureInfo(culture);
             new GameObject("Host").AddComponent<ArmManager>().StartCoroutine(loader.StartLoadTextAsync(Path.Combine(dir, "t.nc")));
             Engine.Run(0.1f);
-            Assert.True(loader.G0TextReady);
+            Assert.True(loader.GcodeReady);
         }
         finally { CultureInfo.CurrentCulture = was; }
         Assert.Equal(expected, string.Join("|", loader.GetVectorGroups().Select(g => g == null ? "null" : string.Join(";", g.Select(p => Xy(p.x) + "," + Xy(p.y))))));

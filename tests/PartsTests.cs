@@ -218,7 +218,7 @@ public class PartsTests
         Texture2D tex = new Texture2D(4, 4);
         item.SetID(42);
         item.SetName("永");
-        item.SetTexture1(tex);
+        item.SetTexture(tex);
         item.SaveFile(tex);
         Assert.Equal(42, item.GetID());
         Assert.Equal("42", item.idText.text);
@@ -272,7 +272,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void TransferPathsLoadsTheMediansFromAUrlAndNoneOnAnError()
+    public void LoadFromUrlLoadsTheMediansFromAUrlAndNoneOnAnError()
     {
         int port = Harness.FreePort();
         HttpListener server = StandInServers.Start("backend", port);
@@ -282,8 +282,8 @@ public class PartsTests
             PathLoader loader = new PathLoader();
             PathLoader failing = new PathLoader();
             int calls = 0;
-            Runner.StartCoroutine(loader.TransferPaths("http://127.0.0.1:" + port + "/data/云.json", () => calls++));
-            Runner.StartCoroutine(failing.TransferPaths(Harness.Nowhere, () => calls++));
+            Runner.StartCoroutine(loader.LoadFromUrl("http://127.0.0.1:" + port + "/data/云.json", () => calls++));
+            Runner.StartCoroutine(failing.LoadFromUrl(Harness.Nowhere, () => calls++));
             Engine.Run(0.1f);
             Assert.Equal(2, calls);
             Assert.Equal(4, loader.GetPaths().Count);

@@ -12,19 +12,19 @@ public class UIDraw : UIBaseWindow
     public GameObject scrollView2;
     public GameObject point;
     Text message;
-    Toggle Type1;
-    Toggle Type2;
+    Toggle Kind1Toggle;
+    Toggle HandDrawToggle;
     public InputField findHanzi;
-    List<string> Gcode;
+    List<string> GcodeIds;
 
-    int CurGcopde;
+    int CurGcode;
     int CurStep;
-    int OldKind;
+    int CurKind;
 
     int[] ServoIdx;
 
-    RecordFileParser func = new RecordFileParser();
-    TextSectionLoader MFN = new TextSectionLoader();
+    RecordFileParser recordParser = new RecordFileParser();
+    TextSectionLoader gcodeList = new TextSectionLoader();
 
     public bool onPlayAction;
     bool onRecever = true;
@@ -47,16 +47,16 @@ public class UIDraw : UIBaseWindow
         BtnOnClick("UIHome_MsgBtn", OnButtonClick);
 
 
-        GameObject bnt1 = LayoutHelper.FindComponentByName(this.gameObject, "UIHome_Speech").gameObject;
-        if (bnt1)
+        GameObject speechButton = LayoutHelper.FindComponentByName(this.gameObject, "UIHome_Speech").gameObject;
+        if (speechButton)
         {
-            Button button = bnt1.GetComponent<Button>();
-            UIEventListener pointbnt = button.gameObject.AddComponent<UIEventListener>();
-            pointbnt.onDown += (go) =>
+            Button button = speechButton.GetComponent<Button>();
+            UIEventListener listener = button.gameObject.AddComponent<UIEventListener>();
+            listener.onDown += (go) =>
             {
                 GameObject.Find("GameManager").GetComponent<voice>().StartRecord();
             };
-            pointbnt.onUp += (go) =>
+            listener.onUp += (go) =>
             {
                 GameObject.Find("GameManager").GetComponent<voice>().StopRecord();
             };
@@ -64,8 +64,8 @@ public class UIDraw : UIBaseWindow
         }
 
 
-        Type1 = ToggleOnClick("Toggle1", OnButtonClick);
-        Type2 = ToggleOnClick("Toggle2", OnButtonClick);
+        Kind1Toggle = ToggleOnClick("Toggle1", OnButtonClick);
+        HandDrawToggle = ToggleOnClick("Toggle2", OnButtonClick);
         ToggleOnClick("Toggle3", OnButtonClick);
         ToggleOnClick("Toggle4", OnButtonClick);
         ToggleOnClick("Toggle5", OnButtonClick);
@@ -96,16 +96,15 @@ public class UIDraw : UIBaseWindow
 
         message = GameObject.Find("ResText").GetComponent<Text>();
         scrollView = LayoutHelper.FindComponentByName(this.gameObject, "MainGird").gameObject;
-        string strbox = Application.streamingAssetsPath + "/gcodelist.txt";
-        StartCoroutine(MFN.StreamResourceTextG("gcodelist", LoadTabOK));       //初始化
+        StartCoroutine(gcodeList.StreamResourceTextG("gcodelist", LoadTabOK));       //初始化
      
         
         
 
         if (ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "uimode") == 0)
         {
-            Type1.isOn = false;
-            Type2.isOn = true;
+            Kind1Toggle.isOn = false;
+            HandDrawToggle.isOn = true;
         }
     }
 
@@ -122,32 +121,30 @@ public class UIDraw : UIBaseWindow
 
     void CreateGcodeList()
     {
-        if (Gcode != null)
+        if (GcodeIds != null)
         {
             int index = 0;
-            string strPrefabClothing = WindowRegistry.PrefabRootPath + "DrawItem" ;
+            string prefabPath = WindowRegistry.PrefabRootPath + "DrawItem" ;
             ScrollRect scrollRect = GameObject.Find("Scroll View").GetComponent<ScrollRect>();
             GameObject content = GameObject.Find("LeftContent");
-            GameObject prefabClothing = Resources.Load<GameObject>(strPrefabClothing);
+            GameObject prefab = Resources.Load<GameObject>(prefabPath);
             if ((scrollRect.verticalNormalizedPosition <= 0) || (content.transform.childCount < 1) )
             {
-                for (int i = CurGcopde; i < Gcode.Count; i++)
+                for (int i = CurGcode; i < GcodeIds.Count; i++)
                 {
-                    CurGcopde++;
-                    if (MFN.GetIntValueG(Gcode[i], "Kind") == OldKind)
+                    CurGcode++;
+                    if (gcodeList.GetIntValueG(GcodeIds[i], "Kind") == CurKind)
                     {
-                        GameObject ChildObj = GameObject.Instantiate(prefabClothing, Vector3.zero, Quaternion.identity);
+                        GameObject ChildObj = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity);
                         DrawItem item = ChildObj.GetComponent<DrawItem>();
-                        item.SetID(int.Parse(Gcode[i]));
-                        item.SetName(MFN.GetStringValueD(Gcode[i], "GameName"));
+                        item.SetID(int.Parse(GcodeIds[i]));
+                        item.SetName(gcodeList.GetStringValueD(GcodeIds[i], "GameName"));
                         ChildObj.transform.SetParent(content.transform);
                         ChildObj.transform.localScale = Vector3.one;
 
-                        UIEventListener.Get(ChildObj.gameObject).onClick = OnNews;
+                        UIEventListener.Get(ChildObj.gameObject).onClick = OnItemClick;
 
-                        int temp = index;
-                        index = temp + 1;
-                        if (temp > 20)
+                        if (index++ > 20)
                              break;
                     }
                 }
@@ -168,14 +165,14 @@ public class UIDraw : UIBaseWindow
         onPlayAction = true;
         for (int i = 0; i < ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servonum"); i++)
         {
-            string strPrefabClothing = WindowRegistry.PrefabRootPath + "ServoItem";
-            GameObject prefabClothing = Resources.Load<GameObject>(strPrefabClothing);
+            string prefabPath = WindowRegistry.PrefabRootPath + "ServoItem";
+            GameObject prefab = Resources.Load<GameObject>(prefabPath);
 
-            GameObject ChildObj = GameObject.Instantiate(prefabClothing, Vector3.zero, Quaternion.identity);
+            GameObject ChildObj = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity);
             ServoItem servoIt = ChildObj.GetComponent<ServoItem>();
             servoIt.SetID(i+1);
-            servoIt.SetTime(func.GetValueAt28(0), func.GetStatusBytesAt29(0));
-            servoIt.SetAngle(func.GetClampedValueAt8(0,i));
+            servoIt.SetTime(recordParser.GetValueAt28(0), recordParser.GetStatusBytesAt29(0));
+            servoIt.SetAngle(recordParser.GetClampedValueAt8(0,i));
 
             GameObject content = GameObject.Find("LeftContent");
             ChildObj.transform.SetParent(content.transform);
@@ -187,7 +184,7 @@ public class UIDraw : UIBaseWindow
 
     private void DoAction()
     {
-        if (CurStep >= func.GetRecords().Count) //播放完了
+        if (CurStep >= recordParser.GetRecords().Count) //播放完了
         {
             CancelInvoke();
             onPlayAction = false;
@@ -196,21 +193,20 @@ public class UIDraw : UIBaseWindow
 
         UsbCom usb = GameObject.Find("GameManager").GetComponent<UsbCom>();
 
-        int length = ServoIdx.Length;
-        for (int i = 0; i < length; i++)
+        for (int i = 0; i < ServoIdx.Length; i++)
         {
             System.Threading.Thread.Sleep(ConfigLoader.Instance.GetIntFromConfigOrZero("sys", "servodelay"));
         }
 
        
-           byte[] time = func.GetStatusBytesAt29(CurStep);
+           byte[] time = recordParser.GetStatusBytesAt29(CurStep);
          int speedtime = time[1] | (time[0] << 8);
 
 
 
         
 
-        print("动作： " + CurStep + "/" + (func.GetRecords().Count - 1) + " ; " + speedtime * 20);
+        print("动作： " + CurStep + "/" + (recordParser.GetRecords().Count - 1) + " ; " + speedtime * 20);
 
         CurStep++;
 
@@ -266,7 +262,7 @@ public class UIDraw : UIBaseWindow
             if (ext == "hts")
             {
                 FileName = ofn.FileName;
-                StartCoroutine(func.LoadFile("file:///" + FileName, LoadOK));
+                StartCoroutine(recordParser.LoadFile("file:///" + FileName, LoadOK));
                 Debug.Log("动作文件：" + FileName);
                 string mp3File = FileName.Replace("hts", "mp3");
                 Debug.Log("音乐文件：" + mp3File);
@@ -290,15 +286,14 @@ public class UIDraw : UIBaseWindow
             }
         }
 
-        CurGcopde = 0;
+        CurGcode = 0;
         ScrollRect scrollRect = GameObject.Find("Scroll View").GetComponent<ScrollRect>();
         scrollRect.verticalNormalizedPosition = 1.0f;
     }
 
     void OnButtonClick(GameObject go)
     {
-        var obj = go.name;
-        switch (obj)
+        switch (go.name)
         {
             case "UIHome_MsgBtn":
                 GameObject.Find("ArmObject").SendMessage("InitBluetooth");
@@ -328,7 +323,7 @@ public class UIDraw : UIBaseWindow
             case "UIHome_Refresh":
                 FileName = "file:///" + Application.streamingAssetsPath + "/action/初始化.hts";
                 message.text = FileName;
-                StartCoroutine(func.LoadFile(FileName, LoadOK));
+                StartCoroutine(recordParser.LoadFile(FileName, LoadOK));
                 break;
             case "Toggle1":
                 SelectKind(1);
@@ -362,9 +357,9 @@ public class UIDraw : UIBaseWindow
 
     }
 
-    public void LoadTabOK(string FLBMKHBADFA)
+    public void LoadTabOK(string text)
     {
-        Gcode = new List<string>(MFN.GetSectionTableA().Keys);
+        GcodeIds = new List<string>(gcodeList.GetSectionTableA().Keys);
         ClearAllItem("LeftContent");
         CreateGcodeItem(1);
 
@@ -384,20 +379,20 @@ public class UIDraw : UIBaseWindow
         GameObject.Find("ArmObject").SendMessage("SetDrawKind", kind);
     }
 
-    public void OnNews(GameObject go)
+    public void OnItemClick(GameObject go)
     {
         DrawItem item = go.GetComponent<DrawItem>();
         if (item != null)
         {
-            string strFile = MFN.GetStringValueD(item.GetID().ToString(), "FileName") + "." + MFN.GetStringValueD(item.GetID().ToString(), "Ext");
+            string strFile = gcodeList.GetStringValueD(item.GetID().ToString(), "FileName") + "." + gcodeList.GetStringValueD(item.GetID().ToString(), "Ext");
             GameObject.Find("ArmObject").SendMessage("LoadGcodeFile", strFile);
         }
 
     }
-    public void CreateGcodeItem(int LOPHPEBNNCA)
+    public void CreateGcodeItem(int kind)
     {
         onPlayAction = true;
-        OldKind = LOPHPEBNNCA;
+        CurKind = kind;
     }
 
     /// <summary>

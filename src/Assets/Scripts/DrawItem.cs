@@ -39,7 +39,7 @@ public class DrawItem : MonoBehaviour {
         File.WriteAllBytes(path, bytes);
     }
 
-    public void SetTexture1(Texture2D tex)
+    public void SetTexture(Texture2D tex)
     {
         if (tex != null && pic != null)
         {

@@ -204,7 +204,7 @@ public partial class DrawLine : MonoBehaviour
 
 	public void StartSession()
 	{
-		if (drawMode == Priority.Level1)
+		if (drawMode == DrawMode.Level1)
 		{
 			return;
 		}
@@ -309,8 +309,8 @@ public partial class DrawLine : MonoBehaviour
 
 	public void SetMode(int mode)
 	{
-		drawMode = (Priority)mode;
-		if (drawMode == Priority.Level2)
+		drawMode = (DrawMode)mode;
+		if (drawMode == DrawMode.HandDraw)
 		{
 			DoClear();
 			LoadLinePos();

@@ -49,7 +49,7 @@ public partial class DrawLine : MonoBehaviour
     }
     public void StartDataTransfer()
     {
-        if (drawMode == Priority.Level0)
+        if (drawMode == DrawMode.Level0)
         {
             return;
         }
@@ -301,7 +301,7 @@ public partial class DrawLine : MonoBehaviour
             currentFile = string.Empty;
             string path = Application.streamingAssetsPath + "/" + fileName;
             DoClear();
-            StartCoroutine(gcodeLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
+            StartCoroutine(gcodeLoader.StartLoadTextAsync(path, LoadOK));
         }
     }
     private void LogRead(string address, string name, int code, byte[] data)

@@ -202,7 +202,7 @@ public partial class DrawLine : MonoBehaviour
 
             string path = Application.streamingAssetsPath+ "UISetup_Toggle" + text;
             BeginDrawing();
-            StartCoroutine(gcodeLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(DrawPaths)));
+            StartCoroutine(gcodeLoader.StartLoadTextAsync(path, DrawPaths));
         }
     }
 
@@ -305,7 +305,7 @@ public partial class DrawLine : MonoBehaviour
     public void DoRun()
     {
 
-        if(drawMode == Priority.Level2)
+        if(drawMode == DrawMode.HandDraw)
         {
             return;
         }
@@ -520,7 +520,7 @@ public partial class DrawLine : MonoBehaviour
 
             if (Input.GetMouseButton(1) && currentLine)
             {
-                if (drawMode != Priority.Level1)
+                if (drawMode != DrawMode.Level1)
                 {
                     for (int i = 0; i < currentLine.positionCount; i++)
                     {
@@ -535,7 +535,7 @@ public partial class DrawLine : MonoBehaviour
 
 
 
-                if (drawMode == Priority.Level1)
+                if (drawMode == DrawMode.Level1)
                 {
                     float distance = 472 / Vector3.Distance(runObj.transform.position, drawPoint);
                     runObj.transform.position = Vector3.Lerp(runObj.transform.position, drawPoint, Time.deltaTime * distance);
@@ -547,7 +547,7 @@ public partial class DrawLine : MonoBehaviour
 
                 }
             }
-            else if (drawMode == Priority.Level4 && currentLine)
+            else if (drawMode == DrawMode.Level4 && currentLine)
             {
 
 
@@ -562,7 +562,7 @@ public partial class DrawLine : MonoBehaviour
 
             }
         }
-        else if (drawMode == Priority.Level6 && currentLine)
+        else if (drawMode == DrawMode.Level6 && currentLine)
         {
 
 
@@ -609,7 +609,7 @@ public partial class DrawLine : MonoBehaviour
             string path = Application.streamingAssetsPath+"&" + text;
             BeginDrawing();
 
-            StartCoroutine(gcodeLoader.StartLoadTextAsync(path, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
+            StartCoroutine(gcodeLoader.StartLoadTextAsync(path, LoadOK));
         }
     }
 
@@ -797,7 +797,7 @@ public partial class DrawLine : MonoBehaviour
 
     public void StopRun()
     {
-        if (drawMode == Priority.Level4)
+        if (drawMode == DrawMode.Level4)
         {
             return;
         }

@@ -36,7 +36,7 @@ public partial class DrawLine : MonoBehaviour {
 			}
 
 			if (Input.GetMouseButton(0) && currentLine) {  
-				if (drawMode != Priority.Level2) {
+				if (drawMode != DrawMode.HandDraw) {
 					// build the line only if current mouse position is different from last
 					for (int i = 0; i < currentLine.positionCount; i++) {
 						if (Vector3.Distance(currentLine.GetPosition(i), v3) < 0.01f) {
@@ -50,7 +50,7 @@ public partial class DrawLine : MonoBehaviour {
 				//this function will set line position based on the index given
 				currentLine.SetPosition(pointCount - 1, v3);
 
-				if (drawMode == Priority.Level2) {
+				if (drawMode == DrawMode.HandDraw) {
 					//Robot draw
 					float lerpSpeed = 1 / Vector3.Distance (runObj.transform.position, v3);
 					runObj.transform.position = Vector3.Lerp(runObj.transform.position, v3, Time.deltaTime*lerpSpeed);
@@ -60,7 +60,7 @@ public partial class DrawLine : MonoBehaviour {
 			} else {
 
 				//do not wirte
-				if(drawMode == Priority.Level2 && currentLine)
+				if(drawMode == DrawMode.HandDraw && currentLine)
 				{
 					Vector3 v31 = new Vector3(lastPoint.x,0.4f,lastPoint.z);
 					drawState=4;
@@ -69,7 +69,7 @@ public partial class DrawLine : MonoBehaviour {
 				}
 			}
 		} else {
-			if(drawMode == Priority.Level2 && currentLine)
+			if(drawMode == DrawMode.HandDraw && currentLine)
 			{
 				Vector3 v31 = new Vector3(lastPoint.x,0.4f,lastPoint.z);
 				drawState=4;
@@ -267,8 +267,8 @@ public partial class DrawLine : MonoBehaviour {
 
 	public void SetSharedDrawMode(int arg)
 	{
-		drawMode = (Priority)arg;
-		if (drawMode == Priority.Level8) {
+		drawMode = (DrawMode)arg;
+		if (drawMode == DrawMode.Level8) {
 			BeginDrawing ();
 
 			LoadSharedLinePos ();
@@ -369,7 +369,7 @@ public partial class DrawLine : MonoBehaviour {
 		if (text.Length != 1) {
 			return;
 		}
-		PathLoader.GetInstance().LoadFromResources (this, @"data\"+text, new PathLoader.LoadCallback(ShowHanziStrokes));
+		PathLoader.GetInstance().LoadFromResources (this, @"data\"+text, ShowHanziStrokes);
 	}
 
 	public void LoadHanziWithClear(string text)
@@ -392,7 +392,7 @@ public partial class DrawLine : MonoBehaviour {
 		if (text.Length != 1) {
 			return;
 		}
-		PathLoader.GetInstance().LoadFromResources (this, @"data\"+text, new PathLoader.LoadCallback(ShowHanziStrokes));
+		PathLoader.GetInstance().LoadFromResources (this, @"data\"+text, ShowHanziStrokes);
 	}	
 
 	// Connect Bluetooth Server
@@ -417,7 +417,7 @@ public partial class DrawLine : MonoBehaviour {
 			currentFile = string.Empty;
 			string url = Application.streamingAssetsPath+"您确定退出程序么?"+text;
 			DoClear ();
-			StartCoroutine (gcodeLoader.StartLoadTextAsync(url, new GcodePathLoader.LoadCompletedHandler(LoadOK)));
+			StartCoroutine (gcodeLoader.StartLoadTextAsync(url, LoadOK));
 		}
 	}
 

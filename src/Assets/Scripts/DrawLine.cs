@@ -10,7 +10,7 @@ using PriveRia;
 public partial class DrawLine : MonoBehaviour
 {
     //图纸种类
-    private Priority drawMode = Priority.Level1;
+    private DrawMode drawMode = DrawMode.Level1;
     private int scanState = -1;
     private float speed = 4f;
     private bool autoRun = true;
@@ -154,8 +154,8 @@ public partial class DrawLine : MonoBehaviour
     }
     public void SetDrawKind(int kindPara)
     {
-        drawMode = (Priority)kindPara;
-        if (drawMode == Priority.Level3)
+        drawMode = (DrawMode)kindPara;
+        if (drawMode == DrawMode.SavedLines)
         {
             this.DoClear();
             this.LoadLinePos();
@@ -233,8 +233,8 @@ public partial class DrawLine : MonoBehaviour
     
     public void SetLoadDrawMode(int kindPara)
     {
-        drawMode = (Priority)kindPara;
-        if (drawMode == Priority.Level4)
+        drawMode = (DrawMode)kindPara;
+        if (drawMode == DrawMode.Level4)
         {
             this.BeginDrawing();
             this.LoadLinePos();
@@ -245,7 +245,7 @@ public partial class DrawLine : MonoBehaviour
     private void UpdateRunObject()
     {
        
-        if (drawMode == Priority.Level2) {
+        if (drawMode == DrawMode.HandDraw) {
             return;
         }
         if (isDrawing)

@@ -28,7 +28,7 @@ public class GcodePathLoader
 
     public delegate void LoadCompletedHandler(string text);
 
-    public bool G0TextReady
+    public bool GcodeReady
     {
         get
         {
@@ -67,16 +67,13 @@ public class GcodePathLoader
     {
         if (text != null && text != string.Empty)
         {
-            string[] result;
             string[] pieces = text.Split(separator);
 
             if (pieces.Length < 1)
             {
-                string[] single = { text };
-                return single;
+                return new[] { text };
             }
-            result = pieces;
-            return result;
+            return pieces;
         }
         return null;
     }

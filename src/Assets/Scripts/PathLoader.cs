@@ -9,12 +9,11 @@ public class PathLoader
 
     public void LoadFromResources(MonoBehaviour host, string path, LoadCallback onComplete = null)
     {
-        ClearOutline();
+        ClearPaths();
         Object loadlines = Resources.Load(path);
         if (loadlines != null)
         {
-            string text = loadlines.ToString();
-            ParseMedians(text);
+            ParseMedians(loadlines.ToString());
         }
         if (onComplete != null)
             onComplete();
@@ -55,7 +54,7 @@ public class PathLoader
         }
     }
 
-    public IEnumerator TransferPaths(string url, LoadCallback onComplete = null)
+    public IEnumerator LoadFromUrl(string url, LoadCallback onComplete = null)
     {
         WWW request = new WWW(url);
         Debug.Log(request.url);
@@ -87,7 +86,7 @@ public class PathLoader
         return paths;
     }
 
-    public void ClearOutline()
+    public void ClearPaths()
     {
         paths.Clear();
     }
@@ -97,6 +96,6 @@ public class PathLoader
     List<List<Vector2>> paths = new List<List<Vector2>>();
     public PathLoader()
     {
-        ClearOutline();
+        ClearPaths();
     }
 }

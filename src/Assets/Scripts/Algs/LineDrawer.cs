@@ -55,7 +55,7 @@ public class LineDrawer
         string url = "file:///" + Application.persistentDataPath + "/linepos.txt";
 
         lines.Clear();
-        owner.StartCoroutine(loader.StreamWwwTextB(url, new TextSectionLoader.TextReceivedHandler(DrawRawImageLines)));
+        owner.StartCoroutine(loader.StreamWwwTextB(url, DrawRawImageLines));
     }
 
 
@@ -68,7 +68,7 @@ public class LineDrawer
         {
             GameObject gb = GameObject.Find("RawImage");
             GameObject cloneGb = UnityEngine.Object.Instantiate(gb, gb.transform.position,
-                UnityEngine.Quaternion.identity);
+                Quaternion.identity);
             LineRenderer line = cloneGb.GetComponent<LineRenderer>();
 
             line.SetColors(Color.red, Color.blue);
@@ -107,9 +107,7 @@ public class LineDrawer
                 loader.SetSectionValue(i + string.Empty, j + string.Empty, pos.x + ";" + pos.y + ";" + pos.z);
             }
         }
-        string fileName = "/linepos.txt";
-        string stringBuilded = Application.persistentDataPath + fileName;
-        loader.ExportTabSeparated(stringBuilded);
+        loader.ExportTabSeparated(Application.persistentDataPath + "/linepos.txt");
         Debug.Log("LinePosFile Save OK!");
     }
 

@@ -97,7 +97,7 @@ namespace PriveRia
 				{
 					ClearBackSequence();
 				}
-				if (openParam != null && openParam.HasError) {
+				if (openParam != null && openParam.ForceClearBackSequence) {
 					ClearBackSequence ();
 				}
 			}
@@ -329,7 +329,7 @@ namespace PriveRia
 			{
 				UnityEngine.Debug.LogError("[window instance is null.]" + euiWindow.ToString());
 			}
-			if(IsWindowToShow || (openParam != null && openParam.IsBusy))
+			if(IsWindowToShow || (openParam != null && openParam.ForceResetWindow))
 			{
 				uiWind.ResetWindow();
 			}
