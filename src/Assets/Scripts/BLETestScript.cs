@@ -26,7 +26,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -34,7 +34,7 @@ public class BLETestScript : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        BusyScript.EEHMNHPAILI = false;
+        BusyScript.IsBusy = false;
 
         Show(PanelTypeSelection);
     }
@@ -56,7 +56,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 1)
 			{
-				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -79,7 +79,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -102,7 +102,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -125,7 +125,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -149,7 +149,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount >0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -173,7 +173,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -196,7 +196,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -221,14 +221,14 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
     }
 
 
-    public static void ShowArmObjectPanel(Transform tan)
+    public static void ShowArmObjectPanel(Transform tran)
     {
         if (_instance == null)
         {
@@ -245,9 +245,9 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
             }
-            tan.SetParent(_instance.PanelActive);
+            tran.SetParent(_instance.PanelActive);
         }
     }
 
@@ -285,7 +285,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -308,7 +308,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 1)
 			{
-				_instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -332,7 +332,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -355,7 +355,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 1)
 			{
-				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -378,7 +378,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -401,7 +401,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -425,7 +425,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -448,7 +448,7 @@ public class BLETestScript : MonoBehaviour {
 			//清空PanelActive
 			while (_instance.PanelActive.childCount > 1)
 			{
-				_instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -471,7 +471,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -494,7 +494,7 @@ public class BLETestScript : MonoBehaviour {
 			//清空PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -518,7 +518,7 @@ public class BLETestScript : MonoBehaviour {
 			//clear PanelActive
 			while (_instance.PanelActive.childCount > 0)
 			{
-				_instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+				_instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
 			}
 			tran.SetParent(_instance.PanelActive);
 		}
@@ -542,7 +542,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -566,7 +566,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -589,7 +589,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -612,7 +612,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -635,7 +635,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -658,7 +658,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -681,7 +681,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -704,7 +704,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -727,7 +727,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -750,7 +750,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -773,7 +773,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -796,7 +796,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -819,7 +819,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -842,7 +842,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -865,7 +865,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -888,7 +888,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -911,7 +911,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -934,7 +934,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -957,7 +957,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 0)
             {
-                _instance.PanelActive.GetChild(0).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(0).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -980,7 +980,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }
@@ -1003,7 +1003,7 @@ public class BLETestScript : MonoBehaviour {
             //clear PanelActive
             while (_instance.PanelActive.childCount > 1)
             {
-                _instance.PanelActive.GetChild(1).transform.SetParent(_instance.PanelInActive);
+                _instance.PanelActive.GetChild(1).SetParent(_instance.PanelInActive);
             }
             tran.SetParent(_instance.PanelActive);
         }

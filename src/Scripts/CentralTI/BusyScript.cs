@@ -7,7 +7,7 @@ public class BusyScript : MonoBehaviour
     private static BusyScript _instance;
 
     // shows the busy panel while connecting
-    public static bool EEHMNHPAILI
+    public static bool IsBusy
     {
         get
         {

@@ -6,7 +6,7 @@ public class CentralTISensorTagScript : MonoBehaviour
 {
     // <UUID, Description> pairs for reference.
     // <0xF000AA00-0451-4000-B000-000000000000, Temperature Service> 
-    private string mServiceUUID = FullUUID("AA00");
+    private string mTemperatureServiceUUID = FullUUID("AA00");
     // <0xF000AA01-0451-4000-B000-000000000000, Temperature Data> (R/-/N) 4 byte
     private string mTemperatureDataUUID = FullUUID("AA01");
     // <0xF000AA02-0451-4000-B000-000000000000, Temperature Config> (R/W/-)
@@ -59,11 +59,11 @@ public class CentralTISensorTagScript : MonoBehaviour
             {
                 if (mTemperatureEnabled != true)
                 {
-                    SetCharacteristicValue(mServiceUUID, mTemperatureConfigUUID, 0x01, (characteristicUUID) =>
+                    SetCharacteristicValue(mTemperatureServiceUUID, mTemperatureConfigUUID, 0x01, (characteristicUUID) =>
                     {
                         if (IsEqual(characteristicUUID, mTemperatureConfigUUID))
                         {
-                            BluetoothLEHardwareInterface.SubscribeCharacteristicWithDeviceAddress(mConnectedID, mServiceUUID, mTemperatureDataUUID, (deviceAddress, characteristic) =>
+                            BluetoothLEHardwareInterface.SubscribeCharacteristicWithDeviceAddress(mConnectedID, mTemperatureServiceUUID, mTemperatureDataUUID, (deviceAddress, characteristic) =>
                             {
                                 TextTemperatureEnable.text = "Disable";
                                 mTemperatureEnabled = value;
@@ -74,11 +74,11 @@ public class CentralTISensorTagScript : MonoBehaviour
                 }
                 else
                 {
-                    SetCharacteristicValue(mServiceUUID, mTemperatureConfigUUID, 0x00, (characteristicUUID) =>
+                    SetCharacteristicValue(mTemperatureServiceUUID, mTemperatureConfigUUID, 0x00, (characteristicUUID) =>
                     {
                         if (IsEqual(characteristicUUID, mTemperatureConfigUUID))
                         {
-                            BluetoothLEHardwareInterface.UnSubscribeCharacteristic(mConnectedID, mServiceUUID, mTemperatureDataUUID, (characteristic) =>
+                            BluetoothLEHardwareInterface.UnSubscribeCharacteristic(mConnectedID, mTemperatureServiceUUID, mTemperatureDataUUID, (characteristic) =>
                             {
                                 TextTemperatureEnable.text = "Enable";
                                 TextTemperatureAmbient.text = "...";
@@ -170,7 +170,7 @@ public class CentralTISensorTagScript : MonoBehaviour
             }
             else
             {
-                BusyScript.EEHMNHPAILI = true;
+                BusyScript.IsBusy = true;
 
                 string deviceAddress = Address.text;
 
@@ -188,7 +188,7 @@ public class CentralTISensorTagScript : MonoBehaviour
                 {
                     Connected = false;
                     mConnecting = false;
-                    BusyScript.EEHMNHPAILI = false;
+                    BusyScript.IsBusy = false;
                 });
 
                 mConnecting = true;
@@ -260,12 +260,12 @@ public class CentralTISensorTagScript : MonoBehaviour
             Disconnect((address) =>
             {
                 Connected = false;
-                BLETestScript.Show(PanelCentral.transform);
+                BLETestScript.Show(PanelCentral);
             });
         }
         else
         {
-            BLETestScript.Show(PanelCentral.transform);
+            BLETestScript.Show(PanelCentral);
         }
     }
 
@@ -383,12 +383,12 @@ public class CentralTISensorTagScript : MonoBehaviour
 
     private void OnCharacteristicDiscovered(string deviceAddress, string serviceUUID, string characteristicUUID)
     {
-        if (IsEqual(serviceUUID, mServiceUUID))
+        if (IsEqual(serviceUUID, mTemperatureServiceUUID))
         {
             if (IsEqual(characteristicUUID, mTemperatureDataUUID))
             {
                 PanelTemperature.SetActive(true);
-                BusyScript.EEHMNHPAILI = false;
+                BusyScript.IsBusy = false;
             }
         }
         else if (IsEqual(serviceUUID, mAccelerometerServiceUUID))
@@ -396,7 +396,7 @@ public class CentralTISensorTagScript : MonoBehaviour
             if (IsEqual(characteristicUUID, mAccelerometerDataUUID))
             {
                 PanelAccelerometer.SetActive(true);
-                BusyScript.EEHMNHPAILI = false;
+                BusyScript.IsBusy = false;
             }
         }
     }
