@@ -108,7 +108,7 @@ public class UdpTests
     public void QuitClosesTheSocketsAndEndsTheThreads()
     {
         Harness.Start();
-        Thread listen = (Thread)Field("listenthreads"), broadcast = (Thread)Field("BroadCAstThread");
+        Thread listen = (Thread)Field("listenThread"), broadcast = (Thread)Field("broadcastThread");
         Assert.False(Program.Command("quit"));
         Engine.Shutdown();
         Assert.True(Harness.Logged("UDPServer断开连接"));

@@ -5,7 +5,7 @@
 //                "app_key=KEY" (KEY: --appkey, default the app's shipped placeholder). A wrong sign answers ret 16388.
 //   aai/aai_tts      ImageBase64 = the text (voice.PlayTTS) -> real speech: espeak-ng (Mandarin) and sox to 16 kHz
 //                    16-bit mono PCM, base64 in data.speech.
-//   aai/aai_asr      PersonId = base64 PCM, ImageData = its rate (voice.stopRecord) -> data.text = the --transcript it was
+//   aai/aai_asr      PersonId = base64 PCM, ImageData = its rate (voice.PostRecording) -> data.text = the --transcript it was
 //                    started with (no speech recogniser is served); without one it answers ret 16391 (nothing recognised).
 //   nlp/nlp_textchat PersonId = the question (HTTPModule.testchat) -> data.answer = the question with 吗 dropped and
 //                    ？/? turned into ！ (a plain rule, no chat model is served).

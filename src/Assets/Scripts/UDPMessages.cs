@@ -4,7 +4,7 @@ using System;
 [Serializable]
 public class ByteStreamHeader
 {
-    public int MsgID = (int)Token.Token6;
+    public int MsgID = (int)Token.ByteStream;
     public int ByteSize;
 }
 
@@ -12,7 +12,7 @@ public class ByteStreamHeader
 [Serializable]
 public class DataMessage
 {
-    public int MsgID = (int)Token.Token1;
+    public int MsgID = (int)Token.Data;
     public string Data;
     public string Info;
 }
@@ -21,12 +21,12 @@ public class DataMessage
 [Serializable]
 public class ConnectAckMessage
 {
-    public int MsgID = (int)Token.Token4;
+    public int MsgID = (int)Token.Connect;
 }
 
 // UDP 消息: 心跳应答
 [Serializable]
 public class HeartbeatMessage
 {
-    public int MsgID = (int)Token.Token5;
+    public int MsgID = (int)Token.Heartbeat;
 }

@@ -31,7 +31,7 @@ public class UDPServer : MonoBehaviour
 	//监听往返Unity的数据
 	private	IPEndPoint serverpoint;
 	private	int recv;
-	Thread listenthreads;
+	Thread listenThread;
 
      public bool isByte = false;
      public int byteSize = -1;
@@ -42,8 +42,8 @@ public class UDPServer : MonoBehaviour
 
     private static Socket broadcast_socket;
     private static IPEndPoint BroadcastIP;
-    private static byte[] bytes_B2;
-    Thread BroadCAstThread;
+    private static byte[] broadcastBytes;
+    Thread broadcastThread;
     #endregion
 
     #region Global Function
@@ -117,15 +117,14 @@ public class UDPServer : MonoBehaviour
             //绑定端口和Ip  
 			server.Bind (serverpoint);
 
-			IPEndPoint ipep = new IPEndPoint (IPAddress.Any, 0);
             //客户端端口和地址  新建一个端点 用于下面发送数据报里标识发送对象
-			Remote = (EndPoint)ipep;
-			listenthreads = new Thread (() => { try { ListenClient (); } catch (Exception) { } });
-			listenthreads.IsBackground = true;
-			listenthreads.Start ();
+			Remote = new IPEndPoint (IPAddress.Any, 0);
+			listenThread = new Thread (() => { try { ListenClient (); } catch (Exception) { } });
+			listenThread.IsBackground = true;
+			listenThread.Start ();
 
             MonoBehaviour.print("UDPServer 创建成功 " + serverpoint.ToString());
-            InvokeRepeating("JPHFIECJCOG", 1, 30);            
+            InvokeRepeating("CheckListenThread", 1, 30);            
 		}
     }
 
@@ -135,24 +134,23 @@ public class UDPServer : MonoBehaviour
 
         BroadcastIP = new IPEndPoint(IPAddress.Parse(broadcastAddress), udpPort);
         //要发送的字符串转化为字节数组
-        bytes_B2 = System.Text.Encoding.ASCII.GetBytes("111");
+        broadcastBytes = System.Text.Encoding.ASCII.GetBytes("111");
 
         //设置套接字的选项 允许广播
         broadcast_socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
 
-        BroadCAstThread = new Thread(() => { try { SenderThreadB2(); } catch (Exception) { } });
-        BroadCAstThread.IsBackground = true;
-        BroadCAstThread.Start();
-        object[] s = new object[4]{"开始广播IP", BroadcastIP.Address, " ; ", udpPort};
-        MonoBehaviour.print(string.Concat(s));
+        broadcastThread = new Thread(() => { try { BroadcastLoop(); } catch (Exception) { } });
+        broadcastThread.IsBackground = true;
+        broadcastThread.Start();
+        MonoBehaviour.print(string.Concat("开始广播IP", BroadcastIP.Address, " ; ", udpPort));
     }
     #endregion
 
     #region 网络心跳
 
-    private void JPHFIECJCOG()
+    private void CheckListenThread()
     {
-        if (!listenthreads.IsAlive)
+        if (!listenThread.IsAlive)
         {//线程如果关闭了的话  重设连接
             Debug.LogWarning("UDP线程已经关闭");
             SocketQuit();
@@ -164,11 +162,11 @@ public class UDPServer : MonoBehaviour
         }
     }
 
-    private void SenderThreadB2()
+    private void BroadcastLoop()
     {
         while (true)
         {
-            broadcast_socket.SendTo(bytes_B2, BroadcastIP);
+            broadcast_socket.SendTo(broadcastBytes, BroadcastIP);
             Thread.Sleep(2000);
         }
     }
@@ -243,7 +241,7 @@ public class UDPServer : MonoBehaviour
         JsonNode node = JSON.Parse(msg);
         switch ((Token)node["MsgID"].AsInt)
         {
-            case Token.Token6:
+            case Token.ByteStream:
                 ByteStreamHeader header = new ByteStreamHeader();
                 JsonUtility.FromJsonOverwrite(msg, header);
                 isByte = true;
@@ -253,12 +251,12 @@ public class UDPServer : MonoBehaviour
                 break;
             case Token.Token9:
                 break;
-            case Token.Token1:
+            case Token.Data:
                 DataMessage data = new DataMessage();
                 JsonUtility.FromJsonOverwrite(msg, data);
                 Debug.Log(string.Concat(new object[] { recvStr, "服务器收到的 ", data.MsgID, " ; ", data.Data, " ; ", data.Info }));
                 break;
-            case Token.Token4:
+            case Token.Connect:
                 Debug.Log("新连接接入 " + Remote);
                 lock (userHashtable)
                 if (!userHashtable.Contains(Remote))
@@ -271,7 +269,7 @@ public class UDPServer : MonoBehaviour
                     SendMessage(ack, Remote);
                 }
                 break;
-            case Token.Token5:
+            case Token.Heartbeat:
                 ConnectionInfo client = new ConnectionInfo();
                 client.LastActivity = DateTime.Now;
                 client.IsConnected = true;
@@ -365,15 +363,15 @@ public class UDPServer : MonoBehaviour
     private void SocketQuit()
 	{
 		//关闭就摧毁所有线程和链接
-		if (listenthreads != null)
+		if (listenThread != null)
 		{
-			listenthreads.Interrupt();
-			listenthreads = null;
+			listenThread.Interrupt();
+			listenThread = null;
 		}
-		if (BroadCAstThread != null)
+		if (broadcastThread != null)
 		{
-			BroadCAstThread.Interrupt();
-			BroadCAstThread = null;
+			broadcastThread.Interrupt();
+			broadcastThread = null;
 		}
         if (server != null)
         {

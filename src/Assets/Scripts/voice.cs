@@ -36,7 +36,7 @@ public class voice : MonoBehaviour
 	
 	private float showtime = 0.1f;
 	
-	private bool ISP=false;
+	private bool IsAnalyzing=false;
 	private PendingRequest pendingRequest = default(PendingRequest);
 
 	void Awake()
@@ -63,10 +63,10 @@ public class voice : MonoBehaviour
 
 		mute = false;
 		
-		GameObject go1=GameObject.Find("UIHome_Debug");
-		if(go1)
+		GameObject debugObject=GameObject.Find("UIHome_Debug");
+		if(debugObject)
 		{
-			voiceText=go1.GetComponent<Text>();
+			voiceText=debugObject.GetComponent<Text>();
 			
 		}
 	}
@@ -92,7 +92,7 @@ public class voice : MonoBehaviour
 		if (!IsRecording && !chatSource.isPlaying&&ISSPEECH&&MUST) {//播放完成
             StartRecord();
 		} 
-		if(ISP)
+		if(IsAnalyzing)
 		{
 			showtime += Time.deltaTime;
             if (showtime >= 1)
@@ -128,12 +128,12 @@ public class voice : MonoBehaviour
     //文字获取回调
     private void RecvPostMessage(string ret)
     {
-        PriveRia.TTSObject TTSObject = JsonUtility.FromJson<PriveRia.TTSObject>(ret);
-        int code = TTSObject.ret;
+        PriveRia.TTSObject reply = JsonUtility.FromJson<PriveRia.TTSObject>(ret);
+        int code = reply.ret;
         if (code == 0)
         {
 
-            string speech = TTSObject.data.speech;
+            string speech = reply.data.speech;
 
             byte[] bytes = Convert.FromBase64String(speech);
 
@@ -226,23 +226,23 @@ public class voice : MonoBehaviour
 	}
 	
 	//识别结果回调
-	private void NetCall2(string content)
+	private void OnRecognitionResult(string content)
 	{
 		if (content == string.Empty)
 		{
-			GameObject gameObject2 = GameObject.Find("GameManager");
-			if (gameObject2)
+			GameObject gameManager = GameObject.Find("GameManager");
+			if (gameManager)
 			{
-				VoiceManager component2 = gameObject2.GetComponent<VoiceManager>();
-				component2.Play("notfind", 0, false);
+				VoiceManager voiceManager = gameManager.GetComponent<VoiceManager>();
+				voiceManager.Play("notfind", 0, false);
 			}
 			return;
 		}
-		ISP=false;
+		IsAnalyzing=false;
 		JsonNode jsoninfo = JSON.Parse(content);
         if (jsoninfo["ret"].AsInt == 0)
 		{
-			string ret = (string)jsoninfo["data"]["text"];
+			string ret = jsoninfo["data"]["text"];
 			print(ret);
 			
 			voiceText.text = ret;
@@ -253,18 +253,18 @@ public class voice : MonoBehaviour
 		else
 		{
 			print("请再说一遍！");
-			GameObject gameObject2 = GameObject.Find("GameManager");
-			if (gameObject2)
+			GameObject gameManager = GameObject.Find("GameManager");
+			if (gameManager)
 			{
-				VoiceManager component2 = gameObject2.GetComponent<VoiceManager>();
-				component2.Play("notfind", 0, false);
+				VoiceManager voiceManager = gameManager.GetComponent<VoiceManager>();
+				voiceManager.Play("notfind", 0, false);
 			}
 		}
 	}
 	
 	
 	
-	private bool stopRecord(bool flag = true)
+	private bool PostRecording(bool flag = true)
 	{
         if (!IsRecording)
         {
@@ -282,7 +282,7 @@ public class voice : MonoBehaviour
         postObject.GroupId = "1";
         postObject.ImageData = "16000";
         postObject.PersonId = Convert.ToBase64String(bytesData);
-        StartCoroutine(ApiClient2.GetInstance().PutJson(Code.Code25, postObject, new StringHandler(NetCall2), string.Empty));
+        StartCoroutine(ApiClient2.GetInstance().PutJson(Code.Code25, postObject, new StringHandler(OnRecognitionResult), string.Empty));
         return true;
         
 	}
@@ -330,16 +330,14 @@ public class voice : MonoBehaviour
             shortdata[i] = (short)(data[i] * rescaleFactor);
             if (needspeak && shortdata[i] > 0)
             {
-                byte[] byteArr = new byte[2];
-                byteArr = BitConverter.GetBytes(shortdata[i]);
+                byte[] byteArr = BitConverter.GetBytes(shortdata[i]);
                 byteArr.CopyTo(bytesData, p * 2);
                 p++;
                 needspeak = false;
             }
             else if (!needspeak)
             {
-                byte[] byteArr = new byte[2];
-                byteArr = BitConverter.GetBytes(shortdata[i]);
+                byte[] byteArr = BitConverter.GetBytes(shortdata[i]);
                 byteArr.CopyTo(bytesData, p * 2);
                 p++;
             }
@@ -453,9 +451,9 @@ public class voice : MonoBehaviour
 		}
 	}
 	
-	private void ActionManage(JsonNode netCall2)
+	private void ActionManage(JsonNode reply)
 	{
-		string content = (string)netCall2["data"]["answer"];
+		string content = reply["data"]["answer"];
 		
 		Debug.Log("RecvPostMsgOK:"+content);
 		chatText.text = content;
@@ -476,11 +474,11 @@ public class voice : MonoBehaviour
 		if(parameter==null)
 		{
 			print("没有识别出信息");
-			GameObject gameObject2 = GameObject.Find("GameManager");
-			if (gameObject2)
+			GameObject gameManager = GameObject.Find("GameManager");
+			if (gameManager)
 			{
-				VoiceManager component2 = gameObject2.GetComponent<VoiceManager>();
-				component2.Play("notfind", 0, false);
+				VoiceManager voiceManager = gameManager.GetComponent<VoiceManager>();
+				voiceManager.Play("notfind", 0, false);
 			}
 		}
 		else
@@ -498,11 +496,11 @@ public class voice : MonoBehaviour
 					GameObject.Find("ArmObject").SendMessage("LoadGcodeFile",sentence+".json");
 				}else
 				{
-					GameObject gameObject2 = GameObject.Find("GameManager");
-					if (gameObject2)
+					GameObject gameManager = GameObject.Find("GameManager");
+					if (gameManager)
 					{
-						VoiceManager component2 = gameObject2.GetComponent<VoiceManager>();
-						component2.Play("notfind", 0, false);
+						VoiceManager voiceManager = gameManager.GetComponent<VoiceManager>();
+						voiceManager.Play("notfind", 0, false);
 					}
 				}
 					
@@ -510,11 +508,11 @@ public class voice : MonoBehaviour
 			else
 			{
 				print("没有识别出信息");
-				GameObject gameObject2 = GameObject.Find("GameManager");
-				if (gameObject2)
+				GameObject gameManager = GameObject.Find("GameManager");
+				if (gameManager)
 				{
-					VoiceManager component2 = gameObject2.GetComponent<VoiceManager>();
-					component2.Play("notfind", 0, false);
+					VoiceManager voiceManager = gameManager.GetComponent<VoiceManager>();
+					voiceManager.Play("notfind", 0, false);
 				}
 			}
 		}
@@ -523,11 +521,7 @@ public class voice : MonoBehaviour
 	
 	public void showVoice(string msg)
 	{
-		bool isdone = false;
-		if (!isdone)
-		{
-			ISSPEECH=true;
-		}
+		ISSPEECH=true;
     }
 
     //供java调用的开始
@@ -542,7 +536,7 @@ public class voice : MonoBehaviour
         voiceText.text = "开始听语音！";
         btnText.text = "结束语音识别";
         volume = 0;
-        InvokeRepeating("FJAIAMINKEC", 0.1f, 10);
+        InvokeRepeating("ListenTick", 0.1f, 10);
     }
 
     //供java掉的停止
@@ -554,10 +548,10 @@ public class voice : MonoBehaviour
 		if (Microphone.IsRecording(null)) {
 			Microphone.End(null);
 		}
-        stopRecord(true);
+        PostRecording(true);
         IsRecording = false;
         maxtime = 30;
-        ISP = true;
+        IsAnalyzing = true;
         btnText.text = "开始语音识别";
         voiceText.text = "正在分析语音，请稍后！";
     }
@@ -584,12 +578,12 @@ public class voice : MonoBehaviour
             voiceText.text = "开始听语音！";
             volume = 0;
             btnText.text = "结束语音识别";
-            InvokeRepeating("FJAIAMINKEC", 0.1f, 10);//开始听语音、结束语言识别
+            InvokeRepeating("ListenTick", 0.1f, 10);//开始听语音、结束语言识别
         }
     }
 
     //开始听语音、结束语言识别
-    private void FJAIAMINKEC()
+    private void ListenTick()
     {
         if (!MUST)
             return;
@@ -597,8 +591,8 @@ public class voice : MonoBehaviour
 	
 	public byte[] getRAW()
 	{
-        int byteString=1;
-        float[] data = new float[SAMPLING_RATE * byteString * audioSource.clip.channels];
+        int seconds=1;
+        float[] data = new float[SAMPLING_RATE * seconds * audioSource.clip.channels];
         audioSource.clip.GetData(data, 0);
         short[] intData = new short[data.Length];
         for (int i = 0; i < data.Length; ++i)
