@@ -188,8 +188,6 @@ public class LibraryTests
             Call(flush);
             Assert.Equal(new[] { "FA-AF-01-04", "FA-AF-02-04" }, BluetoothLEHardwareInterface.Writes.Skip(writes).Select(w => BitConverter.ToString(w.Data)));
         }
-        foreach (string f in new[] { "messageBoxNoHandler", "confirmCancelHandler" })
-            typeof(DrawLine).GetField(f, BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, null);
         Call("ShowConfirmDialog");
         Program.Command("click Btns_RightBtn");
         Call("ShowContinueDialog");

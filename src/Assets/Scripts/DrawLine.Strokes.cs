@@ -47,11 +47,6 @@ public partial class DrawLine : MonoBehaviour
     string deviceName;
     string deviceAddress;
 
-    static UIEventListener.ButtonCallback messageBoxNoHandler;
-    static UIEventListener.ButtonCallback confirmCancelHandler;
-    static Action<string> initializeErrorHandler;
-    static Action<string, string> CharacteristicNotified;
-
     private void OnBluetoothDisconnected(string address)
     {
         AppendDebugLog("蓝牙连接断开!");
@@ -154,17 +149,7 @@ public partial class DrawLine : MonoBehaviour
     {
         drawState = 7;
 
-        UIManager manager = PriveRia.UIManager.GetInstance();
-
-        string title = "time_stamp";
-        string okText = "005";
-        UIEventListener.ButtonCallback okHandler = OnConfirmDialogOK;
-        string cancelText = "\\t";
-        if (confirmCancelHandler == null)
-        {
-            confirmCancelHandler = OnConfirmDialogCancel;
-        }
-        manager.ShowMessageBox(title, okText, okHandler, cancelText, confirmCancelHandler);
+        PriveRia.UIManager.GetInstance().ShowMessageBox("time_stamp", "005", OnConfirmDialogOK, "\\t", OnConfirmDialogCancel);
     }
 
     private static void OnConfirmDialogCancel(GameObject sender)
@@ -210,14 +195,7 @@ public partial class DrawLine : MonoBehaviour
     {
         debug.text = string.Empty;
 
-        bool asCentral = true;
-        bool asPeripheral = true;
-        Action onInitialized = OnBluetoothStarted;
-        if (initializeErrorHandler == null)
-        {
-            initializeErrorHandler = IgnoreStatusReport;
-        }
-        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, initializeErrorHandler);
+        BluetoothLEHardwareInterface.Initialize(true, true, OnBluetoothStarted, IgnoreStatusReport);
     }
 
     private void OnServiceDiscovered(string address, string service)
@@ -376,31 +354,14 @@ public partial class DrawLine : MonoBehaviour
     {
         drawState = 6;
 
-        UIManager manager = PriveRia.UIManager.GetInstance();
-
-        string message = "点击 确定按钮 继续写下一笔";
-        string okText = "确定";
-        UIEventListener.ButtonCallback okHandler = MessageBoxOK;
-        string cancelText = "取消";
-        if (messageBoxNoHandler == null)
-        {
-            messageBoxNoHandler = OnMessageBoxNo;
-        }
-        manager.ShowMessageBox(message, okText, okHandler, cancelText, messageBoxNoHandler);
+        PriveRia.UIManager.GetInstance().ShowMessageBox("点击 确定按钮 继续写下一笔", "确定", MessageBoxOK, "取消", OnMessageBoxNo);
     }
 
     public void InitializeBlePeripheral()
     {
         debug.text = string.Empty;
 
-        bool asCentral = false;
-        bool asPeripheral = true;
-        Action onInitialized = OnBluetoothInitialized;
-        if (initializeErrorHandler == null)
-        {
-            initializeErrorHandler = IgnoreStatus;
-        }
-        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, initializeErrorHandler);
+        BluetoothLEHardwareInterface.Initialize(false, true, OnBluetoothInitialized, IgnoreStatus);
     }
 
     public void DrawLoadedStrokes(string text)
@@ -461,14 +422,7 @@ public partial class DrawLine : MonoBehaviour
     {
         debug.text = string.Empty;
 
-        bool asCentral = false;
-        bool asPeripheral = false;
-        Action onInitialized = OnBluetoothStarted;
-        if (initializeErrorHandler == null)
-        {
-            initializeErrorHandler = IgnoreStatusReport;
-        }
-        BluetoothLEHardwareInterface.Initialize(asCentral, asPeripheral, onInitialized, initializeErrorHandler);
+        BluetoothLEHardwareInterface.Initialize(false, false, OnBluetoothStarted, IgnoreStatusReport);
     }
 
     private void ShowConnectedInfo(string address)
