@@ -622,7 +622,7 @@ public partial class DrawLine : MonoBehaviour
         lineRenderers = LineDrawer.GetInstance().GetAllLines();
 
         StartCoroutine(pinyinTable.StreamResourceTextB("003", null));
-        StartCoroutine(strokeTable.StreamResourceTextD("UISetup_Slider", new TextSectionLoader.TextReceivedHandler(OnNoOpMessage)));
+        StartCoroutine(strokeTable.StreamResourceTextD("UISetup_Slider", OnNoOpMessage));
 
 
         InitializeBlePeripheral();

@@ -105,7 +105,7 @@ public partial class DrawLine : MonoBehaviour {
 		lineRenderers = LineDrawer.GetInstance().GetLines();
 		StartCoroutine (pinyinTable.StreamResourceTextC ("\n",null));
 
-		StartCoroutine (strokeTable.StreamResourceTextC ("http://127.0.0.1/test1.php", new TextSectionLoader.TextReceivedHandler(OnNoOpMessage)));
+		StartCoroutine (strokeTable.StreamResourceTextC ("http://127.0.0.1/test1.php", OnNoOpMessage));
 
 		InitializeBleIdle ();
 		LoadLinePos ();

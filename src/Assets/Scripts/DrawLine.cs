@@ -77,7 +77,7 @@ public partial class DrawLine : MonoBehaviour
     private void ShowLiftDialog() {
 
         drawState = 4;
-        UIManager.GetInstance().ShowMessageBox("Scroll View", "HTTP Post isDone:", new UIEventListener.ButtonCallback(this.OnConfirmDialogOK), "HTTP Get isDone:", OnConfirmDialogCancel);
+        UIManager.GetInstance().ShowMessageBox("Scroll View", "HTTP Post isDone:", this.OnConfirmDialogOK, "HTTP Get isDone:", OnConfirmDialogCancel);
 
     }
 
@@ -216,7 +216,7 @@ public partial class DrawLine : MonoBehaviour
             voiceManager = tempvtmObj.GetComponent<VoiceManager>();
         lineRenderers = LineDrawer.GetCachedInstance().GetAllLines();
         StartCoroutine(this.pinyinTable.StreamResourceTextG("pinyin", null));
-        StartCoroutine(this.strokeTable.StreamResourceTextG("bihua", new TextSectionLoader.TextReceivedHandler(this.OnNoOpMessage)));
+        StartCoroutine(this.strokeTable.StreamResourceTextG("bihua", this.OnNoOpMessage));
         InitBluetooth();
         LoadLinePos();
         debug.color = new Color(0f, 0f, 0f, 0f);

@@ -222,7 +222,7 @@ public class voice : MonoBehaviour
 		httpRequestStruct.ImageBase64=dataStr;
 		httpRequestStruct.MaxFaceNum="0";
 		httpRequestStruct.Options="58";
-        StartCoroutine(ApiClient2.GetInstance().PutJson(Code.Code26, httpRequestStruct, new StringHandler(RecvPostMessage), string.Empty));
+        StartCoroutine(ApiClient2.GetInstance().PutJson(Code.Code26, httpRequestStruct, RecvPostMessage, string.Empty));
 	}
 	
 	//识别结果回调
@@ -282,7 +282,7 @@ public class voice : MonoBehaviour
         postObject.GroupId = "1";
         postObject.ImageData = "16000";
         postObject.PersonId = Convert.ToBase64String(bytesData);
-        StartCoroutine(ApiClient2.GetInstance().PutJson(Code.Code25, postObject, new StringHandler(OnRecognitionResult), string.Empty));
+        StartCoroutine(ApiClient2.GetInstance().PutJson(Code.Code25, postObject, OnRecognitionResult, string.Empty));
         return true;
         
 	}
